@@ -1,0 +1,16 @@
+public class GlobalAtt : Singleton<GlobalAtt>
+{
+    /// <summary>
+    /// Indexed by EAttID cast to int, so every EAttID value must stay below 35.
+    /// </summary>
+    public int[] GAtt = new int[35];
+    public void Reset()
+    {
+        GAtt = new int[35];
+    }
+
+    public int GetGlobalAtt(EAttID type)
+    {
+        return GAtt[(int)type];
+    }
+}

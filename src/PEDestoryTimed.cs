@@ -1,0 +1,16 @@
+using UnityEngine;
+
+
+public class PEDestoryTimed : MonoBehaviour
+{
+
+
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+       
+    }
+}
