@@ -1,9 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Thrift.Protocol;
-using Thrift.Transport;
-using Thrift.Collections;
-using Thrift;
 using System;
 
 public class BHero : BUnitbase

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Thrift.Protocol;
 using System.Resources;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 /// <summary>
 /// Drives one battle as a state machine: ChangeState does the entry work for a state and Update

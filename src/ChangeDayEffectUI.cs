@@ -1,10 +1,4 @@
 using UnityEngine;
-using JalleZo.UI;
-using JalleZo.Manager;
-using JalleZo.Framework;
-using JalleZo.BaseAtlas;
-using JalleZo.Utils;
-using JalleZo.Framework.Timer;
 
 public class ChangeDayEffectUI : UILogicBase
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Security;
-using Hotfix;
 using UnityEngine;
 
 public class EmailUI : UILogicBase

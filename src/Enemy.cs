@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using thrift;
 using UnityEngine;
-using msg;
 
 
 /// <summary>
@@ -385,6 +383,15 @@ public class Enemy : BUnitbase
     protected override void OnDie()
     {
         base.OnDie();
+        // Every kill counts for the achievements, on every map; elites and bosses (bBoss) as bosses.
+        if (this.bBoss)
+        {
+            Singleton<GameData>.Instance.AddKillBoss();
+        }
+        else
+        {
+            Singleton<GameData>.Instance.AddKillMonster();
+        }
 
         if(Singleton<Battlelogic>.Instance.mapID == 200){
              return;

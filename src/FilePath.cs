@@ -172,6 +172,14 @@ public static class FilePath
        // gives "/" followed by the name.
        return GetResourceFirstPath(type) + "/" + GetResourceSecPath(type) + szResName;
    }
+
+   /// <summary>
+   /// The bundle that holds an asset: every asset is packed in a bundle of its own name.
+   /// </summary>
+   public static string GetBundleName(string szResName)
+   {
+       return szResName;
+   }
 	/// <summary>
 	/// 得到资源类型名称 资源二级路径
 	/// </summary>

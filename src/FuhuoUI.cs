@@ -1,4 +1,3 @@
-using Hotfix;
 using UnityEngine;
 
 public class FuhuoUI : UILogicBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Newtonsoft.Json;
 /// <summary>
 /// 游戏摄像机
 /// </summary>

@@ -346,7 +346,7 @@ public class GameData : Singleton<GameData>
 	/// </summary>
 	public void ChengjiuCheck ()
 	{
-			ChengjiuData [5] = HeroIDList.Count;
+			ChengjiuData [5] = HeroDataList.Count;
 	}
 	/// <summary>
 	/// 获取宝石宝箱戒指时间
@@ -498,9 +498,8 @@ public class GameData : Singleton<GameData>
 					HeroDataList.Add (d);
 			}
 
-			// This counts HeroIDList, not HeroDataList, so new heroes added here do not change the
-			// count.
-			ChengjiuData [5] = HeroIDList.Count;
+			// Achievement 5 counts the heroes owned, so a new hero raises it here.
+			ChengjiuData [5] = HeroDataList.Count;
 	}
 	/// <summary>
 	/// 判断是否拥有指定英雄
@@ -670,7 +669,7 @@ public class GameData : Singleton<GameData>
 	/// 通过卡片ID 移除物品
 	/// </summary>
 	/// <param name="id">Identifier.</param>
-	public void RemoveItemByID (int id, int num)
+	public void RemoveItemByID (int id, int num = 1)
 	{
 			for (int k = 0; k < CardList.Count; k++)
 			{

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Thrift.Protocol;
-using protocol.messages;
-using Packet;
 
 /// <summary>
 /// Keeps one logic scene per step and switches between them. m_CurStep stays Logic_Null until the

@@ -1,8 +1,5 @@
 using UnityEngine;
-using SDK;
-using Pathfinding.Serialization.JsonFx;
 using System;
-using UnityEngine.UI;
 
 
 public class GameStartLogic : MonoBehaviour {

@@ -1,4 +1,3 @@
-using Hotfix;
 using UnityEngine;
 
 public class GetAdBuffUI : UILogicBase
@@ -64,6 +63,7 @@ public class GetAdBuffUI : UILogicBase
 
     void MovieClick(GameObject go)
     {
+        AdManager.instance.ShowAd(ADRewardBack);
     }
 
     public void ADRewardBack()

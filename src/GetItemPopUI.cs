@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Hotfix;
 using UnityEngine;
 
 /// <summary>

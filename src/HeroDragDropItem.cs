@@ -1,8 +1,5 @@
 using UnityEngine;
-using Loon;
-using thrift;
 using System.Linq;
-using msg;
 
 
     /// <summary>

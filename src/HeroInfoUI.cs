@@ -1,6 +1,4 @@
 using System;
-using Data;
-using Highlighter;
 using UnityEngine;
 
 /// <summary>

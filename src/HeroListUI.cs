@@ -34,6 +34,18 @@ public class HeroListUI : UILogicBase
 
     void InitHeroList()
     {
+        // One entry per hero id, owned or locked. The template is active only while it is cloned.
+        GameObject item = transform.Find("info/ScrollView/item").gameObject;
+        item.SetActive(true);
+        Transform grid = transform.Find("info/ScrollView/Grid");
+        for (int i = 1; i <= GameData.AllHeroNum; i++)
+        {
+            GameObject go = GameObject.Instantiate(item) as GameObject;
+            go.transform.parent = grid;
+            initItem(go, Singleton<GameData>.Instance.BHaveHero(i), i);
+        }
+        item.SetActive(false);
+        grid.gameObject.GetComponent<UIGrid>().repositionNow = true;
     }
 
     void initItem(GameObject go, bool bhave, int heroid)

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using thrift;
 using UnityEngine;
-using DG.Tweening;
-using msg;
 
 /// <summary>
 /// Summoned soldier, treated as a Hero unit, with its stats fixed here rather than taken from

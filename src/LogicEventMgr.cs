@@ -1,6 +1,4 @@
-using Thrift.Protocol;
 using System.Collections.Generic;
-using NetFramework.Auto;
 using UnityEngine;
 //逻辑事件管理类
 public class LogicEventMgr : Singleton<LogicEventMgr>

@@ -78,6 +78,23 @@ public class MonsterTipUI : UILogicBase
 
     void initSkill(Transform parent, int skillid)
     {
+        // Shown as HeroCardInfoUI shows a skill: active ones green with their CD.
+        SkillConfig skill = Singleton<DataManager>.Instance.GetSkillConfig(skillid);
+        UILabel skillname = parent.Find("name").gameObject.GetComponent<UILabel>();
+        UILabel skilltype = parent.Find("type").gameObject.GetComponent<UILabel>();
+        skillname.text = skill.Name;
+        if (skill.Cast_type == 1)
+        {
+            skillname.color = Color.green;
+            skilltype.text = "[" + Language.GetLanguage(Language.zhudong) + "]  CD:" + skill.Cd;
+        }
+        else
+        {
+            skillname.color = Color.white;
+            skilltype.text = "[" + Language.GetLanguage(Language.beidong) + "]";
+        }
+        parent.Find("icon").gameObject.GetComponent<UISprite>().spriteName = skill.Icon;
+        parent.Find("desc").gameObject.GetComponent<UILabel>().text = skill.Describe;
     }
 
     public void Update()

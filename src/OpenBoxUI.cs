@@ -608,6 +608,7 @@ public class OpenBoxUI : UILogicBase
                 Singleton<GameData>.Instance.AddDiamond(rewardList[m].num);
             }
         }
+        Singleton<GameData>.Instance.AddOpenBox();
         Singleton<GameData>.Instance.Save();
     }
 

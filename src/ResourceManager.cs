@@ -39,7 +39,7 @@ public class ResourceManager : Singleton<ResourceManager>
 	/// <param name = "callBack">Call back.</param>
 	/// <param name = "callBackParam">Call back parameter.</param>
 	/// <param name = "progressCallBack">Progress call back.</param>
-	public int CreateResource(string szResourceName, AssetLoadFinish callBack, System.Object callBackParam, AssetLoadProgress progressCallBack)
+	public int CreateResource(string szResourceName, AssetLoadFinish callBack = null, System.Object callBackParam = null, AssetLoadProgress progressCallBack = null)
     {
 		// Returns -1 for an empty name or an unknown type. Returns 0 while an earlier load is
 		// pending or when AssetManager gives no result. Otherwise returns the loader's id.
@@ -85,15 +85,15 @@ public class ResourceManager : Singleton<ResourceManager>
 				tempData.m_ProgressCallBack = progressCallBack;
 			}
             //这个bundle正在加载呢 在加载玩后开始加载回调
-            if(tempData.m_AssetBundle == null)
+            if(tempData.m_AssetBundle == null && tempData.m_resObject == null)
             {
-                // No new load starts while the entry has no bundle; the callback queued above runs
-                // when a completion for this name drains the list.
+                // An entry with neither bundle nor object is still loading; the callback queued
+                // above runs when that load completes and drains the list.
                 return 0;
             }
 		}
 
-		// A request for an entry that already holds a bundle still calls the loader again, and
+		// A request for an entry that already holds a bundle or object calls the loader again, and
 		// that completion runs every queued callback.
 		AssetLoadRet ret = AssetManager.Instance.LoadLocalResource(type, szResourceName, LoadLocalResourceCallback, LoadLocalProgress, callBackParam);
 		if (ret != null) {

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Thrift;
-using Thrift.Protocol;
-using Thrift.Transport;
 
 /// <summary>
 /// Enemy hero for the trial mode; the model loads asynchronously, so everything that needs the

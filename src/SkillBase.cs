@@ -23,6 +23,10 @@ public class SkillBase
 
     private bool bPlay = false;
 
+    // The Skill_* classes create and remove their effects as a MonoBehaviour would.
+    protected static UnityEngine.Object Instantiate(UnityEngine.Object original) { return UnityEngine.Object.Instantiate(original); }
+    protected static void Destroy(UnityEngine.Object obj, float t = 0f) { UnityEngine.Object.Destroy(obj, t); }
+
     public SkillBase(int id, BUnitbase _player)
     {
         SkillID = id;
@@ -467,7 +471,7 @@ public class SkillBase
         }
         return tempList;
     }
-    public void SkillEffect(int index)
+    public void SkillEffect(int index = 0)
     {
         // Skill_type, Skill_target_list and the Skill_value lists are parallel and must have at
         // least as many entries as index.

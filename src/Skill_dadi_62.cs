@@ -36,7 +36,7 @@ public class Skill_dadi_62 : SkillBase
                 tmpGameObject.transform.localScale = new Vector3(350, 350, 300);
                 // The x offset is mirrored by side: heroes get +207 and everyone else gets -207.
                 // This places the effect on the opposing half of the battle root.
-                if (player.unitType == EUnitType.EUT_Hero)
+                if (player.unitType == EUnitType.Hero)
                     tmpGameObject.transform.localPosition = new Vector3(207, 197, 0);
                 else
                     tmpGameObject.transform.localPosition = new Vector3(-207, 197, 0);

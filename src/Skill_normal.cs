@@ -21,7 +21,7 @@ public class Skill_normal : SkillBase
         }
         tmp.from = player.startPosition;
         // The caster lunges 50 units toward the enemy side: +x for heroes and -x otherwise.
-        if(player.unitType == EUnitType.EUT_Hero)
+        if(player.unitType == EUnitType.Hero)
             tmp.to = player.startPosition + new Vector3(50,0,0);
         else
             tmp.to = player.startPosition + new Vector3(-50, 0, 0);
@@ -46,7 +46,7 @@ public class Skill_normal : SkillBase
             {
                 var damage = GetDamage(targets[i], 100);
                 targets[i].DecHp(damage, true, "");
-                if(player.unitType == EUnitType.EUT_Hero)
+                if(player.unitType == EUnitType.Hero)
                 {
                     var bootyItem = Singleton<BattleSkillManager>.Instance.GetBattleSkillItem(EBattleSkillType.EBST_normalskill_addgold);
                     // The gold chance is Att_type[0] percent, and the amount is Att_value[0] ×

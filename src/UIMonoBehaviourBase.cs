@@ -1,4 +1,3 @@
-using PELVATIA.Logic.Tools;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -207,7 +207,7 @@ public class Unit : Life
     /// </summary>
     public void SetLeft()
     {
-        if (UnitType == EUnitType.HERO)
+        if (UnitType == EUnitType.Hero)
         {
             this.rootTransform.localScale = new Vector3(-1, 1, 1);
         }
@@ -217,7 +217,7 @@ public class Unit : Life
 
     public void SetRight()
     {
-        if (UnitType == EUnitType.HERO)
+        if (UnitType == EUnitType.Hero)
         {
             this.rootTransform.localScale = Vector3.one;
         }

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Assets.Scripts.Core.Utils.Text;
 using System;
-using Assets.Scripts.Models;
-using Assets.Scripts.Core.Managers;
-using UnityEngine.UI;
 
 
 

@@ -1,0 +1,17 @@
+/// <summary>
+/// Called every time a timer's delay has passed, with the timer itself.
+/// </summary>
+public delegate void OnTimerTick(Timer timer);
+
+/// <summary>
+/// One scheduled callback of TimerManager. It fires every delay seconds until
+/// TimerManager.Dispose(onTimerTick) removes it.
+/// </summary>
+public class Timer
+{
+    public OnTimerTick onTimerTick;
+    internal float delay;
+    internal bool scaled;
+    internal float nextTime;
+    internal bool disposed;
+}

@@ -1,0 +1,83 @@
+// Stand-in for NGUI's UIGrid: lays its active children out in sibling order on a grid of cells.
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+    public enum Arrangement
+    {
+        Horizontal,
+        Vertical,
+    }
+
+    /// <summary>
+    /// Horizontal fills rows left to right, Vertical fills columns top to bottom.
+    /// </summary>
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    /// <summary>
+    /// Cells per row (per column when Vertical); 0 puts everything on one line.
+    /// </summary>
+    public int maxPerLine = 0;
+    public bool hideInactive = true;
+
+    private bool mReposition = false;
+
+    /// <summary>
+    /// Setting true lays the grid out again on its next Update.
+    /// </summary>
+    public bool repositionNow
+    {
+        get { return mReposition; }
+        set
+        {
+            if (value)
+            {
+                mReposition = true;
+            }
+        }
+    }
+
+    protected virtual void Start()
+    {
+        Reposition();
+    }
+
+    protected virtual void Update()
+    {
+        if (mReposition)
+        {
+            Reposition();
+        }
+    }
+
+    /// <summary>
+    /// Places child n at column n % maxPerLine, row n / maxPerLine: x grows right, y grows down
+    /// (negative), z is kept.
+    /// </summary>
+    public virtual void Reposition()
+    {
+        mReposition = false;
+        int index = 0;
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform t = transform.GetChild(i);
+            if (hideInactive && !t.gameObject.activeSelf)
+            {
+                continue;
+            }
+            int line = maxPerLine > 0 ? index / maxPerLine : 0;
+            int cell = maxPerLine > 0 ? index % maxPerLine : index;
+            float z = t.localPosition.z;
+            if (arrangement == Arrangement.Horizontal)
+            {
+                t.localPosition = new Vector3(cell * cellWidth, -line * cellHeight, z);
+            }
+            else
+            {
+                t.localPosition = new Vector3(line * cellWidth, -cell * cellHeight, z);
+            }
+            index++;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for NGUI's UISprite: a widget showing the atlas sprite named spriteName.
+using UnityEngine;
+
+public class UISprite : UIBasicSprite
+{
+    public string spriteName = "";
+}

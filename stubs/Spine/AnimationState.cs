@@ -1,0 +1,132 @@
+// Stand-in for the Spine runtime's AnimationState and TrackEntry: per track, the animation playing and those queued after it.
+using System.Collections.Generic;
+
+namespace Spine
+{
+    public class TrackEntry
+    {
+        public int TrackIndex;
+        public Animation Animation;
+        public bool Loop;
+        /// <summary>
+        /// Seconds after the previous entry's start at which this one starts; 0 or less: when the previous one ends.
+        /// </summary>
+        public float Delay;
+        /// <summary>
+        /// Seconds this entry has played.
+        /// </summary>
+        public float TrackTime;
+
+        /// <summary>
+        /// A non-looping entry is complete once it has played its whole animation.
+        /// </summary>
+        public bool IsComplete
+        {
+            get { return !Loop && TrackTime >= Animation.Duration; }
+        }
+    }
+
+    public class AnimationState
+    {
+        private SkeletonData mData;
+        private List<TrackEntry> mCurrent = new List<TrackEntry>();
+        private List<List<TrackEntry>> mQueues = new List<List<TrackEntry>>();
+
+        public AnimationState(SkeletonData data)
+        {
+            mData = data;
+        }
+
+        /// <summary>
+        /// Plays animationName on the track at once, dropping what was queued there.
+        /// </summary>
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            TrackEntry entry = NewEntry(trackIndex, animationName, loop, 0f);
+            EnsureTrack(trackIndex);
+            mQueues[trackIndex].Clear();
+            mCurrent[trackIndex] = entry;
+            return entry;
+        }
+
+        /// <summary>
+        /// Queues animationName on the track after what plays or is queued there (at once on an empty track).
+        /// </summary>
+        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
+        {
+            TrackEntry entry = NewEntry(trackIndex, animationName, loop, delay);
+            EnsureTrack(trackIndex);
+            if (mCurrent[trackIndex] == null)
+            {
+                mCurrent[trackIndex] = entry;
+            }
+            else
+            {
+                mQueues[trackIndex].Add(entry);
+            }
+            return entry;
+        }
+
+        /// <summary>
+        /// The entry playing on the track, null when none.
+        /// </summary>
+        public TrackEntry GetCurrent(int trackIndex)
+        {
+            return trackIndex < mCurrent.Count ? mCurrent[trackIndex] : null;
+        }
+
+        /// <summary>
+        /// Advances every track by delta seconds, moving on to queued entries as their start comes.
+        /// </summary>
+        public void Update(float delta)
+        {
+            for (int i = 0; i < mCurrent.Count; i++)
+            {
+                TrackEntry current = mCurrent[i];
+                if (current == null)
+                {
+                    continue;
+                }
+                current.TrackTime += delta;
+                List<TrackEntry> queue = mQueues[i];
+                while (queue.Count > 0)
+                {
+                    TrackEntry next = queue[0];
+                    float start = next.Delay > 0f ? next.Delay : current.Animation.Duration;
+                    if (current.TrackTime < start)
+                    {
+                        break;
+                    }
+                    queue.RemoveAt(0);
+                    next.TrackTime = current.TrackTime - start;
+                    mCurrent[i] = next;
+                    current = next;
+                }
+            }
+        }
+
+        private TrackEntry NewEntry(int trackIndex, string animationName, bool loop, float delay)
+        {
+            Animation animation = mData.FindAnimation(animationName);
+            if (animation == null)
+            {
+                throw new System.ArgumentException("Animation not found: " + animationName, "animationName");
+            }
+            TrackEntry entry = new TrackEntry();
+            entry.TrackIndex = trackIndex;
+            entry.Animation = animation;
+            entry.Loop = loop;
+            entry.Delay = delay;
+            return entry;
+        }
+
+        private void EnsureTrack(int trackIndex)
+        {
+            while (mCurrent.Count <= trackIndex)
+            {
+                mCurrent.Add(null);
+                mQueues.Add(new List<TrackEntry>());
+            }
+        }
+    }
+}

@@ -1,0 +1,81 @@
+// Stand-in for Unity's Android bridge (AndroidJavaObject, AndroidJavaClass): there is no Android runtime here, so every use throws.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaException : Exception
+    {
+        public AndroidJavaException(string message) : base(message)
+        {
+        }
+    }
+
+    public class AndroidJavaObject : IDisposable
+    {
+        internal static Exception NoRuntime(string what)
+        {
+            return new AndroidJavaException(what + ": there is no Android runtime here");
+        }
+
+        protected AndroidJavaObject()
+        {
+        }
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            throw NoRuntime("AndroidJavaObject " + className);
+        }
+
+        public void Call(string methodName, params object[] args)
+        {
+            throw NoRuntime("AndroidJavaObject.Call " + methodName);
+        }
+
+        public ReturnType Call<ReturnType>(string methodName, params object[] args)
+        {
+            throw NoRuntime("AndroidJavaObject.Call " + methodName);
+        }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+            throw NoRuntime("AndroidJavaObject.CallStatic " + methodName);
+        }
+
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
+        {
+            throw NoRuntime("AndroidJavaObject.CallStatic " + methodName);
+        }
+
+        public FieldType Get<FieldType>(string fieldName)
+        {
+            throw NoRuntime("AndroidJavaObject.Get " + fieldName);
+        }
+
+        public void Set<FieldType>(string fieldName, FieldType val)
+        {
+            throw NoRuntime("AndroidJavaObject.Set " + fieldName);
+        }
+
+        public FieldType GetStatic<FieldType>(string fieldName)
+        {
+            throw NoRuntime("AndroidJavaObject.GetStatic " + fieldName);
+        }
+
+        public void SetStatic<FieldType>(string fieldName, FieldType val)
+        {
+            throw NoRuntime("AndroidJavaObject.SetStatic " + fieldName);
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className)
+        {
+            throw NoRuntime("AndroidJavaClass " + className);
+        }
+    }
+}

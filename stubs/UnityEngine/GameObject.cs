@@ -1,0 +1,371 @@
+// Stand-in for Unity's GameObject: a named node of the scene tree holding its components.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+
+namespace UnityEngine
+{
+    public enum PrimitiveType
+    {
+        Sphere = 0,
+        Capsule = 1,
+        Cylinder = 2,
+        Cube = 3,
+        Plane = 4,
+        Quad = 5
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_Components = new List<Component>();
+        internal bool m_ActiveSelf = true;
+        // Part of a loaded asset (a view template): never in the scene, never runs.
+        internal bool m_IsAsset;
+        internal bool m_DontDestroyOnLoad;
+        Transform m_Transform;
+        int m_Layer;
+        string m_Tag = "Untagged";
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            m_IsAsset = Engine.s_BuildingAsset;
+            m_Transform = new Transform();
+            m_Transform.m_GameObject = this;
+            m_Components.Add(m_Transform);
+            Engine.AddRoot(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        public Transform transform
+        {
+            get { return m_Transform; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public int layer
+        {
+            get { return m_Layer; }
+            set { m_Layer = value; }
+        }
+
+        public string tag
+        {
+            get { return m_Tag; }
+            set { m_Tag = value ?? "Untagged"; }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return m_Tag == tag;
+        }
+
+        public bool activeSelf
+        {
+            get { return m_ActiveSelf; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_IsAsset) return false;
+                for (Transform t = m_Transform; t != null; t = t.m_Parent)
+                {
+                    if (!t.m_GameObject.m_ActiveSelf) return false;
+                }
+                return true;
+            }
+        }
+
+        // Active counting only the activeSelf flags up the tree (assets too).
+        internal bool activeInTree
+        {
+            get
+            {
+                for (Transform t = m_Transform; t != null; t = t.m_Parent)
+                {
+                    if (!t.m_GameObject.m_ActiveSelf) return false;
+                }
+                return true;
+            }
+        }
+
+        [Obsolete("Use activeSelf or activeInHierarchy")]
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (m_ActiveSelf == value || m_Destroyed) return;
+            bool was = activeInHierarchy;
+            m_ActiveSelf = value;
+            bool now = activeInHierarchy;
+            if (!was && now) Engine.Activate(this);
+            else if (was && !now) Engine.Deactivate(this);
+        }
+
+        internal void ReplaceTransform(Transform t)
+        {
+            m_Transform = t;
+            m_Components[0] = t;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            return AddComponentInternal(componentType, true, true);
+        }
+
+        internal Component AddComponentInternal(Type type, bool runMessages, bool addRequired)
+        {
+            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                Debug.LogError("AddComponent: '" + type + "' is not a component type that can be added (" + name + ")");
+                return null;
+            }
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type == typeof(RectTransform) && !(m_Transform is RectTransform)) m_Transform.ReplaceWith(new RectTransform());
+                return m_Transform;
+            }
+            if (addRequired)
+            {
+                foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                {
+                    foreach (Type r in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    {
+                        if (r != null && GetComponent(r) == null) AddComponentInternal(r, runMessages, true);
+                    }
+                }
+            }
+            Component c;
+            Engine.s_PendingGameObject = this;
+            try
+            {
+                c = (Component)Activator.CreateInstance(type, true);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException ?? e).Throw();
+                throw;
+            }
+            finally
+            {
+                Engine.s_PendingGameObject = null;
+            }
+            c.m_GameObject = this;
+            m_Components.Add(c);
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null && !m_IsAsset) Engine.Register(mb);
+            if (runMessages && mb != null && activeInHierarchy) Engine.AwakeAndEnable(mb);
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            return (T)(object)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (type.IsInstanceOfType(c)) return c;
+            }
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (c.GetType().Name == type) return c;
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in m_Components)
+            {
+                if (c is T) list.Add((T)(object)c);
+            }
+            return list.ToArray();
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> list = new List<Component>();
+            foreach (Component c in m_Components)
+            {
+                if (type.IsInstanceOfType(c)) list.Add(c);
+            }
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            Component[] all = GetComponentsInChildren(type, false);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        /// <summary>
+        /// Components of this object and its descendants, depth first; only active objects unless includeInactive.
+        /// </summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            if (includeInactive || activeInTree) CollectInChildren(this, includeInactive, list);
+            return list.ToArray();
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            List<Component> all = new List<Component>();
+            if (includeInactive || activeInTree) CollectInChildren(this, includeInactive, all);
+            return all.FindAll(c => type.IsInstanceOfType(c)).ToArray();
+        }
+
+        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list)
+        {
+            foreach (Component c in go.m_Components)
+            {
+                if (c is T) list.Add((T)(object)c);
+            }
+            foreach (Transform child in go.m_Transform.m_Children)
+            {
+                if (includeInactive || child.m_GameObject.m_ActiveSelf) CollectInChildren(child.m_GameObject, includeInactive, list);
+            }
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                if (!t.m_GameObject.activeInTree) continue;
+                T c = t.m_GameObject.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            List<T> list = new List<T>();
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                if (!includeInactive && !t.m_GameObject.activeInTree) continue;
+                list.AddRange(t.m_GameObject.GetComponents<T>());
+            }
+            return list.ToArray();
+        }
+
+        public void SendMessage(string methodName)
+        {
+            Engine.SendMessage(this, methodName, false, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            Engine.SendMessage(this, methodName, true, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            Engine.SendMessage(this, methodName, false, null, options);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            Engine.SendMessage(this, methodName, true, value, options);
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool found = false;
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                found |= Engine.SendMessage(t.m_GameObject, methodName, value != null, value, SendMessageOptions.DontRequireReceiver);
+            }
+            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool found = false;
+            foreach (Transform t in GetComponentsInChildren<Transform>())
+            {
+                found |= Engine.SendMessage(t.m_GameObject, methodName, value != null, value, SendMessageOptions.DontRequireReceiver);
+            }
+            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        /// <summary>
+        /// The first active object in the scene with this name, or at this path ("a/b"; "/a/b" from a root).
+        /// </summary>
+        public static GameObject Find(string name)
+        {
+            return Engine.FindActive(name);
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            foreach (Object o in Engine.FindObjects(typeof(GameObject)))
+            {
+                if (((GameObject)o).m_Tag == tag) return (GameObject)o;
+            }
+            return null;
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            GameObject go = new GameObject(type.ToString());
+            go.AddComponent<MeshRenderer>();
+            return go;
+        }
+    }
+}

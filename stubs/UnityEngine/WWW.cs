@@ -1,0 +1,272 @@
+// Stand-in for Unity's WWW and WWWForm: real HTTP (System.Net.Http) and file:// reads in the background; a coroutine can yield the WWW.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
+        readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
+
+        public WWWForm()
+        {
+            m_Headers["Content-Type"] = "application/x-www-form-urlencoded";
+        }
+
+        public void AddField(string fieldName, string value)
+        {
+            m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
+        }
+
+        public void AddField(string fieldName, int i)
+        {
+            AddField(fieldName, i.ToString());
+        }
+
+        public Dictionary<string, string> headers
+        {
+            get { return m_Headers; }
+        }
+
+        /// <summary>
+        /// The fields URL-encoded (name=value&amp;...).
+        /// </summary>
+        public byte[] data
+        {
+            get
+            {
+                StringBuilder sb = new StringBuilder();
+                foreach (KeyValuePair<string, string> f in m_Fields)
+                {
+                    if (sb.Length > 0) sb.Append('&');
+                    sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value));
+                }
+                return Encoding.UTF8.GetBytes(sb.ToString());
+            }
+        }
+    }
+
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
+
+        readonly string m_Url;
+        readonly Task m_Task;
+        volatile bool m_IsDone;
+        string m_Error;
+        byte[] m_Bytes = new byte[0];
+        Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
+
+        /// <summary>
+        /// GET (or a file:// read).
+        /// </summary>
+        public WWW(string url) : this(url, null, null)
+        {
+        }
+
+        /// <summary>
+        /// POST of the form's fields.
+        /// </summary>
+        public WWW(string url, WWWForm form) : this(url, form != null ? form.data : new byte[0], form != null ? form.headers : null)
+        {
+        }
+
+        public WWW(string url, byte[] postData) : this(url, postData, null)
+        {
+        }
+
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            m_Url = url;
+            m_Task = Task.Run(() => Fetch(url, postData, headers));
+        }
+
+        async Task Fetch(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            try
+            {
+                Uri uri;
+                if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
+                {
+                    m_Error = "Malformed URL: " + url;
+                }
+                else if (uri.IsFile)
+                {
+                    string path = uri.LocalPath;
+                    if (File.Exists(path)) m_Bytes = File.ReadAllBytes(path);
+                    else m_Error = "Couldn't open file " + path;
+                }
+                else if (uri.Scheme == "http" || uri.Scheme == "https")
+                {
+                    HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, uri);
+                    string contentType = "application/x-www-form-urlencoded";
+                    if (headers != null)
+                    {
+                        foreach (KeyValuePair<string, string> h in headers)
+                        {
+                            if (string.Equals(h.Key, "Content-Type", StringComparison.OrdinalIgnoreCase)) contentType = h.Value;
+                            else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                        }
+                    }
+                    if (postData != null)
+                    {
+                        request.Content = new ByteArrayContent(postData);
+                        request.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
+                    }
+                    using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
+                    {
+                        m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                        Dictionary<string, string> rh = new Dictionary<string, string>();
+                        rh["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                        foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                        foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                        m_ResponseHeaders = rh;
+                        if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
+                else
+                {
+                    m_Error = "Unsupported protocol: " + uri.Scheme;
+                }
+            }
+            catch (Exception e)
+            {
+                m_Error = e is TaskCanceledException ? "Request timeout" : e.Message;
+            }
+            finally
+            {
+                m_IsDone = true;
+            }
+        }
+
+        public string url
+        {
+            get { return m_Url; }
+        }
+
+        public bool isDone
+        {
+            get { return m_IsDone; }
+        }
+
+        public override bool keepWaiting
+        {
+            get { return !m_IsDone; }
+        }
+
+        public float progress
+        {
+            get { return m_IsDone ? 1f : 0f; }
+        }
+
+        public float uploadProgress
+        {
+            get { return m_IsDone ? 1f : 0f; }
+        }
+
+        // The results wait for the request if it is still running.
+        void Wait()
+        {
+            if (!m_IsDone) m_Task.Wait();
+        }
+
+        /// <summary>
+        /// Null on success; else the reason (e.g. "404 Not Found", a network error).
+        /// </summary>
+        public string error
+        {
+            get
+            {
+                Wait();
+                return m_Error;
+            }
+        }
+
+        public byte[] bytes
+        {
+            get
+            {
+                Wait();
+                return m_Bytes;
+            }
+        }
+
+        public int bytesDownloaded
+        {
+            get { return bytes.Length; }
+        }
+
+        public string text
+        {
+            get
+            {
+                byte[] b = bytes;
+                int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(b, skip, b.Length - skip);
+            }
+        }
+
+        public Dictionary<string, string> responseHeaders
+        {
+            get
+            {
+                Wait();
+                return m_ResponseHeaders;
+            }
+        }
+
+        /// <summary>
+        /// Always null: no asset bundles are made here.
+        /// </summary>
+        public AssetBundle assetBundle
+        {
+            get { return null; }
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                Texture2D t = new Texture2D(2, 2);
+                t.LoadImage(bytes);
+                return t;
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+
+        public static string EscapeURL(string s)
+        {
+            return EscapeURL(s, Encoding.UTF8);
+        }
+
+        /// <summary>
+        /// URL-encodes the text (spaces as +).
+        /// </summary>
+        public static string EscapeURL(string s, Encoding e)
+        {
+            if (s == null) return null;
+            StringBuilder sb = new StringBuilder();
+            foreach (byte b in e.GetBytes(s))
+            {
+                char c = (char)b;
+                if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '_' || c == '.' || c == '*') sb.Append(c);
+                else if (c == ' ') sb.Append('+');
+                else sb.Append('%').Append(((int)b).ToString("x2"));
+            }
+            return sb.ToString();
+        }
+
+        public static string UnEscapeURL(string s)
+        {
+            return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' '));
+        }
+    }
+}
