@@ -197,7 +197,8 @@ public abstract class UITweener : MonoBehaviour
     protected abstract void OnUpdate(float t);
 
     /// <summary>
-    /// The tween T of go (added if missing), set to play forward from the start over duration.
+    /// The tween T of go (added if missing), started afresh: playing once forward from the start over
+    /// duration, straight, with no delay and no finish callbacks until the caller sets them.
     /// </summary>
     protected static T Begin<T>(GameObject go, float duration) where T : UITweener
     {
@@ -208,6 +209,13 @@ public abstract class UITweener : MonoBehaviour
         }
         UITweener tween = comp;
         tween.duration = duration;
+        tween.delay = 0f;
+        tween.method = Method.Linear;
+        tween.style = Style.Once;
+        tween.animationCurve = null;
+        tween.onFinished.Clear();
+        tween.eventReceiver = null;
+        tween.callWhenFinished = null;
         tween.mFactor = 0f;
         tween.Play(true);
         return comp;

@@ -51,7 +51,7 @@ public static class Program
     /// game camera under its rig, which GameCamera keeps across level loads and GlobalScripts hands
     /// to the battle's head texts.
     /// </summary>
-    private static void LoadFirstScene()
+    public static void LoadFirstScene()
     {
         GameObject appMain = new GameObject("AppMain");
         appMain.AddComponent<AppMain>();
@@ -67,7 +67,7 @@ public static class Program
         camera.AddComponent<GameCamera>();
     }
 
-    private static void Execute(string line)
+    public static void Execute(string line)
     {
         string rest = line;
         string command = NextToken(ref rest);
@@ -268,7 +268,7 @@ public static class Program
     /// Runs frames for the given seconds of frame time (1/targetFrameRate each, whatever the time
     /// scale, so a paused game still gets its frames), or until the game has quit.
     /// </summary>
-    private static void RunFrames(float seconds)
+    public static void RunFrames(float seconds)
     {
         for (float run = 0f; run < seconds && !quit; run += FrameSeconds())
         {
