@@ -718,6 +718,7 @@ public class GameData : Singleton<GameData>
 		
 			// OpenOrCreate does not truncate, so a shorter save leaves old bytes at the end of the
 			// file.
+			FileUtils.ensureFolder (FilePath.GetDataFilePath (FileName, false));
 			FileStream fs = new FileStream (FilePath.GetDataFilePath (FileName, false), FileMode.OpenOrCreate);
 			BinaryWriter w = new BinaryWriter (fs);
 

@@ -98,6 +98,7 @@ public class TeamData : Singleton<TeamData> {
     {
         // OpenOrCreate does not truncate, so a shorter save leaves old bytes at the end of the
         // file, beyond what Load reads.
+        FileUtils.ensureFolder(FilePath.GetDataFilePath(FileName + TeamIndex.ToString()));
         FileStream fs = new FileStream(FilePath.GetDataFilePath(FileName + TeamIndex.ToString()), FileMode.OpenOrCreate);
         BinaryWriter w = new BinaryWriter(fs);
 

@@ -169,7 +169,7 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>
     /// Applies the value at progress factor, shaped by method and animationCurve.
     /// </summary>
-    public void Sample(float factor)
+    private void Sample(float factor)
     {
         float t = Mathf.Clamp01(factor);
         switch (method)

@@ -31,7 +31,7 @@ public class UIWidget : UIRect
     /// <summary>
     /// Where the pivot sits in the rectangle: x 0 left .. 1 right, y 0 bottom .. 1 top.
     /// </summary>
-    public Vector2 pivotOffset
+    private Vector2 pivotOffset
     {
         get
         {
@@ -43,7 +43,7 @@ public class UIWidget : UIRect
     /// <summary>
     /// The four corners in the widget's own space: bottom-left, top-left, top-right, bottom-right.
     /// </summary>
-    public Vector3[] localCorners
+    private Vector3[] localCorners
     {
         get
         {

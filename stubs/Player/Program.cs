@@ -53,6 +53,7 @@ public static class Program
     /// </summary>
     public static void LoadFirstScene()
     {
+        quit = false;
         GameObject appMain = new GameObject("AppMain");
         appMain.AddComponent<AppMain>();
         appMain.AddComponent<AdManager>();

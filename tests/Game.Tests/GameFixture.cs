@@ -14,8 +14,41 @@ public class GameFixture
     public GameFixture()
     {
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", SavePath);
-        Program.LoadFirstScene();
-        Program.RunFrames(2);
+        Start();
+    }
+
+    /// <summary>
+    /// Starts the game again, as the Player does, when a test left it quit (the stage map's check
+    /// quits it); the title screen is up afterwards.
+    /// </summary>
+    public static void Start()
+    {
+        if (GameObject.Find("AppMain") == null)
+        {
+            Program.LoadFirstScene();
+            Program.RunFrames(2);
+        }
+    }
+
+    /// <summary>
+    /// A new game's data, as a first start makes it.
+    /// </summary>
+    public static void NewGame()
+    {
+        Singleton<GameData>.Instance.CardList.Clear();
+        Singleton<GameData>.Instance.Init();
+    }
+
+    /// <summary>
+    /// The running game with only the title screen open, as GameSetUI's way back leaves it.
+    /// </summary>
+    public static void Title()
+    {
+        Start();
+        PanelManager.Instance.CloseAllPanel();
+        Program.RunFrames(0.1f);
+        LoginUI.Instance.Open();
+        Program.RunFrames(0.5f);
     }
 }
 
@@ -25,7 +58,7 @@ public class GameCollection : ICollectionFixture<GameFixture>
 }
 
 /// <summary>
-/// What the tests look at on the screen.
+/// What the tests look at on the screen, by path under the UI root as the Player's commands take it.
 /// </summary>
 public static class Screen
 {
