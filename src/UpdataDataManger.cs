@@ -201,6 +201,6 @@ public class UpdataDataManger : Singleton<UpdataDataManger>
 
     public string GetServerfile(string url)
     {
-        return "";
+        return GlobalFunction.httpRequest(url);
     }
 }

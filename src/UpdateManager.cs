@@ -62,8 +62,15 @@ public class UpdateManager : Singleton<UpdateManager>
     }
     public void NewCheckClientAndRes()
     {
-        Singleton<UpdataDataManger>.Instance.GetServerfile(UpdateResUrl + "/version.txt");
+        string backInfo = Singleton<UpdataDataManger>.Instance.GetServerfile(UpdateResUrl + "/version.txt");
         Debug.LogError("backInfo");
+        // The fetch answers "" when the server can't be reached.
+        if (string.IsNullOrEmpty(backInfo))
+        {
+            checkErrorBack(UpdateResUrl + "/version.txt");
+            return;
+        }
+        CheckBack(backInfo);
     }
 
     //进阶检查更新
