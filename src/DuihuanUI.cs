@@ -51,9 +51,9 @@ public class DuihuanUI : UILogicBase
             Singleton<GameData>.Instance.bduihuan1 = true;
             Singleton<GameData>.Instance.Save();
             // The collect animation is pointed at the diamond prefab before it is launched. The
-            // target is MainUI's button, so MainUI must be open.
+            // target is the diamond counter of MainUI, or of the title screen when MainUI is closed.
             UICurrencyCollect.Instance.prefab = UICurrencyCollect.Instance.transform.Find("diamond").gameObject;
-            UICurrencyCollect.Instance.BoombToCollectCurrency(30, transform.Find("info").position, MainUI.Instance.transform.Find("TR/Panel/Button").position);
+            UICurrencyCollect.Instance.BoombToCollectCurrency(30, transform.Find("info").position, (MainUI.Instance.transform ?? LoginUI.Instance.transform).Find("TR/Panel/Button").position);
             PopWordUI.Instance.Pop("兑换成功宝石+300", Color.green);
             close();
         }
@@ -68,7 +68,7 @@ public class DuihuanUI : UILogicBase
             Singleton<GameData>.Instance.bduihuan2 = true;
             Singleton<GameData>.Instance.Save();
             UICurrencyCollect.Instance.prefab = UICurrencyCollect.Instance.transform.Find("diamond").gameObject;
-            UICurrencyCollect.Instance.BoombToCollectCurrency(30, transform.Find("info").position, MainUI.Instance.transform.Find("TR/Panel/Button").position);
+            UICurrencyCollect.Instance.BoombToCollectCurrency(30, transform.Find("info").position, (MainUI.Instance.transform ?? LoginUI.Instance.transform).Find("TR/Panel/Button").position);
             PopWordUI.Instance.Pop("兑换成功宝石+600", Color.green);
             close();
         }
@@ -83,7 +83,7 @@ public class DuihuanUI : UILogicBase
             Singleton<GameData>.Instance.bduihuan3 = true;
             Singleton<GameData>.Instance.Save();
             UICurrencyCollect.Instance.prefab = UICurrencyCollect.Instance.transform.Find("diamond").gameObject;
-            UICurrencyCollect.Instance.BoombToCollectCurrency(30, transform.Find("info").position, MainUI.Instance.transform.Find("TR/Panel/Button").position);
+            UICurrencyCollect.Instance.BoombToCollectCurrency(30, transform.Find("info").position, (MainUI.Instance.transform ?? LoginUI.Instance.transform).Find("TR/Panel/Button").position);
             PopWordUI.Instance.Pop("兑换成功宝石+600", Color.green);
             close();
         }

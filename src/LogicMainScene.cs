@@ -11,6 +11,8 @@ public class LogicMainScene : LogicSceneBase
     public override void OnInit()
     {
         base.OnInit();
+        // GameStartLogic has chosen Language.Type by now; the tables take that language's names.
+        Language.ChangeTableLanguage();
         count = 0;
         isLoading = true;
     }

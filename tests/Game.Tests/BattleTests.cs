@@ -42,7 +42,10 @@ public class BattleTests
         typeof(PlayUI).GetField("currentStage", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(PlayUI.Instance, 1);
         typeof(PlayUI).GetMethod("GotoBattle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayUI.Instance, new object[] { null });
         var sw = System.Diagnostics.Stopwatch.StartNew();
-        for (int i = 0; i < 1200; i++)
+        Program.RunFrames(1.5f);
+        foreach (var h in Singleton<Battlelogic>.Instance.HeroList) { output.WriteLine(h.ID + " buffs " + h.buffManager.BHaveBuffType(EBuffType.BuffType_jiubing) + " eq " + string.Join(",", (h as BHero).heroData.EquipCardUID)); }
+        output.WriteLine("card " + card.ID + " uid " + card.UID + " cfg " + card.Config.Buffid + " " + Singleton<DataManager>.Instance.GetBuffData(108)?.Buff_type);
+        for (int i = 0; i < 400; i++)
         {
             Program.RunFrames(1f);
             var b = Singleton<Battlelogic>.Instance;
@@ -51,7 +54,7 @@ public class BattleTests
             s += " enemies ";
             foreach (var h in b.EnemyList) s += h.HP + " ";
             s += " panels:" + Panels();
-            output.WriteLine(s);
+            if (i % 20 == 0) output.WriteLine(s + " objs " + UnityEngine.Object.FindObjectsOfType<Transform>().Length + " ms " + sw.ElapsedMilliseconds);
             if (Screen.Shown("SelectSkillUI/info/Grid/0/Button")) Program.Execute("tap SelectSkillUI/info/Grid/0/Button");
             if (Screen.Shown("ShopUI/B/info/Sprite2/Button")) Program.Execute("tap ShopUI/B/info/Sprite2/Button");
             if (Screen.Shown("BattleResultUI")) break;

@@ -15,6 +15,14 @@ public class ShopTests
     }
 
     [Fact]
+    public void Dbg()
+    {
+        GameFixture.Start();
+        var l = Singleton<DataManager>.Instance.GetHeroList();
+        Assert.Equal("", Application.dataPath + "|" + Application.persistentDataPath + "|" + l.Count + System.IO.Directory.GetCurrentDirectory());
+    }
+
+    [Fact]
     public void PackageCountsBoxesAndKeysAndSalvagesLowCardsAfterTheConfirm()
     {
         Economy.NewGame();
