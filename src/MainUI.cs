@@ -217,6 +217,7 @@ public class MainUI : UILogicBase
     }
     override public void Destroy()
     {
+        base.Destroy();
         Singleton<GameEventMgr>.Instance.UnRegisterEvent(BattleConfig.GoldChange_event, UpdateMoney);
     }
 

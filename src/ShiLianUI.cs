@@ -125,6 +125,9 @@ public class ShiLianUI : UILogicBase {
 
         mono.AddClick(transform.Find("info/changeButton").gameObject, delegate (GameObject o) {
             Singleton<ShiLianData>.Instance.Init();
+            // The screen is built again to show the new team.
+            CloseUI();
+            Open();
         });
     }
 
