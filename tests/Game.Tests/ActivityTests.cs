@@ -76,10 +76,10 @@ public class ActivityTests
     {
         Economy.NewGame();
         Play(1);
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.tongguanfuben1kaiqi)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.tongguanfuben1kaiqi)));
         Data.StageID = 2;
         Play(1);
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.duiwurenshubuzu6ren)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.duiwurenshubuzu6ren)));
         Assert.Null(Screen.Find("BattleUI"));
 
         Program.Execute("tap ActivityUI/info/item1/tip");
@@ -103,7 +103,7 @@ public class ActivityTests
         Economy.NewGame();
         Data.StageID = 2;
         Play(2);
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.tongguanfuben2kaiqi)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.tongguanfuben2kaiqi)));
         Data.StageID = 3;
         Play(2);
         Assert.Equal(6, Screen.Find("BossListUI/info/ScrollView/Grid").transform.childCount);
@@ -144,7 +144,7 @@ public class ActivityTests
 
         Data.BossTimes = 0;
         Program.Execute("tap BossListUI/info/ScrollView/Grid/1101/Sprite1/Button");
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.cishubuzu)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.cishubuzu)));
         Assert.Null(Screen.Find("BattleUI"));
         Assert.NotNull(Screen.Find("BossListUI"));
     }
@@ -200,7 +200,7 @@ public class ActivityTests
         Data.ShilaimuTimes = 6;
         Data.StageID = 3;
         Play(3);
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.tongguanfuben3kaiqi)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.tongguanfuben3kaiqi)));
         Data.StageID = 4;
         Play(3);
         Assert.Equal(5, Screen.Find("ShilaimuListUI/info/ScrollView/Grid").transform.childCount);
@@ -210,7 +210,7 @@ public class ActivityTests
 
         Data.ShilaimuTimes = 0;
         Program.Execute("tap ShilaimuListUI/info/ScrollView/Grid/0/Sprite1/Button");
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.cishubuzu)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.cishubuzu)));
         Assert.Null(Screen.Find("BattleUI"));
 
         Data.ShilaimuTimes = 1;

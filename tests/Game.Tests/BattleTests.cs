@@ -23,7 +23,7 @@ public class BattleTests : IDisposable
     /// </summary>
     private static GameData Team(bool strong)
     {
-        Taps.Start();
+        GameFixture.Start();
         PanelManager.Instance.CloseAllPanel();
         GameFixture.NewGame();
         GameData data = Singleton<GameData>.Instance;
@@ -132,7 +132,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void StageMapRefusesABattleWithOneHeroInTheTeam()
     {
-        Taps.Start();
+        GameFixture.Start();
         PanelManager.Instance.CloseAllPanel();
         GameFixture.NewGame();
         Program.RunFrames(0.1f);
@@ -140,7 +140,7 @@ public class BattleTests : IDisposable
         GotoBattle();
         Program.RunFrames(1f);
         Assert.Null(Screen.Find("BattleUI"));
-        Assert.True(Taps.Popped(Language.GetLanguage(Language.duiwurenshubuzu2ren)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.duiwurenshubuzu2ren)));
     }
 
     [Fact]
@@ -368,7 +368,7 @@ public class BattleTests : IDisposable
         Assert.True(Screen.Shown("ShopUI/info/Grid/0/haveLabel"));
         Taps.QuickTaps("ShopUI/info/Grid/1/Sprite2/Button", 1);
         Assert.Equal(cards + 1, data.CardList.Count);
-        Assert.True(Taps.Popped(Language.GetLanguage(Language.zhanshibuzu)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.zhanshibuzu)));
         data.AddDiamond(40);
         Program.Execute("tap ShopUI/info/Grid/1/Sprite2/Button");
         Assert.Equal(cards + 2, data.CardList.Count);
@@ -394,7 +394,7 @@ public class BattleTests : IDisposable
         Assert.True(battle.HeroList.TrueForAll(h => h.BDie()));
 
         Program.Execute("tap FuhuoUI/info/Button1");
-        Assert.True(Taps.Popped(Language.GetLanguage(Language.zhanshibuzu)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.zhanshibuzu)));
         Assert.True(battle.HeroList.TrueForAll(h => h.BDie()));
         data.AddDiamond(30);
         Program.Execute("tap FuhuoUI/info/Button1");

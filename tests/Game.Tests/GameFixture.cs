@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,11 +20,13 @@ public class GameFixture
 
     /// <summary>
     /// Starts the game again, as the Player does, when a test left it quit (the stage map's check
-    /// quits it); the title screen is up afterwards.
+    /// quits it); the title screen is up afterwards. A panel asked for in the frame the game quit
+    /// stays in the loader's queue (a new process would have none) and opens in the new start;
+    /// when that is the stage map, its check ends the new start too, so the game is started again.
     /// </summary>
     public static void Start()
     {
-        if (GameObject.Find("AppMain") == null)
+        for (int i = 0; i < 3 && GameObject.Find("AppMain") == null; i++)
         {
             Program.LoadFirstScene();
             Program.RunFrames(2);
@@ -85,5 +88,14 @@ public static class Screen
     public static string Text(string path)
     {
         return Find(path).GetComponent<UILabel>().text;
+    }
+
+    /// <summary>
+    /// Whether a message popped with the given text is on the screen.
+    /// </summary>
+    public static bool Popped(string text)
+    {
+        GameObject layer = Find("Tip/PopWordUI");
+        return layer != null && layer.GetComponentsInChildren<UILabel>().Any(l => l.gameObject.activeSelf && l.text == text);
     }
 }

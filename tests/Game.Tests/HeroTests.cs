@@ -128,12 +128,12 @@ public class HeroTests
         OpenHeroInfo(1);
         Taps.Tap("HeroInfoUI/B/info/Sprite6/Button");
         Taps.Tap("HeroUpUI/B/info/Sprite4/Button");
-        Assert.True(Taps.Popped("精炼石不足"));
+        Assert.True(Screen.Popped("精炼石不足"));
 
         Data.AddItem(2000, 1);
         Data.UseGold(1);
         Taps.Tap("HeroUpUI/B/info/Sprite4/Button");
-        Assert.True(Taps.Popped("金币不足"));
+        Assert.True(Screen.Popped("金币不足"));
         Assert.Equal(1, Data.GetHeroData(1).Level);
         Assert.Equal(999, Data.GetGold());
         Assert.Equal(50, Data.GetItemNum(2000));
@@ -156,7 +156,7 @@ public class HeroTests
         Assert.Equal(0, Data.GetGold());
 
         Taps.Tap("HeroTrainUI/info/Grid/1/Button");
-        Assert.True(Taps.Popped("金币不足"));
+        Assert.True(Screen.Popped("金币不足"));
         Assert.Equal(2, Data.GetHeroData(1).TrainData[0]);
     }
 
@@ -284,17 +284,17 @@ public class HeroTests
         CardInfoUI.Instance.Open(uid);
         Program.RunFrames(0.5f);
         Taps.Tap("CardInfoUI/info/btnGrid/up");
-        Assert.True(Taps.Popped("精炼石不足"));
+        Assert.True(Screen.Popped("精炼石不足"));
 
         Data.AddItem(2000, 1);
         Data.UseGold(1);
         Taps.Tap("CardInfoUI/info/btnGrid/up");
-        Assert.True(Taps.Popped("金币不足"));
+        Assert.True(Screen.Popped("金币不足"));
 
         Data.GetItemData(uid).Level = 5;
         Data.AddGold(100000);
         Taps.Tap("CardInfoUI/info/btnGrid/up");
-        Assert.True(Taps.Popped(Language.GetLanguage(Language.yidazuigaodengji)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.yidazuigaodengji)));
         Assert.Equal(5, Data.GetItemData(uid).Level);
         Assert.Equal(10, Data.GetItemNum(2000));
         Assert.Equal(100799, Data.GetGold());

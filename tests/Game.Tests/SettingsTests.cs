@@ -72,10 +72,10 @@ public class SettingsTests
         OpenSettings();
         Taps.Tap("GameSetUI/setting/5");
         Taps.Tap("EmailUI/info/Sprite1/Button");
-        Assert.True(Taps.Popped("请填写主题"));
+        Assert.True(Screen.Popped("请填写主题"));
         Program.Execute("type EmailUI/info/zhuti/Input hello world");
         Taps.Tap("EmailUI/info/Sprite1/Button");
-        Assert.True(Taps.Popped("请填写内容"));
+        Assert.True(Screen.Popped("请填写内容"));
 
         Program.Execute("type EmailUI/info/neirong/Input body text");
         List<string> logs = new List<string>();
@@ -92,7 +92,7 @@ public class SettingsTests
         }
         Assert.Contains(logs, l => l.StartsWith("OpenURL: mailto:feedback@studio.example?subject=hello%20world%20") && l.EndsWith("&body=body%20text"));
         Assert.True(Screen.Shown("EmailUI"));
-        Assert.False(Taps.Popped("发送成功"));
+        Assert.False(Screen.Popped("发送成功"));
     }
 
     [Fact]
@@ -104,12 +104,12 @@ public class SettingsTests
         Taps.Tap("GameSetUI/setting/6");
         Program.Execute("type DuihuanUI/info/Input azyugks");
         Taps.Tap("DuihuanUI/info/ButtonOK/Button");
-        Assert.True(Taps.Popped("兑换码错误"));
+        Assert.True(Screen.Popped("兑换码错误"));
         Assert.Equal(0, Data.GetDiamond());
 
         Program.Execute("type DuihuanUI/info/Input AZYUGKS");
         Taps.Tap("DuihuanUI/info/ButtonOK/Button");
-        Assert.True(Taps.Popped("兑换成功宝石+300"));
+        Assert.True(Screen.Popped("兑换成功宝石+300"));
         Assert.Equal(300, Data.GetDiamond());
         Assert.True(Data.bduihuan1);
         Assert.True(File.Exists(Taps.SaveFile));
@@ -119,7 +119,7 @@ public class SettingsTests
         Taps.Tap("GameSetUI/setting/6");
         Program.Execute("type DuihuanUI/info/Input AZYUGKS");
         Taps.Tap("DuihuanUI/info/ButtonOK/Button");
-        Assert.True(Taps.Popped("已兑换"));
+        Assert.True(Screen.Popped("已兑换"));
         Program.Execute("type DuihuanUI/info/Input UKLKTRS");
         Taps.Tap("DuihuanUI/info/ButtonOK/Button");
         Assert.Equal(900, Data.GetDiamond());

@@ -64,7 +64,7 @@ public class ShopTests
 
         Program.Execute("tap PackageUI/info/box/2/Button");
         Program.Execute("tap BuyKeyUI/info/b1");
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.gutoubuzu)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.gutoubuzu)));
         Assert.Equal(0, Data.GetItemNum(1004));
         Assert.NotNull(Screen.Find("BuyKeyUI"));
     }
@@ -123,7 +123,7 @@ public class ShopTests
 
         Economy.TapThroughBox();
         Program.Execute("tap BuyUI/info/item2/1/Button");
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.lengquezhong)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.lengquezhong)));
         Assert.Null(Screen.Find("OpenBoxUI"));
         Assert.Equal(5, Economy.Cards().Count);
     }
@@ -136,7 +136,7 @@ public class ShopTests
         BuyUI.Instance.Open();
         Program.RunFrames(0.5f);
         Program.Execute("tap BuyUI/info/item3/1/Button");
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.zhanshibuzu)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.zhanshibuzu)));
         Assert.Null(Screen.Find("OpenBoxUI"));
 
         Data.AddDiamond(1);
@@ -163,7 +163,7 @@ public class ShopTests
         Assert.Equal("2,700", Screen.Text("MainUI/TR/Panel/Button1/Label"));
 
         Program.Execute("tap BuyUI/info/item6/Grid/1");
-        Assert.True(Economy.Popped(Language.GetLanguage(Language.zhanshibuzu)));
+        Assert.True(Screen.Popped(Language.GetLanguage(Language.zhanshibuzu)));
         Assert.Equal(2700, Data.GetGold());
     }
 
@@ -297,15 +297,6 @@ internal static class Economy
     public static List<int> Cards()
     {
         return Singleton<GameData>.Instance.CardList.Where(c => c.ID < 1000).Select(c => c.ID).OrderBy(i => i).ToList();
-    }
-
-    /// <summary>
-    /// Whether a message popped with the given text is on the screen.
-    /// </summary>
-    public static bool Popped(string text)
-    {
-        GameObject layer = Screen.Find("Tip/PopWordUI");
-        return layer != null && layer.GetComponentsInChildren<UILabel>().Any(l => l.gameObject.activeSelf && l.text == text);
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ public class TitleTests
     [Fact]
     public void StartShowsTheLoadingScreenThenTheTitle()
     {
-        Taps.Start();
+        GameFixture.Start();
         Program.Execute("quit");
         Program.LoadFirstScene();
         Program.RunFrames(0.2f);
@@ -71,7 +71,7 @@ public class TitleTests
             // It goes on to MainUI, whose stage map's check ends the game.
             Assert.True(Taps.Quit);
 
-            Taps.Start();
+            GameFixture.Start();
             Assert.Equal(3, Language.Type);
             Taps.Tap("LoginUI/TR/btn/Button");
             Assert.Equal("Settings", Screen.Text("GameSetUI/setting/titleLabel"));
@@ -129,13 +129,13 @@ public class TitleTests
         Assert.True(File.Exists(Taps.SlotFile(2)));
         Assert.True(Taps.Quit);
 
-        Taps.Start();
+        GameFixture.Start();
         Taps.Tap("LoginUI/Grid/new");
         Assert.Equal("存档2:地牢1", Screen.Text("LoadGameUI/info/Grid/2/Label"));
         // A saved slot goes straight into the game, where the stage map's check ends it.
         Taps.Tap("LoadGameUI/info/Grid/2/Sprite1/Button");
         Assert.True(Taps.Quit);
-        Taps.Start();
+        GameFixture.Start();
     }
 
     [Fact]
@@ -261,35 +261,13 @@ internal static class Taps
     }
 
     /// <summary>
-    /// Starts the game again when it has quit. A panel asked for in the frame the game quit stays
-    /// in the loader's queue (a new process would have none) and opens in the new start; when that
-    /// is the stage map, its check ends the new start too, so the game is started once more.
-    /// </summary>
-    public static void Start()
-    {
-        for (int i = 0; i < 3 && Quit; i++)
-        {
-            GameFixture.Start();
-        }
-    }
-
-    /// <summary>
     /// Quits the game and starts it again, as a player does.
     /// </summary>
     public static void Restart()
     {
-        Start();
+        GameFixture.Start();
         Program.Execute("quit");
-        Start();
-    }
-
-    /// <summary>
-    /// Whether a message popped with the given text is on the screen.
-    /// </summary>
-    public static bool Popped(string text)
-    {
-        GameObject layer = Screen.Find("Tip/PopWordUI");
-        return layer != null && layer.GetComponentsInChildren<UILabel>().Any(l => l.gameObject.activeSelf && l.text == text);
+        GameFixture.Start();
     }
 
     public static void Delete(string file)
