@@ -8,7 +8,7 @@ public static class Program
     /// <summary>
     /// Frames run after a command that acts on the game, in seconds of frame time.
     /// </summary>
-    private const float CommandSeconds = 1f;
+    private const float CommandSeconds = 0.25f;
 
     private static bool quit;
 

@@ -29,8 +29,8 @@ public class ActivityTests
             ActivityUI.Instance.Open();
             Program.RunFrames(0.5f);
         }
-        Program.Execute("tap ActivityUI/info/item" + item);
-        Program.Execute("tap ActivityUI/info/play/Button");
+        Taps.Tap("ActivityUI/info/item" + item);
+        Taps.Tap("ActivityUI/info/play/Button");
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public class ActivityTests
     /// </summary>
     private static void Continue()
     {
-        Program.Execute("tap BattleResultUI/info/jixu");
+        Taps.Tap("BattleResultUI/info/jixu");
         Assert.NotNull(Screen.Find("MainUI"));
         Assert.Null(Screen.Find("BattleResultUI"));
     }
@@ -82,9 +82,9 @@ public class ActivityTests
         Assert.True(Screen.Popped(Language.GetLanguage(Language.duiwurenshubuzu6ren)));
         Assert.Null(Screen.Find("BattleUI"));
 
-        Program.Execute("tap ActivityUI/info/item1/tip");
+        Taps.Tap("ActivityUI/info/item1/tip");
         Assert.True(Screen.Shown("InfoTipUI/info/des1"));
-        Program.Execute("tap InfoTipUI/bg");
+        Taps.Tap("InfoTipUI/bg");
         Assert.Null(Screen.Find("InfoTipUI"));
 
         for (int id = 2; id <= 4; id++)
@@ -112,7 +112,7 @@ public class ActivityTests
         Assert.True(Screen.Shown("BossListUI/info/ScrollView/Grid/1102/lock"));
         Assert.False(Screen.Shown("BossListUI/info/ScrollView/Grid/1102/Sprite1"));
 
-        Program.Execute("tap BossListUI/info/ScrollView/Grid/1101/Sprite1/Button");
+        Taps.Tap("BossListUI/info/ScrollView/Grid/1101/Sprite1/Button");
         Assert.Same(Data.GetBossData(1101), Battle.KongjianBossData);
         Assert.Null(Screen.Find("BossListUI"));
         AssertBattleOn(200);
@@ -143,7 +143,7 @@ public class ActivityTests
         Assert.False(Screen.Shown("BossListUI/info/time/times"));
 
         Data.BossTimes = 0;
-        Program.Execute("tap BossListUI/info/ScrollView/Grid/1101/Sprite1/Button");
+        Taps.Tap("BossListUI/info/ScrollView/Grid/1101/Sprite1/Button");
         Assert.True(Screen.Popped(Language.GetLanguage(Language.cishubuzu)));
         Assert.Null(Screen.Find("BattleUI"));
         Assert.NotNull(Screen.Find("BossListUI"));
@@ -209,12 +209,12 @@ public class ActivityTests
         Assert.True(Screen.Shown("ShilaimuListUI/info/ScrollView/Grid/1/lock"));
 
         Data.ShilaimuTimes = 0;
-        Program.Execute("tap ShilaimuListUI/info/ScrollView/Grid/0/Sprite1/Button");
+        Taps.Tap("ShilaimuListUI/info/ScrollView/Grid/0/Sprite1/Button");
         Assert.True(Screen.Popped(Language.GetLanguage(Language.cishubuzu)));
         Assert.Null(Screen.Find("BattleUI"));
 
         Data.ShilaimuTimes = 1;
-        Program.Execute("tap ShilaimuListUI/info/ScrollView/Grid/0/Sprite1/Button");
+        Taps.Tap("ShilaimuListUI/info/ScrollView/Grid/0/Sprite1/Button");
         Assert.Same(Data.GetShilaimuData(0), Battle.ShilaimuData);
         AssertBattleOn(300);
     }
@@ -258,7 +258,7 @@ public class ActivityTests
         Results(300, false);
         Battle.AddGoldNum(100);
         Battle.AddGutouNum(40);
-        Program.Execute("tap BattleResultUI/info/movie");
+        Taps.Tap("BattleResultUI/info/movie");
         Assert.Equal(100, Data.GetGold());
         Assert.Equal(40, Data.GetBone());
         Assert.False(Screen.Shown("BattleResultUI/info/movie"));
@@ -279,17 +279,17 @@ public class ActivityTests
             Assert.True(Screen.Shown("ShiLianUI/info/teamGrid/" + i + "/hero"));
         }
         HeroData first = Singleton<ShiLianData>.Instance.Herodatas[0];
-        Program.Execute("tap ShiLianUI/info/teamGrid/0/hero");
+        Taps.Tap("ShiLianUI/info/teamGrid/0/hero");
         Assert.Equal(first.heroConfig.Name, Screen.Text("ShiLianHeroInfoUI/info/title"));
         int slot = System.Array.FindIndex(first.EquipCardUID, uid => uid > 0);
-        Program.Execute("tap ShiLianHeroInfoUI/info/hero/card/" + slot);
+        Taps.Tap("ShiLianHeroInfoUI/info/hero/card/" + slot);
         Assert.Equal(Singleton<ShiLianData>.Instance.GetCardData(first.EquipCardUID[slot]).Config.Name, Screen.Text("CardInfoUI/info/card/name"));
         Assert.False(Screen.Shown("CardInfoUI/info/btnGrid"));
-        Program.Execute("tap CardInfoUI/bg");
-        Program.Execute("tap ShiLianHeroInfoUI/B/info/Sprite2/Button");
+        Taps.Tap("CardInfoUI/bg");
+        Taps.Tap("ShiLianHeroInfoUI/B/info/Sprite2/Button");
         Assert.Null(Screen.Find("ShiLianHeroInfoUI"));
 
-        Program.Execute("tap ShiLianUI/info/changeButton");
+        Taps.Tap("ShiLianUI/info/changeButton");
         Assert.NotSame(first, Singleton<ShiLianData>.Instance.Herodatas[0]);
         Assert.Equal(11, Singleton<ShiLianData>.Instance.Layer);
         for (int i = 0; i < 6; i++)
@@ -299,7 +299,7 @@ public class ActivityTests
             Assert.Equal(name, Screen.Text("ShiLianUI/info/teamGrid/" + i + "/hero/name"));
         }
 
-        Program.Execute("tap ShiLianUI/info/Button");
+        Taps.Tap("ShiLianUI/info/Button");
         Assert.Null(Screen.Find("ShiLianUI"));
         AssertBattleOn(400);
     }
@@ -334,24 +334,24 @@ public class ActivityTests
         TujianUI.Instance.Open();
         Program.RunFrames(0.5f);
         Assert.Equal(21, Screen.Find("TujianUI/info/1/ScrollView/Grid").transform.childCount);
-        Program.Execute("tap TujianUI/info/1/ScrollView/Grid/3");
+        Taps.Tap("TujianUI/info/1/ScrollView/Grid/3");
         Assert.Equal(Singleton<DataManager>.Instance.GetHeroData(3).Name, Screen.Text("HeroCardInfoUI/info/title"));
-        Program.Execute("tap HeroCardInfoUI/B/info/Sprite2/Button");
+        Taps.Tap("HeroCardInfoUI/B/info/Sprite2/Button");
         Assert.Null(Screen.Find("HeroCardInfoUI"));
-        Program.Execute("tap TujianUI/info/1/ScrollView/Grid/3/tip");
+        Taps.Tap("TujianUI/info/1/ScrollView/Grid/3/tip");
         Assert.Equal(Singleton<DataManager>.Instance.GetHeroData(3).Name, Screen.Text("HeroTipUI/title"));
-        Program.Execute("tap HeroTipUI/bg");
+        Taps.Tap("HeroTipUI/bg");
 
-        Program.Execute("tap TujianUI/tab/2");
+        Taps.Tap("TujianUI/tab/2");
         Assert.False(Screen.Shown("TujianUI/info/1"));
         int boss = Singleton<DataManager>.Instance.GetSceneConfig(1).Bossid;
         Assert.Equal(Color.red, Screen.Find("TujianUI/info/2/ScrollView/Grid/" + boss).GetComponentInChildren<UILabel>().color);
 
-        Program.Execute("tap TujianUI/tab/3");
+        Taps.Tap("TujianUI/tab/3");
         Assert.Equal(36, Screen.Find("TujianUI/info/3/ScrollView/Grid").transform.childCount);
-        Program.Execute("tap TujianUI/info/3/ScrollView/Grid/13");
+        Taps.Tap("TujianUI/info/3/ScrollView/Grid/13");
         Assert.Equal("屠龙剑:", Screen.Text("ShowCardUI/info/card/name"));
-        Program.Execute("tap ShowCardUI/info/shouji/Button");
+        Taps.Tap("ShowCardUI/info/shouji/Button");
         Assert.Null(Screen.Find("ShowCardUI"));
     }
 }

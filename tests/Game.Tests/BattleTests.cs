@@ -111,7 +111,7 @@ public class BattleTests : IDisposable
         Program.RunFrames(1f);
         Assert.Single(battle.jiubingList);
         // A tap on a back-row enemy makes it the heroes' target.
-        Program.Execute("tap BattleUI/c/enemypos/enemy_5");
+        Taps.Tap("BattleUI/c/enemypos/enemy_5");
         Assert.True(Screen.Shown("BattleUI/c/enemypos/enemy_5/jihuoeffect"));
         BUnitbase marked = battle.EnemyList.Find(e => e.PosIndex == 5);
         while (battle.EnemyList.Count == 6)
@@ -154,11 +154,11 @@ public class BattleTests : IDisposable
             Program.RunFrames(0.5f);
             if (Screen.Shown("SelectSkillUI/info/Grid/0/Button"))
             {
-                Program.Execute("tap SelectSkillUI/info/Grid/0/Button");
+                Taps.Tap("SelectSkillUI/info/Grid/0/Button");
             }
             if (Screen.Shown("ShopUI/B/info/Sprite2/Button"))
             {
-                Program.Execute("tap ShopUI/B/info/Sprite2/Button");
+                Taps.Tap("ShopUI/B/info/Sprite2/Button");
             }
         }
         Assert.True(battle.bSuccess);
@@ -188,10 +188,10 @@ public class BattleTests : IDisposable
 
         // The ad pays the gold and bones once more; continue goes back to the main menu, whose
         // stage map quits the game at its check.
-        Program.Execute("tap BattleResultUI/info/movie");
+        Taps.Tap("BattleResultUI/info/movie");
         Assert.Equal(2 * gold, data.GetGold());
         Assert.False(Screen.Shown("BattleResultUI/info/movie"));
-        Program.Execute("tap BattleResultUI/info/jixu");
+        Taps.Tap("BattleResultUI/info/jixu");
         Assert.Null(GameObject.Find("AppMain"));
     }
 
@@ -205,7 +205,7 @@ public class BattleTests : IDisposable
         Singleton<BattleSkillManager>.Instance.AddBattleSkill(skill.Id);
         Program.RunFrames(4f);
 
-        Program.Execute("tap BattleUI/top/pause");
+        Taps.Tap("BattleUI/top/pause");
         Assert.Equal(0f, Time.timeScale);
         int round = battle.RoundNum;
         EBattleState state = battle.battleState;
@@ -213,18 +213,18 @@ public class BattleTests : IDisposable
         Assert.Equal(round, battle.RoundNum);
         Assert.Equal(state, battle.battleState);
         Assert.Equal(skill.Name, Screen.Text("BattlePauseUI/info/ScrollView/Grid/0/name"));
-        Program.Execute("tap BattlePauseUI/info/ScrollView/Grid/0");
+        Taps.Tap("BattlePauseUI/info/ScrollView/Grid/0");
         Assert.Equal(UITools.GetBattleSkillDesc(skill, 1), Screen.Text("BattlePauseUI/info/desc"));
 
-        Program.Execute("tap BattlePauseUI/info/jixu");
+        Taps.Tap("BattlePauseUI/info/jixu");
         Assert.Null(Screen.Find("BattlePauseUI"));
         Assert.Equal(1.35f, Time.timeScale);
         Program.RunFrames(5f);
         Assert.True(battle.RoundNum > round);
 
-        Program.Execute("tap BattleUI/top/pause");
-        Program.Execute("tap BattlePauseUI/info/jieshu");
-        Program.Execute("tap MessageBoxUI/ButtonConfim/Button");
+        Taps.Tap("BattleUI/top/pause");
+        Taps.Tap("BattlePauseUI/info/jieshu");
+        Taps.Tap("MessageBoxUI/ButtonConfim/Button");
         Assert.True(Screen.Shown("BattleResultUI"));
         Assert.Null(Screen.Find("BattlePauseUI"));
         Assert.Equal(1f, Time.timeScale);
@@ -276,10 +276,10 @@ public class BattleTests : IDisposable
 
         Assert.Equal(speed + "1", Screen.Text("BattleUI/info2/Button/Label"));
         Assert.Equal(1f, Time.timeScale);
-        Program.Execute("tap BattleUI/info2/Button");
+        Taps.Tap("BattleUI/info2/Button");
         Assert.Equal(speed + "2", Screen.Text("BattleUI/info2/Button/Label"));
         Assert.Equal(1.35f, Time.timeScale);
-        Program.Execute("tap BattleUI/info2/Button");
+        Taps.Tap("BattleUI/info2/Button");
         Assert.Equal(2f, Time.timeScale);
         Assert.Equal(4, PlayerPrefs.GetInt("battlespeed"));
 
@@ -289,7 +289,7 @@ public class BattleTests : IDisposable
         Program.RunFrames(0.1f);
         Assert.Equal(speed + "4", Screen.Text("BattleUI/info2/Button/Label"));
         Assert.Equal(2f, Time.timeScale);
-        Program.Execute("tap BattleUI/info2/Button");
+        Taps.Tap("BattleUI/info2/Button");
         Assert.Equal(speed + "1", Screen.Text("BattleUI/info2/Button/Label"));
         Assert.Equal(1f, Time.timeScale);
     }
@@ -307,14 +307,14 @@ public class BattleTests : IDisposable
         Assert.True(RunUntil("SelectSkillUI/info/ad/bg", 120f));
         Assert.Equal(Language.GetLanguage(Language.chongzhijineng) + "(0/2)", Screen.Text("SelectSkillUI/info/ad/Label"));
         string[] first = Offered();
-        Program.Execute("tap SelectSkillUI/info/ad/bg");
+        Taps.Tap("SelectSkillUI/info/ad/bg");
         Assert.Equal(1, battle.ShowAdTimes);
         Assert.False(Screen.Shown("SelectSkillUI/info/ad"));
         Assert.Empty(Offered().Intersect(first));
 
         // The pick is learned, but for the one that heals at once.
         BattleSkillConfig picked = Singleton<DataManager>.Instance.GetBattleSkillConfigTable().Data.First(c => c.Name == Offered()[2]);
-        Program.Execute("tap SelectSkillUI/info/Grid/2/Button");
+        Taps.Tap("SelectSkillUI/info/Grid/2/Button");
         Assert.Null(Screen.Find("SelectSkillUI"));
         Assert.Equal(picked.Type == (int)EBattleSkillType.EBST_keepHeroHp ? 0 : 1, Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(picked.Id));
         Program.RunFrames(1f);
@@ -336,7 +336,7 @@ public class BattleTests : IDisposable
             if (i < 2)
             {
                 Assert.Equal(Language.GetLanguage(Language.chongzhijineng) + "(" + i + "/2)", Screen.Text("SelectSkillUI/info/ad/Label"));
-                Program.Execute("tap SelectSkillUI/info/ad/bg");
+                Taps.Tap("SelectSkillUI/info/ad/bg");
             }
             SelectSkillUI.Instance.CloseUI();
             Program.RunFrames(0.1f);
@@ -363,14 +363,14 @@ public class BattleTests : IDisposable
         Program.RunFrames(0.1f);
         int cards = data.CardList.Count;
 
-        Program.Execute("tap ShopUI/info/Grid/0/Sprite1/Button");
+        Taps.Tap("ShopUI/info/Grid/0/Sprite1/Button");
         Assert.Equal(cards + 1, data.CardList.Count);
         Assert.True(Screen.Shown("ShopUI/info/Grid/0/haveLabel"));
         Taps.QuickTaps("ShopUI/info/Grid/1/Sprite2/Button", 1);
         Assert.Equal(cards + 1, data.CardList.Count);
         Assert.True(Screen.Popped(Language.GetLanguage(Language.zhanshibuzu)));
         data.AddDiamond(40);
-        Program.Execute("tap ShopUI/info/Grid/1/Sprite2/Button");
+        Taps.Tap("ShopUI/info/Grid/1/Sprite2/Button");
         Assert.Equal(cards + 2, data.CardList.Count);
         Assert.Equal(10, data.GetDiamond());
         Assert.Equal("10", Screen.Text("ShopUI/info/diamond/Label"));
@@ -378,7 +378,7 @@ public class BattleTests : IDisposable
 
         string save = FilePath.GetDataFilePath(data.FileName);
         FileUtils.DeleteFile(save);
-        Program.Execute("tap ShopUI/B/info/Sprite2/Button");
+        Taps.Tap("ShopUI/B/info/Sprite2/Button");
         Assert.Null(Screen.Find("ShopUI"));
         Assert.True(FileUtils.FileExists(save));
         Assert.Equal(2, battle.currentStage);
@@ -393,11 +393,11 @@ public class BattleTests : IDisposable
         Assert.True(RunUntil("FuhuoUI/info/Button1", 300f));
         Assert.True(battle.HeroList.TrueForAll(h => h.BDie()));
 
-        Program.Execute("tap FuhuoUI/info/Button1");
+        Taps.Tap("FuhuoUI/info/Button1");
         Assert.True(Screen.Popped(Language.GetLanguage(Language.zhanshibuzu)));
         Assert.True(battle.HeroList.TrueForAll(h => h.BDie()));
         data.AddDiamond(30);
-        Program.Execute("tap FuhuoUI/info/Button1");
+        Taps.Tap("FuhuoUI/info/Button1");
         Assert.Null(Screen.Find("FuhuoUI"));
         Assert.Equal(0, data.GetDiamond());
         Assert.True(battle.HeroList.TrueForAll(h => !h.BDie()));

@@ -274,10 +274,10 @@ public class CallerJobsTests
             Assert.True(Screen.Shown("Tip/GMUI/BtnOpenGM"));
             Assert.False(Screen.Shown("Tip/GMUI/UI"));
 
-            Program.Execute("tap Tip/GMUI/BtnOpenGM");
+            Taps.Tap("Tip/GMUI/BtnOpenGM");
             Assert.True(Screen.Shown("Tip/GMUI/UI/item/Button"));
 
-            Program.Execute("tap Tip/GMUI/UI/closebtn");
+            Taps.Tap("Tip/GMUI/UI/closebtn");
             Assert.False(Screen.Shown("Tip/GMUI/UI"));
         }
         finally

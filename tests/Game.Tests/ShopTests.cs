@@ -32,11 +32,11 @@ public class ShopTests
         Assert.True(Screen.Shown("PackageUI/info/box/1/open"));
         Assert.False(Screen.Shown("PackageUI/info/box/2/open"));
 
-        Program.Execute("tap PackageUI/info/fenjie");
-        Program.Execute("tap MessageBoxUI/ButtonCancle/Button");
+        Taps.Tap("PackageUI/info/fenjie");
+        Taps.Tap("MessageBoxUI/ButtonCancle/Button");
         Assert.Equal(4, Economy.Cards().Count);
-        Program.Execute("tap PackageUI/info/fenjie");
-        Program.Execute("tap MessageBoxUI/ButtonConfim/Button");
+        Taps.Tap("PackageUI/info/fenjie");
+        Taps.Tap("MessageBoxUI/ButtonConfim/Button");
         // Quality 1 and 2 give 5 and 10; the equipped card and the quality 3 card stay.
         Assert.Equal(15, Data.GetItemNum(2000));
         Assert.Equal(new[] { 2, 13 }, Economy.Cards());
@@ -51,19 +51,19 @@ public class ShopTests
         PackageUI.Instance.Open();
         Program.RunFrames(0.5f);
 
-        Program.Execute("tap PackageUI/info/box/1/Button");
-        Program.Execute("tap BuyKeyUI/info/b2");
+        Taps.Tap("PackageUI/info/box/1/Button");
+        Taps.Tap("BuyKeyUI/info/b2");
         Assert.Equal(10, Data.GetItemNum(1003));
         Assert.Equal(300, Data.GetBone());
         Assert.Null(Screen.Find("BuyKeyUI"));
-        Program.Execute("tap PackageUI/info/box/1/Button");
-        Program.Execute("tap BuyKeyUI/info/b1");
+        Taps.Tap("PackageUI/info/box/1/Button");
+        Taps.Tap("BuyKeyUI/info/b1");
         Assert.Equal(11, Data.GetItemNum(1003));
         Assert.Equal(0, Data.GetBone());
         Assert.Equal("11", Screen.Text("PackageUI/info/box/1/num2"));
 
-        Program.Execute("tap PackageUI/info/box/2/Button");
-        Program.Execute("tap BuyKeyUI/info/b1");
+        Taps.Tap("PackageUI/info/box/2/Button");
+        Taps.Tap("BuyKeyUI/info/b1");
         Assert.True(Screen.Popped(Language.GetLanguage(Language.gutoubuzu)));
         Assert.Equal(0, Data.GetItemNum(1004));
         Assert.NotNull(Screen.Find("BuyKeyUI"));
@@ -77,10 +77,10 @@ public class ShopTests
         PackageUI.Instance.Open();
         Program.RunFrames(0.5f);
         // Box 1001 has no key: tapping it opens nothing.
-        Program.Execute("tap PackageUI/info/box/2/box");
+        Taps.Tap("PackageUI/info/box/2/box");
         Assert.Null(Screen.Find("OpenBoxUI"));
 
-        Program.Execute("tap PackageUI/info/box/1/box");
+        Taps.Tap("PackageUI/info/box/1/box");
         Assert.Equal(0, Data.GetItemNum(1000));
         Assert.Equal(0, Data.GetItemNum(1003));
         Assert.Equal(2, Economy.Cards().Count);
@@ -88,10 +88,10 @@ public class ShopTests
         // One tap a reward, one to lay them out, one to close.
         for (int i = 0; i < 3; i++)
         {
-            Program.Execute("tap OpenBoxUI/bg");
+            Taps.Tap("OpenBoxUI/bg");
         }
         Assert.Equal(2, Screen.Find("OpenBoxUI/info/itemparent/Grid").transform.childCount);
-        Program.Execute("tap OpenBoxUI/bg");
+        Taps.Tap("OpenBoxUI/bg");
         Assert.Null(Screen.Find("OpenBoxUI"));
         Assert.EndsWith(":0", Screen.Text("PackageUI/info/box/1/num1"));
     }
@@ -104,7 +104,7 @@ public class ShopTests
         Program.RunFrames(0.5f);
         Assert.True(Screen.Shown("BuyUI/info/item2/1/Button/ad"));
 
-        Program.Execute("tap BuyUI/info/item2/1/Button");
+        Taps.Tap("BuyUI/info/item2/1/Button");
         Assert.NotNull(Screen.Find("OpenBoxUI"));
         Assert.Equal(3, Economy.Cards().Count);
         Assert.Equal(2, Data.GetDiamond());
@@ -115,14 +115,14 @@ public class ShopTests
 
         // The next ad comes from the other ad network (J41); the gold chest's first opening always
         // holds a hero.
-        Program.Execute("tap BuyUI/info/item2/2/Button");
+        Taps.Tap("BuyUI/info/item2/2/Button");
         Assert.Equal(2, Data.HeroDataList.Count);
         Assert.Equal(32, Data.GetDiamond());
         Assert.InRange(Data.GetMovieBoxCDTime(2), 3595, 3600);
         Economy.AssertSaved();
 
         Economy.TapThroughBox();
-        Program.Execute("tap BuyUI/info/item2/1/Button");
+        Taps.Tap("BuyUI/info/item2/1/Button");
         Assert.True(Screen.Popped(Language.GetLanguage(Language.lengquezhong)));
         Assert.Null(Screen.Find("OpenBoxUI"));
         Assert.Equal(5, Economy.Cards().Count);
@@ -135,12 +135,12 @@ public class ShopTests
         Data.AddDiamond(299);
         BuyUI.Instance.Open();
         Program.RunFrames(0.5f);
-        Program.Execute("tap BuyUI/info/item3/1/Button");
+        Taps.Tap("BuyUI/info/item3/1/Button");
         Assert.True(Screen.Popped(Language.GetLanguage(Language.zhanshibuzu)));
         Assert.Null(Screen.Find("OpenBoxUI"));
 
         Data.AddDiamond(1);
-        Program.Execute("tap BuyUI/info/item3/1/Button");
+        Taps.Tap("BuyUI/info/item3/1/Button");
         Assert.Equal(0, Data.GetDiamond());
         Assert.Equal(2, Data.HeroDataList.Count);
         Assert.Equal(3, Economy.Cards().Count);
@@ -153,16 +153,16 @@ public class ShopTests
     {
         Economy.MainAfterTrials();
         Data.AddDiamond(110);
-        Program.Execute("tap MainUI/B/Grid/1/Button");
+        Taps.Tap("MainUI/B/Grid/1/Button");
 
-        Program.Execute("tap BuyUI/info/item6/Grid/1");
+        Taps.Tap("BuyUI/info/item6/Grid/1");
         Assert.Equal(2700, Data.GetGold());
-        Program.Execute("tap BuyUI/info/item7/Grid/2");
+        Taps.Tap("BuyUI/info/item7/Grid/2");
         Assert.Equal(1500, Data.GetBone());
         Assert.Equal(0, Data.GetDiamond());
         Assert.Equal("2,700", Screen.Text("MainUI/TR/Panel/Button1/Label"));
 
-        Program.Execute("tap BuyUI/info/item6/Grid/1");
+        Taps.Tap("BuyUI/info/item6/Grid/1");
         Assert.True(Screen.Popped(Language.GetLanguage(Language.zhanshibuzu)));
         Assert.Equal(2700, Data.GetGold());
     }
@@ -181,7 +181,7 @@ public class ShopTests
 
         // Even were the first-purchase pack shown, buying it would not be paid.
         Screen.Find("BuyUI/info/item1").SetActive(true);
-        Program.Execute("tap BuyUI/info/item1/Texture");
+        Taps.Tap("BuyUI/info/item1/Texture");
         Assert.False(Data.bBuyfirst);
         Assert.Equal(0, Data.GetDiamond());
         Assert.Equal(1, Data.GetItemNum(1002));
@@ -196,7 +196,7 @@ public class ShopTests
         Program.RunFrames(0.5f);
         // Two taps at once: the gift opens once.
         Screen.Find("OpenGiftUI/gift").SendMessage("OnClick");
-        Program.Execute("tap OpenGiftUI/gift");
+        Taps.Tap("OpenGiftUI/gift");
         Program.RunFrames(0.5f);
 
         Assert.Null(Screen.Find("OpenGiftUI"));
@@ -226,18 +226,18 @@ public class ShopTests
         Economy.NewGame();
         GetAdBuffUI.Instance.Open(1);
         Program.RunFrames(0.5f);
-        Program.Execute("tap GetAdBuffUI/info/btn/Button");
+        Taps.Tap("GetAdBuffUI/info/btn/Button");
         Assert.Equal(601, Data.DoubleSpeedTime);
         Assert.Null(Screen.Find("GetAdBuffUI"));
 
         GetAdBuffUI.Instance.Open(1);
         Program.RunFrames(0.5f);
-        Program.Execute("tap GetAdBuffUI/info/btn/Button");
+        Taps.Tap("GetAdBuffUI/info/btn/Button");
         Assert.Equal(1202, Data.DoubleSpeedTime);
 
         GetAdBuffUI.Instance.Open(2);
         Program.RunFrames(0.5f);
-        Program.Execute("tap GetAdBuffUI/bg");
+        Taps.Tap("GetAdBuffUI/bg");
         Assert.Null(Screen.Find("GetAdBuffUI"));
         Assert.Equal(0, Data.DoubleGoldTime);
     }
@@ -276,7 +276,7 @@ internal static class Economy
         Singleton<Battlelogic>.Instance.mapID = 400;
         MainUI.Instance.Open();
         Program.RunFrames(0.5f);
-        Program.Execute("tap ShiLianUI/B/info/Sprite2/Button");
+        Taps.Tap("ShiLianUI/B/info/Sprite2/Button");
     }
 
     /// <summary>
@@ -286,7 +286,7 @@ internal static class Economy
     {
         for (int i = 0; i < 12 && Screen.Find("OpenBoxUI") != null; i++)
         {
-            Program.Execute("tap OpenBoxUI/bg");
+            Taps.Tap("OpenBoxUI/bg");
         }
         Assert.Null(Screen.Find("OpenBoxUI"));
     }

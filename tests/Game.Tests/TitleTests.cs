@@ -230,25 +230,23 @@ public class TitleTests
 /// </summary>
 internal static class Taps
 {
+    /// <summary>
+    /// A tap through the Player, and the moment a player takes to look before the next one.
+    /// </summary>
     public static void Tap(string path)
     {
         Program.Execute("tap " + path);
+        Program.RunFrames(0.75f);
     }
 
     /// <summary>
-    /// Taps as quick as a finger does: the Player's tap runs a second of frames after each, so these
-    /// send the same messages with a tenth of a second between them.
+    /// Taps as quick as a finger does: the Player's own taps, with only its moment between them.
     /// </summary>
     public static void QuickTaps(string path, int count)
     {
-        GameObject go = Screen.Find(path);
         for (int i = 0; i < count; i++)
         {
-            UICamera.hoveredObject = go;
-            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            Program.RunFrames(0.1f);
+            Program.Execute("tap " + path);
         }
     }
 
