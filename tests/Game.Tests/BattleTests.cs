@@ -124,6 +124,8 @@ public class BattleTests : IDisposable
         Assert.Empty(battle.EnemyList);
         Assert.True(battle.RoundNum > 1);
         Assert.Equal(1, battle.currentStage);
+        // The six kills count for the monsters-killed achievement.
+        Assert.Equal(6, data.ChengjiuData[2]);
         // The loot flew to the counters.
         Assert.True(battle.GetGoldNum() > 0);
         Assert.Equal(battle.GetGoldNum().ToString(), Screen.Text("BattleUI/top/m1/Label"));

@@ -190,6 +190,22 @@ public class HeroTests
     }
 
     [Fact]
+    public void TeamIsTheMainMenusSecondTabBesideTheOthers()
+    {
+        // The main menu as a trials battle leaves it, so its stage map tab (and check) stays shut.
+        Economy.MainAfterTrials();
+        Taps.Tap("MainUI/B/Grid/2/Button");
+        Assert.True(Screen.Shown("TeamUI/team/1/1"));
+        Assert.False(Screen.Shown("TeamUI/start"));
+        Taps.Tap("MainUI/B/Grid/4/Button");
+        Assert.False(Screen.Shown("TeamUI"));
+        Assert.True(Screen.Shown("PackageUI"));
+        Taps.Tap("MainUI/B/Grid/2/Button");
+        Assert.True(Screen.Shown("TeamUI/team/1/1"));
+        Assert.False(Screen.Shown("PackageUI"));
+    }
+
+    [Fact]
     public void CardsAreEquippedToHeroAndTeamSlots()
     {
         Taps.DeleteSlots();
