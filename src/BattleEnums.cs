@@ -1,7 +1,7 @@
 /// <summary>
 /// Attribute ids: the index of every unit's baseAtt/addAtt and of the Att_type, Attribute_id and
 /// Skill_value1 ints in the tables. Slot 0 is unused; Language.attName names 1..30, so item cards
-/// use only those. The numbers are listed in notes/enums.md for the tables.
+/// use only those.
 /// </summary>
 public enum EAttID
 {

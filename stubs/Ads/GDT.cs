@@ -44,7 +44,6 @@ namespace Tencent.GDT
         void OnAdShown();
         void OnAdExposured();
         void OnRewarded();
-        void OnAdClicked();
         void OnVideoCompleted();
         void OnAdClosed();
         void OnError(AdError error);
@@ -123,7 +122,6 @@ namespace Tencent.GDT
         void OnAdLoaded();
         void OnError(AdError error);
         void OnAdExposured();
-        void OnAdClicked();
         void OnAdShown();
         void OnAdClosed();
         void OnAdTick(long leftTimeMs);

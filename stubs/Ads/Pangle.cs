@@ -4,7 +4,6 @@ namespace ByteDance.Union
     public enum AdOrientation
     {
         Vertical,
-        Horizontal,
     }
 
     public static class SDK
@@ -124,16 +123,13 @@ namespace ByteDance.Union
 
     public interface IRewardVideoAdListener
     {
-        void OnError(int code, string message);
         void OnRewardVideoAdLoad(RewardVideoAd ad);
-        void OnExpressRewardVideoAdLoad(ExpressRewardVideoAd ad);
         void OnRewardVideoCached();
     }
 
     public interface IRewardAdInteractionListener
     {
         void OnAdShow();
-        void OnAdVideoBarClick();
         void OnAdClose();
         void OnVideoComplete();
         void OnVideoError();

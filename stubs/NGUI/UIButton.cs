@@ -1,5 +1,4 @@
 // Stand-in for NGUI's UIButton (with the game's ButtonDataID): a button that can be disabled and carries an id.
-using UnityEngine;
 
 public class UIButton : UIButtonColor
 {

@@ -58,27 +58,11 @@ public class UIEventListener : MonoBehaviour
         }
     }
 
-    private void OnHover(bool isOver)
-    {
-        if (takesInput && onHover != null)
-        {
-            onHover(gameObject, isOver);
-        }
-    }
-
     private void OnDragStart()
     {
         if (takesInput && onDragStart != null)
         {
             onDragStart(gameObject);
-        }
-    }
-
-    private void OnDragOut(GameObject draggedObject)
-    {
-        if (takesInput && onDragOut != null)
-        {
-            onDragOut(gameObject);
         }
     }
 

@@ -5,8 +5,6 @@ public class UIFollowTarget : MonoBehaviour
 {
     public Transform target;
     public Camera gameCamera;
-    public Camera uiCamera;
-    public bool disableIfInvisible = true;
     /// <summary>
     /// The game's addition: the head text object this holder carries.
     /// </summary>

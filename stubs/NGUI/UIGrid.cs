@@ -3,20 +3,10 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    /// <summary>
-    /// Horizontal fills rows left to right, Vertical fills columns top to bottom.
-    /// </summary>
-    public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     /// <summary>
-    /// Cells per row (per column when Vertical); 0 puts everything on one line.
+    /// Cells per row; 0 puts everything on one line.
     /// </summary>
     public int maxPerLine = 0;
     public bool hideInactive = true;
@@ -69,14 +59,7 @@ public class UIGrid : MonoBehaviour
             int line = maxPerLine > 0 ? index / maxPerLine : 0;
             int cell = maxPerLine > 0 ? index % maxPerLine : index;
             float z = t.localPosition.z;
-            if (arrangement == Arrangement.Horizontal)
-            {
-                t.localPosition = new Vector3(cell * cellWidth, -line * cellHeight, z);
-            }
-            else
-            {
-                t.localPosition = new Vector3(line * cellWidth, -cell * cellHeight, z);
-            }
+            t.localPosition = new Vector3(cell * cellWidth, -line * cellHeight, z);
             index++;
         }
     }

@@ -6,17 +6,12 @@ public class UILabel : UIWidget
     public enum Effect
     {
         None,
-        Shadow,
         Outline,
-        Outline8,
     }
 
     public enum Overflow
     {
         ShrinkContent,
-        ClampContent,
-        ResizeFreely,
-        ResizeHeight,
     }
 
     /// <summary>

@@ -16,7 +16,6 @@ public abstract class UITweener : MonoBehaviour
     {
         Once,
         Loop,
-        PingPong,
     }
 
     public Method method = Method.Linear;
@@ -58,15 +57,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     /// <summary>
-    /// Progress from the start (0) to the end (1).
-    /// </summary>
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
-    /// <summary>
     /// Replaces the finish callbacks with del.
     /// </summary>
     public void SetOnFinished(EventDelegate.Callback del)
@@ -78,11 +68,6 @@ public abstract class UITweener : MonoBehaviour
     public void PlayForward()
     {
         Play(true);
-    }
-
-    public void PlayReverse()
-    {
-        Play(false);
     }
 
     public void Play()
@@ -143,14 +128,6 @@ public abstract class UITweener : MonoBehaviour
         else if (style == Style.Loop)
         {
             factor -= Mathf.Floor(factor);
-        }
-        else
-        {
-            while (factor > 1f || factor < 0f)
-            {
-                factor = factor > 1f ? 2f - factor : -factor;
-                mForward = !mForward;
-            }
         }
         mFactor = factor;
         Sample(mFactor);

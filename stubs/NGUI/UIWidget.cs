@@ -5,15 +5,8 @@ public class UIWidget : UIRect
 {
     public enum Pivot
     {
-        TopLeft,
-        Top,
-        TopRight,
-        Left,
-        Center,
-        Right,
-        BottomLeft,
-        Bottom,
-        BottomRight,
+        Left = 3,
+        Center = 4,
     }
 
     public Color color = Color.white;

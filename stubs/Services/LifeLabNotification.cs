@@ -7,46 +7,30 @@ namespace LifeLabNotification
     public class Notification
     {
         public string Title { get; private set; }
-        public string Content { get; private set; }
-        public bool Sound { get; private set; }
-        public long[] Vibrate { get; private set; }
-        public Color32 LightColor { get; private set; }
-        public int LightOnMs { get; private set; }
-        public int LightOffMs { get; private set; }
-        public bool Sticky { get; private set; }
-        public long When { get; private set; }
 
         public Notification(string title, string content)
         {
             Title = title;
-            Content = content;
         }
 
         public void EnableSound(bool enable)
         {
-            Sound = enable;
         }
 
         public void SetVibrate(long[] patternMs)
         {
-            Vibrate = patternMs;
         }
 
         public void SetLights(Color32 argb, int onMs, int offMs)
         {
-            LightColor = argb;
-            LightOnMs = onMs;
-            LightOffMs = offMs;
         }
 
         public void SetSticky(bool sticky)
         {
-            Sticky = sticky;
         }
 
         public void SetWhen(long when)
         {
-            When = when;
         }
     }
 }
@@ -60,7 +44,6 @@ public static class NotificationManager
     public class Scheduled
     {
         public int Id;
-        public LifeLabNotification.Notification Notification;
         public long DelayMs;
         /// <summary>
         /// -1 for a one-shot notification.
@@ -74,7 +57,7 @@ public static class NotificationManager
     public static void ShowNotification(int id, LifeLabNotification.Notification notification, long delayMs, long repeatIntervalMs)
     {
         Pending.RemoveAll(s => s.Id == id);
-        Pending.Add(new Scheduled { Id = id, Notification = notification, DelayMs = delayMs, RepeatIntervalMs = repeatIntervalMs });
+        Pending.Add(new Scheduled { Id = id, DelayMs = delayMs, RepeatIntervalMs = repeatIntervalMs });
         Debug.Log("Notification " + id + " \"" + notification.Title + "\" in " + delayMs + " ms, repeat " + repeatIntervalMs + " ms");
     }
 

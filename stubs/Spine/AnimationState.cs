@@ -5,9 +5,7 @@ namespace Spine
 {
     public class TrackEntry
     {
-        public int TrackIndex;
         public Animation Animation;
-        public bool Loop;
         /// <summary>
         /// Seconds after the previous entry's start at which this one starts; 0 or less: when the previous one ends.
         /// </summary>
@@ -16,14 +14,6 @@ namespace Spine
         /// Seconds this entry has played.
         /// </summary>
         public float TrackTime;
-
-        /// <summary>
-        /// A non-looping entry is complete once it has played its whole animation.
-        /// </summary>
-        public bool IsComplete
-        {
-            get { return !Loop && TrackTime >= Animation.Duration; }
-        }
     }
 
     public class AnimationState
@@ -42,7 +32,7 @@ namespace Spine
         /// </summary>
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = NewEntry(trackIndex, animationName, loop, 0f);
+            TrackEntry entry = NewEntry(animationName, 0f);
             EnsureTrack(trackIndex);
             mQueues[trackIndex].Clear();
             mCurrent[trackIndex] = entry;
@@ -54,7 +44,7 @@ namespace Spine
         /// </summary>
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
-            TrackEntry entry = NewEntry(trackIndex, animationName, loop, delay);
+            TrackEntry entry = NewEntry(animationName, delay);
             EnsureTrack(trackIndex);
             if (mCurrent[trackIndex] == null)
             {
@@ -65,14 +55,6 @@ namespace Spine
                 mQueues[trackIndex].Add(entry);
             }
             return entry;
-        }
-
-        /// <summary>
-        /// The entry playing on the track, null when none.
-        /// </summary>
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            return trackIndex < mCurrent.Count ? mCurrent[trackIndex] : null;
         }
 
         /// <summary>
@@ -105,7 +87,7 @@ namespace Spine
             }
         }
 
-        private TrackEntry NewEntry(int trackIndex, string animationName, bool loop, float delay)
+        private TrackEntry NewEntry(string animationName, float delay)
         {
             Animation animation = mData.FindAnimation(animationName);
             if (animation == null)
@@ -113,9 +95,7 @@ namespace Spine
                 throw new System.ArgumentException("Animation not found: " + animationName, "animationName");
             }
             TrackEntry entry = new TrackEntry();
-            entry.TrackIndex = trackIndex;
             entry.Animation = animation;
-            entry.Loop = loop;
             entry.Delay = delay;
             return entry;
         }

@@ -21,24 +21,9 @@ namespace UnityEngine
         {
         }
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            throw NoRuntime("AndroidJavaObject " + className);
-        }
-
-        public void Call(string methodName, params object[] args)
-        {
-            throw NoRuntime("AndroidJavaObject.Call " + methodName);
-        }
-
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
             throw NoRuntime("AndroidJavaObject.Call " + methodName);
-        }
-
-        public void CallStatic(string methodName, params object[] args)
-        {
-            throw NoRuntime("AndroidJavaObject.CallStatic " + methodName);
         }
 
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
@@ -51,19 +36,9 @@ namespace UnityEngine
             throw NoRuntime("AndroidJavaObject.Get " + fieldName);
         }
 
-        public void Set<FieldType>(string fieldName, FieldType val)
-        {
-            throw NoRuntime("AndroidJavaObject.Set " + fieldName);
-        }
-
         public FieldType GetStatic<FieldType>(string fieldName)
         {
             throw NoRuntime("AndroidJavaObject.GetStatic " + fieldName);
-        }
-
-        public void SetStatic<FieldType>(string fieldName, FieldType val)
-        {
-            throw NoRuntime("AndroidJavaObject.SetStatic " + fieldName);
         }
 
         public void Dispose()

@@ -9,14 +9,10 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
+        LinuxPlayer = 13
     }
 
     public enum SystemLanguage
@@ -104,23 +100,6 @@ namespace UnityEngine
             set { s_TargetFrameRate = value; }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return false; }
-        }
-
-        public static bool runInBackground { get; set; }
-
         public static RuntimePlatform platform
         {
             get { return RuntimePlatform.LinuxPlayer; }
@@ -142,11 +121,6 @@ namespace UnityEngine
         public static string productName
         {
             get { return "Game"; }
-        }
-
-        public static string unityVersion
-        {
-            get { return "2017.4.0f1"; }
         }
 
         /// <summary>
@@ -244,16 +218,6 @@ namespace UnityEngine
             get { return Engine.IsLoadingLevel; }
         }
 
-        public static int loadedLevel
-        {
-            get { return Engine.s_LoadedLevel; }
-        }
-
-        public static string loadedLevelName
-        {
-            get { return Engine.s_LoadedLevelName; }
-        }
-
         /// <summary>
         /// Ends the frame loop after the current frame (RunFrame returns false).
         /// </summary>
@@ -283,21 +247,7 @@ namespace UnityEngine
             get { return s_Height; }
         }
 
-        public static float dpi
-        {
-            get { return 96f; }
-        }
-
-        public static bool fullScreen { get; set; }
-
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            s_Width = width;
-            s_Height = height;
-            fullScreen = fullscreen;
-        }
     }
 
     public sealed class SleepTimeout
@@ -311,16 +261,6 @@ namespace UnityEngine
         public static string deviceModel
         {
             get { return "Desktop"; }
-        }
-
-        public static string deviceName
-        {
-            get { return Environment.MachineName; }
-        }
-
-        public static string operatingSystem
-        {
-            get { return Environment.OSVersion.ToString(); }
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
-// Stand-in for Unity's asset classes: TextAsset, Texture, Texture2D, RenderTexture, Sprite, AudioClip, Font, AssetBundle.
-using System;
+// Stand-in for Unity's asset classes: TextAsset, Texture, Texture2D, RenderTexture, Sprite, AudioClip, FontStyle, AssetBundle.
 using System.Text;
 
 namespace UnityEngine
@@ -46,27 +45,6 @@ namespace UnityEngine
         }
     }
 
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1
-    }
-
-    public enum TextureFormat
-    {
-        Alpha8 = 1,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
-    }
-
     public class Texture : Object
     {
         internal int m_Width;
@@ -83,10 +61,6 @@ namespace UnityEngine
             get { return m_Height; }
             set { m_Height = value; }
         }
-
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; }
     }
 
     public class Texture2D : Texture
@@ -95,10 +69,6 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-        }
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height)
-        {
         }
 
         /// <summary>
@@ -119,76 +89,28 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-            this.depth = depth;
-        }
-
-        public int depth { get; set; }
-
-        public static RenderTexture active { get; set; }
-
-        public bool Create()
-        {
-            return true;
         }
 
         public void Release()
-        {
-        }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0)
-        {
-            return new RenderTexture(width, height, depthBuffer);
-        }
-
-        public static void ReleaseTemporary(RenderTexture temp)
         {
         }
     }
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; set; }
-        public Rect rect { get; set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            return s;
+            return new Sprite();
         }
     }
 
     public sealed class AudioClip : Object
     {
-        public float length { get; set; }
-        public int samples { get; set; }
-        public int channels { get; set; } = 1;
-        public int frequency { get; set; } = 44100;
     }
 
     public enum FontStyle
     {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
-    }
-
-    public sealed class Font : Object
-    {
-        public Font()
-        {
-        }
-
-        public Font(string name)
-        {
-            this.name = name;
-        }
-
-        public Material material { get; set; }
-        public bool dynamic { get { return true; } }
-        public int fontSize { get; set; }
+        Normal = 0
     }
 
     /// <summary>
@@ -196,11 +118,6 @@ namespace UnityEngine
     /// </summary>
     public sealed class AssetBundle : Object
     {
-        public Object mainAsset
-        {
-            get { return null; }
-        }
-
         public Object LoadAsset(string name)
         {
             return null;
@@ -209,15 +126,6 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object
         {
             return null;
-        }
-
-        public Object LoadAsset(string name, Type type)
-        {
-            return null;
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
         }
     }
 }

@@ -24,15 +24,12 @@ namespace UnityEngine
         static bool s_QuitRequested;
         static bool s_FocusSent;
         static bool s_BehavioursDirty;
-        internal static string s_LoadedLevelName = "";
-        internal static int s_LoadedLevel;
 
         class PendingInvoke
         {
             public MonoBehaviour owner;
             public string name;
             public double due;
-            public float repeat;
             public bool cancelled;
         }
 
@@ -67,17 +64,17 @@ namespace UnityEngine
             foreach (Transform c in go.transform.m_Children) Walk(c.m_GameObject, activeOnly, into);
         }
 
-        static List<GameObject> SceneObjects(bool activeOnly)
+        static List<GameObject> SceneObjects()
         {
             List<GameObject> all = new List<GameObject>();
-            foreach (GameObject r in s_Roots.ToArray()) Walk(r, activeOnly, all);
+            foreach (GameObject r in s_Roots.ToArray()) Walk(r, true, all);
             return all;
         }
 
         internal static List<Object> FindObjects(Type type)
         {
             List<Object> found = new List<Object>();
-            foreach (GameObject go in SceneObjects(true))
+            foreach (GameObject go in SceneObjects())
             {
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go.m_Components)
@@ -96,7 +93,7 @@ namespace UnityEngine
             int slash = path.IndexOf('/');
             string first = slash < 0 ? path : path.Substring(0, slash);
             string rest = slash < 0 ? null : path.Substring(slash + 1);
-            foreach (GameObject go in SceneObjects(true))
+            foreach (GameObject go in SceneObjects())
             {
                 if (rootOnly && go.transform.m_Parent != null) continue;
                 if (go.name != first) continue;
@@ -177,11 +174,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static bool HasMessage(MonoBehaviour mb, string name)
-        {
-            return PickMethod(GetMethods(mb.GetType(), name), false, null) != null;
-        }
-
         static object Call(MonoBehaviour mb, MethodInfo m, bool hasArg, object arg)
         {
             object result;
@@ -208,22 +200,6 @@ namespace UnityEngine
             if (m == null) return false;
             Call(mb, m, hasArg, arg);
             return true;
-        }
-
-        // Calls the method by name and hands back what it returned (StartCoroutine(string)).
-        internal static object CallByName(MonoBehaviour mb, string name, bool hasArg, object arg)
-        {
-            MethodInfo m = PickMethod(GetMethods(mb.GetType(), name), hasArg, arg);
-            if (m == null) return null;
-            try
-            {
-                return m.Invoke(mb, m.GetParameters().Length == 1 ? new object[] { arg } : null);
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException ?? e);
-                return null;
-            }
         }
 
         internal static bool SendMessage(GameObject go, string name, bool hasArg, object arg, SendMessageOptions options)
@@ -307,7 +283,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null || mb.m_Destroyed) continue;
                 CallOnDisable(mb);
-                StopCoroutines(mb, null);
+                StopCoroutines(mb);
             }
             foreach (Transform child in go.transform.m_Children.ToArray())
             {
@@ -354,8 +330,8 @@ namespace UnityEngine
             {
                 CallOnDisable(mb);
                 if (mb.m_Awoken) CallMessage(mb, "OnDestroy");
-                StopCoroutines(mb, null);
-                CancelInvoke(mb, null);
+                StopCoroutines(mb);
+                CancelInvoke(mb);
                 s_BehavioursDirty = true;
             }
             if (c.m_GameObject != null) c.m_GameObject.m_Components.Remove(c);
@@ -396,8 +372,8 @@ namespace UnityEngine
                     MonoBehaviour mb = c as MonoBehaviour;
                     if (mb != null)
                     {
-                        StopCoroutines(mb, null);
-                        CancelInvoke(mb, null);
+                        StopCoroutines(mb);
+                        CancelInvoke(mb);
                     }
                     c.m_Destroyed = true;
                 }
@@ -426,12 +402,11 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, object which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in s_Coroutines)
             {
-                if (co.m_Owner != (object)owner) continue;
-                if (which == null || which == co.m_Routine || (which is string && (string)which == co.m_MethodName)) co.m_Done = true;
+                if (co.m_Owner == (object)owner) co.m_Done = true;
             }
         }
 
@@ -519,22 +494,17 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string name, float time)
         {
-            s_Invokes.Add(new PendingInvoke { owner = owner, name = name, due = Time.s_Time + time, repeat = repeat });
+            s_Invokes.Add(new PendingInvoke { owner = owner, name = name, due = Time.s_Time + time });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string name)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
             foreach (PendingInvoke p in s_Invokes)
             {
-                if (p.owner == (object)owner && (name == null || p.name == name)) p.cancelled = true;
+                if (p.owner == (object)owner) p.cancelled = true;
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return s_Invokes.Exists(p => !p.cancelled && p.owner == (object)owner && (name == null || p.name == name));
         }
 
         static void RunInvokes()
@@ -548,8 +518,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (Time.s_Time < p.due) continue;
-                if (p.repeat > 0f) p.due += p.repeat;
-                else p.cancelled = true;
+                p.cancelled = true;
                 MethodInfo m = PickMethod(GetMethods(p.owner.GetType(), p.name), false, null);
                 if (m == null)
                 {
@@ -641,8 +610,6 @@ namespace UnityEngine
                 index = s_LevelIndex.Count + 1;
                 s_LevelIndex[name] = index;
             }
-            s_LoadedLevelName = name;
-            s_LoadedLevel = index;
             SendToAll("OnLevelWasLoaded", true, index);
             op.Complete();
         }

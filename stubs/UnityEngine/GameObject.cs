@@ -9,11 +9,8 @@ namespace UnityEngine
     public enum PrimitiveType
     {
         Sphere = 0,
-        Capsule = 1,
-        Cylinder = 2,
         Cube = 3,
-        Plane = 4,
-        Quad = 5
+        Plane = 4
     }
 
     public enum SendMessageOptions
@@ -47,19 +44,9 @@ namespace UnityEngine
             Engine.AddRoot(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform
         {
             get { return m_Transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public int layer
@@ -72,11 +59,6 @@ namespace UnityEngine
         {
             get { return m_Tag; }
             set { m_Tag = value ?? "Untagged"; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_Tag == tag;
         }
 
         public bool activeSelf
@@ -110,13 +92,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("Use activeSelf or activeInHierarchy")]
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value || m_Destroyed) return;
@@ -140,10 +115,10 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            return AddComponentInternal(componentType, true, true);
+            return AddComponentInternal(componentType, true);
         }
 
-        internal Component AddComponentInternal(Type type, bool runMessages, bool addRequired)
+        internal Component AddComponentInternal(Type type, bool runMessages)
         {
             if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
             {
@@ -154,16 +129,6 @@ namespace UnityEngine
             {
                 if (type == typeof(RectTransform) && !(m_Transform is RectTransform)) m_Transform.ReplaceWith(new RectTransform());
                 return m_Transform;
-            }
-            if (addRequired)
-            {
-                foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                {
-                    foreach (Type r in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    {
-                        if (r != null && GetComponent(r) == null) AddComponentInternal(r, runMessages, true);
-                    }
-                }
             }
             Component c;
             Engine.s_PendingGameObject = this;
@@ -202,35 +167,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (c.GetType().Name == type) return c;
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in m_Components)
-            {
-                if (c is T) list.Add((T)(object)c);
-            }
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components)
-            {
-                if (type.IsInstanceOfType(c)) list.Add(c);
-            }
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -240,12 +176,6 @@ namespace UnityEngine
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            Component[] all = GetComponentsInChildren(type, false);
-            return all.Length > 0 ? all[0] : null;
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -263,13 +193,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> all = new List<Component>();
-            if (includeInactive || activeInTree) CollectInChildren(this, includeInactive, all);
-            return all.FindAll(c => type.IsInstanceOfType(c)).ToArray();
-        }
-
         static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list)
         {
             foreach (Component c in go.m_Components)
@@ -282,36 +205,9 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!t.m_GameObject.activeInTree) continue;
-                T c = t.m_GameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!includeInactive && !t.m_GameObject.activeInTree) continue;
-                list.AddRange(t.m_GameObject.GetComponents<T>());
-            }
-            return list.ToArray();
-        }
-
         public void SendMessage(string methodName)
         {
             Engine.SendMessage(this, methodName, false, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.SendMessage(this, methodName, true, value, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)
@@ -324,41 +220,12 @@ namespace UnityEngine
             Engine.SendMessage(this, methodName, true, value, options);
         }
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool found = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                found |= Engine.SendMessage(t.m_GameObject, methodName, value != null, value, SendMessageOptions.DontRequireReceiver);
-            }
-            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool found = false;
-            foreach (Transform t in GetComponentsInChildren<Transform>())
-            {
-                found |= Engine.SendMessage(t.m_GameObject, methodName, value != null, value, SendMessageOptions.DontRequireReceiver);
-            }
-            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
         /// <summary>
         /// The first active object in the scene with this name, or at this path ("a/b"; "/a/b" from a root).
         /// </summary>
         public static GameObject Find(string name)
         {
             return Engine.FindActive(name);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (Object o in Engine.FindObjects(typeof(GameObject)))
-            {
-                if (((GameObject)o).m_Tag == tag) return (GameObject)o;
-            }
-            return null;
         }
 
         public static GameObject CreatePrimitive(PrimitiveType type)

@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> s_Plans = new Dictionary<Type, FieldInfo[]>();
         static readonly Assembly s_Stubs = typeof(Object).Assembly;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, bool hasPose, Vector3 position, Quaternion rotation)
+        internal static Object Instantiate(Object original)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject;
@@ -47,17 +47,8 @@ namespace UnityEngine
 
             Transform st = source.transform;
             Transform rt = root.transform;
-            if (parent != null && !parent.m_Destroyed) rt.Attach(parent);
-            if (hasPose)
-            {
-                rt.position = position;
-                rt.rotation = rotation;
-            }
-            else if (parent == null || worldStays)
-            {
-                rt.position = st.position;
-                rt.rotation = st.rotation;
-            }
+            rt.position = st.position;
+            rt.rotation = st.rotation;
 
             foreach (KeyValuePair<Object, Object> pair in map)
             {
@@ -88,7 +79,7 @@ namespace UnityEngine
             foreach (Component c in source.m_Components)
             {
                 if (c is Transform) continue;
-                map[c] = go.AddComponentInternal(c.GetType(), false, false);
+                map[c] = go.AddComponentInternal(c.GetType(), false);
             }
             foreach (Transform child in source.transform.m_Children) CopyTree(child.m_GameObject, go.transform, map);
             return go;

@@ -34,24 +34,6 @@ namespace UnityEngine
             get { return s_UnscaledDeltaTime; }
         }
 
-        public static float smoothDeltaTime
-        {
-            get { return s_DeltaTime; }
-        }
-
-        /// <summary>
-        /// Simulated, like every other clock here: the sum of the unscaled frame times.
-        /// </summary>
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)s_Time; }
-        }
-
         public static float timeScale
         {
             get { return s_TimeScale; }
@@ -62,11 +44,6 @@ namespace UnityEngine
         {
             get { return s_FixedDeltaTime; }
             set { s_FixedDeltaTime = value; }
-        }
-
-        public static float fixedTime
-        {
-            get { return (float)s_Time; }
         }
 
         public static int frameCount

@@ -1,4 +1,4 @@
-// Stand-in for Unity's prefab loading: builds a view template GameObject tree from a .prefab text file (format in notes/contract.md "Views").
+// Stand-in for Unity's prefab loading: builds a view template GameObject tree from a .prefab text file (the format is in Build's summary).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,7 +31,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The template: an asset tree (never in the scene, no Awake) that Instantiate copies.
+        /// The template: an asset tree (never in the scene, no Awake) that Instantiate copies. The file
+        /// has one line per GameObject, indented two spaces a level under the root (the first line):
+        /// its name (quoted if it has spaces), then component type names and key=value tokens.
+        /// active= and layer= set the GameObject; another key sets that field or property of the
+        /// nearest component named before it on the line that has it (else of any on the line, else
+        /// of the Transform). Values: "quoted" or bare; numbers, bools, enum names, x,y[,z[,w]]
+        /// vectors, r,g,b[,a] colours, @a/b for the object at a/b under the root. # starts a comment.
         /// </summary>
         internal static GameObject Build(string file)
         {
@@ -76,7 +82,7 @@ namespace UnityEngine
                         {
                             Type type = FindComponentType(t.text);
                             if (type == null) Debug.LogError(where + ":" + (n + 1) + ": no component type '" + t.text + "'");
-                            else components.Add(go.AddComponentInternal(type, false, true));
+                            else components.Add(go.AddComponentInternal(type, false));
                         }
                         else if (t.key == "active")
                         {

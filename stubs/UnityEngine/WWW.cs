@@ -23,11 +23,6 @@ namespace UnityEngine
             m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
         }
 
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString());
-        }
-
         public Dictionary<string, string> headers
         {
             get { return m_Headers; }
@@ -55,12 +50,10 @@ namespace UnityEngine
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
 
-        readonly string m_Url;
         readonly Task m_Task;
         volatile bool m_IsDone;
         string m_Error;
         byte[] m_Bytes = new byte[0];
-        Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
         /// <summary>
         /// GET (or a file:// read).
@@ -76,13 +69,8 @@ namespace UnityEngine
         {
         }
 
-        public WWW(string url, byte[] postData) : this(url, postData, null)
-        {
-        }
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            m_Url = url;
             m_Task = Task.Run(() => Fetch(url, postData, headers));
         }
 
@@ -121,11 +109,6 @@ namespace UnityEngine
                     using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
                     {
                         m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                        Dictionary<string, string> rh = new Dictionary<string, string>();
-                        rh["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                        foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                        foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                        m_ResponseHeaders = rh;
                         if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
                     }
                 }
@@ -144,29 +127,9 @@ namespace UnityEngine
             }
         }
 
-        public string url
-        {
-            get { return m_Url; }
-        }
-
-        public bool isDone
-        {
-            get { return m_IsDone; }
-        }
-
         public override bool keepWaiting
         {
             get { return !m_IsDone; }
-        }
-
-        public float progress
-        {
-            get { return m_IsDone ? 1f : 0f; }
-        }
-
-        public float uploadProgress
-        {
-            get { return m_IsDone ? 1f : 0f; }
         }
 
         // The results wait for the request if it is still running.
@@ -196,11 +159,6 @@ namespace UnityEngine
             }
         }
 
-        public int bytesDownloaded
-        {
-            get { return bytes.Length; }
-        }
-
         public string text
         {
             get
@@ -211,31 +169,12 @@ namespace UnityEngine
             }
         }
 
-        public Dictionary<string, string> responseHeaders
-        {
-            get
-            {
-                Wait();
-                return m_ResponseHeaders;
-            }
-        }
-
         /// <summary>
         /// Always null: no asset bundles are made here.
         /// </summary>
         public AssetBundle assetBundle
         {
             get { return null; }
-        }
-
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(2, 2);
-                t.LoadImage(bytes);
-                return t;
-            }
         }
 
         public void Dispose()
@@ -262,11 +201,6 @@ namespace UnityEngine
                 else sb.Append('%').Append(((int)b).ToString("x2"));
             }
             return sb.ToString();
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' '));
         }
     }
 }
