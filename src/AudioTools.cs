@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Music and sound effects, loaded as `*_soundpkg` through ResourceManager. The on/off switches
-/// are PlayerPrefs "Music" and "Sound": "0" is off, anything else (or nothing) on.
+/// Music and sound effects, sound packages (names ending in _soundpkg) loaded through
+/// ResourceManager. The on/off switches are PlayerPrefs "Music" and "Sound": "0" is off, anything
+/// else (or nothing) on.
 /// </summary>
 public static class AudioTools
 {

@@ -15,7 +15,7 @@ public class BattleGoldFlyManager : MonoBehaviour
 
     /// <summary>
     /// Splits num into between 3 and 10 flying items (shownum overrides the upper cap); e.g. num 20
-    /// gives 6 items of 3, and the last takes the remaining 5.
+    /// gives 6 items, 5 of 3, and the last takes the remaining 5.
     /// </summary>
     public void AddGold(Vector3 startPosition, int num, int shownum = 0)
     {
@@ -42,12 +42,12 @@ public class BattleGoldFlyManager : MonoBehaviour
                 Singleton<Battlelogic>.Instance.transform.Find("top/m1").localPosition +
                 Singleton<Battlelogic>.Instance.transform.Find("top/m1/Sprite").localPosition;
             fly.FlyBack = GoldFlyBack;
-            // Once the remainder is no larger than one share, that item takes all of it and the
-            // loop stops; with num below 3, pernum is 0 and the first item carries the whole
-            // amount.
-            if (m_num > pernum)
+            // Each item but the last takes one share off the remainder, and the last takes what is
+            // left; with num below 3, pernum is 0 and the last item carries the whole amount.
+            if (m_num > pernum && i < showcount - 1)
             {
                 fly.num = pernum;
+                m_num -= pernum;
             }
             else
             {
@@ -83,9 +83,10 @@ public class BattleGoldFlyManager : MonoBehaviour
                  Singleton<Battlelogic>.Instance.transform.Find("top/m2/Sprite").localPosition;
 
             fly.FlyBack = GutouFlyBack;
-            if (m_num > pernum)
+            if (m_num > pernum && i < showcount - 1)
             {
                 fly.num = pernum;
+                m_num -= pernum;
             }
             else
             {

@@ -382,7 +382,7 @@ public class Battlelogic : Singleton<Battlelogic>
 					}
 					Vector3 createpos = transform.Find ("c/info/jiubing/" + posindex.ToString ()).localPosition;
 					Jiubing jiubing = new Jiubing (1, createpos);
-					jiubing.PosIndex = jiubingList.Count;
+					jiubing.PosIndex = posindex;
 					// Heroes with a star count of 9 or more summon a level 2 jiubing.
 					if (Singleton<GameData>.Instance.GetHeroData(HeroList[i].ID).GetStarNum()>=9) {
 						jiubing.Level = 2;

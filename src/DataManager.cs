@@ -7,15 +7,15 @@ using System.IO;
 using System.Reflection;
 
 /// <summary>
-/// The config tables. Each table is read once, the first time it is asked for, from
-/// ResTxt/&lt;name&gt;.bytes: the copy an update left in persistentDataPath when there is one, else the
-/// one in Resources. The rows are shared objects: every getter hands out the same instances, and an
+/// The config tables. Each table is read once, the first time it is asked for, from its name with
+/// .bytes in ResTxt: the copy an update left in persistentDataPath when there is one, else the one
+/// in Resources. The rows are shared objects: every getter hands out the same instances, and an
 /// unknown id gives null.
 /// </summary>
 public class DataManager : Singleton<DataManager>
 {
     /// <summary>
-    /// Base names of the table files, "&lt;name&gt;.bytes".
+    /// Base names of the table files, each read from the name with .bytes.
     /// </summary>
     public static string[] TXT_NAME_ARRAY = { "ItemConfig", "HeroConfig", "SkillConfig", "BattleSkillConfig", "SceneConfig",
                                               "MonsterConfig", "BuffConfig", "ChengjiuConfig", "ShiLianConfig", "LanguageConfig" };
@@ -37,16 +37,55 @@ public class DataManager : Singleton<DataManager>
     private SceneConfigTable sceneTable;
     private LanguageConfigTable languageTable;
 
-    private Rows<ItemConfig> Items { get { return items ?? (items = new Rows<ItemConfig>("ItemConfig")); } }
-    private Rows<HeroConfig> Heroes { get { return heroes ?? (heroes = new Rows<HeroConfig>("HeroConfig")); } }
-    private Rows<SkillConfig> Skills { get { return skills ?? (skills = new Rows<SkillConfig>("SkillConfig")); } }
-    private Rows<BattleSkillConfig> BattleSkills { get { return battleSkills ?? (battleSkills = new Rows<BattleSkillConfig>("BattleSkillConfig")); } }
-    private Rows<SceneConfig> Scenes { get { return scenes ?? (scenes = new Rows<SceneConfig>("SceneConfig")); } }
-    private Rows<MonsterConfig> Monsters { get { return monsters ?? (monsters = new Rows<MonsterConfig>("MonsterConfig")); } }
-    private Rows<BuffConfig> Buffs { get { return buffs ?? (buffs = new Rows<BuffConfig>("BuffConfig")); } }
-    private Rows<ChengjiuConfig> Chengjius { get { return chengjius ?? (chengjius = new Rows<ChengjiuConfig>("ChengjiuConfig")); } }
-    private Rows<ShiLianConfig> ShiLians { get { return shilians ?? (shilians = new Rows<ShiLianConfig>("ShiLianConfig")); } }
-    private Rows<LanguageConfig> Languages { get { return languages ?? (languages = new Rows<LanguageConfig>("LanguageConfig")); } }
+    private Rows<ItemConfig> Items
+    {
+        get { return items ?? (items = new Rows<ItemConfig>("ItemConfig")); }
+    }
+
+    private Rows<HeroConfig> Heroes
+    {
+        get { return heroes ?? (heroes = new Rows<HeroConfig>("HeroConfig")); }
+    }
+
+    private Rows<SkillConfig> Skills
+    {
+        get { return skills ?? (skills = new Rows<SkillConfig>("SkillConfig")); }
+    }
+
+    private Rows<BattleSkillConfig> BattleSkills
+    {
+        get { return battleSkills ?? (battleSkills = new Rows<BattleSkillConfig>("BattleSkillConfig")); }
+    }
+
+    private Rows<SceneConfig> Scenes
+    {
+        get { return scenes ?? (scenes = new Rows<SceneConfig>("SceneConfig")); }
+    }
+
+    private Rows<MonsterConfig> Monsters
+    {
+        get { return monsters ?? (monsters = new Rows<MonsterConfig>("MonsterConfig")); }
+    }
+
+    private Rows<BuffConfig> Buffs
+    {
+        get { return buffs ?? (buffs = new Rows<BuffConfig>("BuffConfig")); }
+    }
+
+    private Rows<ChengjiuConfig> Chengjius
+    {
+        get { return chengjius ?? (chengjius = new Rows<ChengjiuConfig>("ChengjiuConfig")); }
+    }
+
+    private Rows<ShiLianConfig> ShiLians
+    {
+        get { return shilians ?? (shilians = new Rows<ShiLianConfig>("ShiLianConfig")); }
+    }
+
+    private Rows<LanguageConfig> Languages
+    {
+        get { return languages ?? (languages = new Rows<LanguageConfig>("LanguageConfig")); }
+    }
 
     public ItemConfig GetItemConfig(int id)
     {

@@ -1,8 +1,9 @@
 using System;
 
 /// <summary>
-/// Loads a UI package (`<Name>_uipkg`) with what it depends on, then registers it with
-/// ResourceManager. In resource-path mode a view holds its atlases and fonts, so it loads alone.
+/// Loads a UI package (a screen's name followed by _uipkg) with what it depends on, then registers
+/// it with ResourceManager. In resource-path mode a view holds its atlases and fonts, so it loads
+/// alone.
 /// </summary>
 public class DependResourceManager : Singleton<DependResourceManager>
 {

@@ -1,5 +1,6 @@
 /// <summary>
-/// Every screen. The name of a member is the name of its panel and of its view `<name>_uipkg`.
+/// Every screen. The name of a member is the name of its panel, and its view is that name followed
+/// by _uipkg.
 /// </summary>
 public enum EUILogicType
 {

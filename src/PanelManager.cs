@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Opens the screens: loads `<type>_uipkg`, puts a copy named exactly `<type>` under the UI root
-/// (tip panels under UIRoot/Tip, a layer above) and gives it a UIMonoBehaviourBase where the view
-/// has none, so UILogicManager binds the screen's logic. A screen already open is not opened twice.
+/// Opens the screens: loads the view named after the screen's type followed by _uipkg, puts a copy
+/// named exactly as the type under the UI root (tip panels under UIRoot/Tip, a layer above) and
+/// gives it a UIMonoBehaviourBase where the view has none, so UILogicManager binds the screen's
+/// logic. A screen already open is not opened twice.
 /// </summary>
 public class PanelManager : Singleton<PanelManager>
 {

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's TweenAlpha: fades the alpha of the object's widget or panel from `from` to `to`.
+// Stand-in for NGUI's TweenAlpha: fades the alpha of the object's widget or panel from its from value to its to value.
 using UnityEngine;
 
 public class TweenAlpha : UITweener

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's TweenColor: changes the colour of the object's widget from `from` to `to`.
+// Stand-in for NGUI's TweenColor: changes the colour of the object's widget from its from value to its to value.
 using UnityEngine;
 
 public class TweenColor : UITweener

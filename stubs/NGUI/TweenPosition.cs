@@ -1,4 +1,4 @@
-// Stand-in for NGUI's TweenPosition: moves the object's local position from `from` to `to`.
+// Stand-in for NGUI's TweenPosition: moves the object's local position from its from value to its to value.
 using UnityEngine;
 
 public class TweenPosition : UITweener

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's TweenRotation: turns the object locally from the Euler angles `from` to `to`.
+// Stand-in for NGUI's TweenRotation: turns the object locally from its from Euler angles to its to angles.
 using UnityEngine;
 
 public class TweenRotation : UITweener

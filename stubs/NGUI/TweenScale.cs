@@ -1,4 +1,4 @@
-// Stand-in for NGUI's TweenScale: scales the object locally from `from` to `to`.
+// Stand-in for NGUI's TweenScale: scales the object locally from its from value to its to value.
 using UnityEngine;
 
 public class TweenScale : UITweener

@@ -1,10 +1,8 @@
-// Stand-in for NGUI's TypewriterEffect (with the game's SetFullText): types a label's text out a few characters per second.
+// Stand-in for NGUI's TypewriterEffect (with the game's SetFullText): types a label's text out 20 characters a second.
 using UnityEngine;
 
 public class TypewriterEffect : MonoBehaviour
 {
-    public int charsPerSecond = 20;
-
     private string mFullText = null;
     private float mShown = 0f;
     private bool mTyping = false;
@@ -50,7 +48,7 @@ public class TypewriterEffect : MonoBehaviour
             return;
         }
         UILabel label = GetComponent<UILabel>();
-        mShown += Mathf.Max(1, charsPerSecond) * Time.unscaledDeltaTime;
+        mShown += 20 * Time.unscaledDeltaTime;
         int count = Mathf.Min(mFullText.Length, (int)mShown);
         if (label != null)
         {

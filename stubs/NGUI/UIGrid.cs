@@ -9,7 +9,6 @@ public class UIGrid : MonoBehaviour
     /// Cells per row; 0 puts everything on one line.
     /// </summary>
     public int maxPerLine = 0;
-    public bool hideInactive = true;
 
     private bool mReposition = false;
 
@@ -52,7 +51,7 @@ public class UIGrid : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform t = transform.GetChild(i);
-            if (hideInactive && !t.gameObject.activeSelf)
+            if (!t.gameObject.activeSelf)
             {
                 continue;
             }

@@ -12,16 +12,9 @@ public abstract class UITweener : MonoBehaviour
         EaseInOut,
     }
 
-    public enum Style
-    {
-        Once,
-        Loop,
-    }
-
     public Method method = Method.Linear;
-    public Style style = Style.Once;
     /// <summary>
-    /// Shapes the progress when set (null: straight).
+    /// Held for the game, which borrows one tween's curve for another; the progress is shaped by method alone.
     /// </summary>
     public AnimationCurve animationCurve;
     /// <summary>
@@ -30,11 +23,7 @@ public abstract class UITweener : MonoBehaviour
     public float delay = 0f;
     public float duration = 1f;
     /// <summary>
-    /// Runs in real time, so a UI tween still plays while the game is paused (Time.timeScale 0).
-    /// </summary>
-    public bool ignoreTimeScale = true;
-    /// <summary>
-    /// Called when a play ends (Once style), after the tween has disabled itself.
+    /// Called when a play ends, after the tween has disabled itself.
     /// </summary>
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     /// <summary>
@@ -97,7 +86,8 @@ public abstract class UITweener : MonoBehaviour
 
     protected virtual void Update()
     {
-        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        // Runs in real time, so a UI tween still plays while the game is paused (Time.timeScale 0).
+        float delta = Time.unscaledDeltaTime;
         if (!mStarted)
         {
             mStarted = true;
@@ -116,20 +106,8 @@ public abstract class UITweener : MonoBehaviour
 
         float step = duration > 0f ? delta / duration : 1f;
         float factor = mFactor + (mForward ? step : -step);
-        bool finished = false;
-        if (style == Style.Once)
-        {
-            if (factor >= 1f || factor <= 0f)
-            {
-                factor = Mathf.Clamp01(factor);
-                finished = true;
-            }
-        }
-        else if (style == Style.Loop)
-        {
-            factor -= Mathf.Floor(factor);
-        }
-        mFactor = factor;
+        bool finished = factor >= 1f || factor <= 0f;
+        mFactor = Mathf.Clamp01(factor);
         Sample(mFactor);
 
         if (finished)
@@ -144,7 +122,7 @@ public abstract class UITweener : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the value at progress factor, shaped by method and animationCurve.
+    /// Applies the value at progress factor, shaped by method.
     /// </summary>
     private void Sample(float factor)
     {
@@ -160,10 +138,6 @@ public abstract class UITweener : MonoBehaviour
             case Method.EaseInOut:
                 t = t * t * (3f - 2f * t);
                 break;
-        }
-        if (animationCurve != null)
-        {
-            t = animationCurve.Evaluate(t);
         }
         OnUpdate(t);
     }
@@ -188,7 +162,6 @@ public abstract class UITweener : MonoBehaviour
         tween.duration = duration;
         tween.delay = 0f;
         tween.method = Method.Linear;
-        tween.style = Style.Once;
         tween.animationCurve = null;
         tween.onFinished.Clear();
         tween.eventReceiver = null;

@@ -7,7 +7,7 @@ namespace Assets.Scripts.Core.Utils.Text
     public static class Json
     {
         /// <summary>
-        /// Objects come back as Dictionary&lt;string, object&gt;, arrays as List&lt;object&gt;, whole
+        /// Objects come back as dictionaries of string to object, arrays as lists of objects, whole
         /// numbers as long, other numbers as double, then string, bool or null. Null or empty text
         /// gives null.
         /// </summary>

@@ -1,5 +1,4 @@
 // Stand-in for the in-app purchase plug-in (Purchase.PurchaseManager): there is no store here, so nothing is ever paid.
-using System;
 using UnityEngine;
 
 namespace Purchase
@@ -16,13 +15,6 @@ namespace Purchase
             }
             return instance;
         }
-
-        /// <summary>
-        /// Null, as it always is in the game: no purchase succeeds. Only a test sets it, to make
-        /// OnPurchase pay: it is then called with the product index, and the test hands that on to
-        /// the game's own purchase callbacks.
-        /// </summary>
-        public Action<int> PayForTest;
 
         /// <summary>
         /// Prices come from the store; with no store there are none.
@@ -44,12 +36,7 @@ namespace Purchase
 
         public void OnPurchase(int productIndex)
         {
-            if (PayForTest == null)
-            {
-                Debug.Log("Purchase " + productIndex + ": no store, not paid");
-                return;
-            }
-            PayForTest(productIndex);
+            Debug.Log("Purchase " + productIndex + ": no store, not paid");
         }
 
         /// <summary>

@@ -20,7 +20,6 @@ namespace Spine
         public float Duration
         {
             get { return mDuration; }
-            set { mDuration = value; }
         }
     }
 }

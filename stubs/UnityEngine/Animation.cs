@@ -1,18 +1,10 @@
-// Stand-in for Unity's animation classes: Animator, legacy Animation/AnimationState/AnimationClip holders, AnimationCurve (linear).
+// Stand-in for Unity's animation classes: Animator, legacy Animation/AnimationState/AnimationClip holders, AnimationCurve.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode
-    {
-        Default = 0,
-        Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
-    }
-
     public class Animator : Behaviour
     {
         /// <summary>
@@ -26,7 +18,6 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
     }
 
     public class TrackedReference
@@ -53,7 +44,6 @@ namespace UnityEngine
         public string name { get; set; }
         public int layer { get; set; }
         public float speed { get; set; } = 1f;
-        public WrapMode wrapMode { get; set; }
 
         public float length
         {
@@ -82,15 +72,12 @@ namespace UnityEngine
             }
         }
 
-        // Playing until a non-looping clip has run its length.
+        // Playing until the clip has run its length (a clip of no length plays on).
         internal bool playing
         {
             get
             {
-                if (!m_Enabled) return false;
-                WrapMode w = wrapMode != WrapMode.Default ? wrapMode : clip != null ? clip.wrapMode : WrapMode.Default;
-                if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever || length <= 0f) return true;
-                return time < length;
+                return m_Enabled && (length <= 0f || time < length);
             }
         }
 
@@ -104,8 +91,6 @@ namespace UnityEngine
     public sealed class Animation : Behaviour, IEnumerable
     {
         readonly List<AnimationState> m_States = new List<AnimationState>();
-
-        public AnimationClip clip { get; set; }
 
         public AnimationState this[string name]
         {
@@ -121,14 +106,8 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             if (clip == null) return;
-            RemoveClip(newName);
+            m_States.RemoveAll(s => s.name == newName);
             m_States.Add(new AnimationState(clip, newName));
-            if (this.clip == null) this.clip = clip;
-        }
-
-        public void RemoveClip(string clipName)
-        {
-            m_States.RemoveAll(s => s.name == clipName);
         }
 
         public bool isPlaying
@@ -182,35 +161,11 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
-    public struct Keyframe
-    {
-        public float time;
-        public float value;
-    }
-
     /// <summary>
-    /// Keys in time order; Evaluate is linear between keys and holds the end values outside them.
+    /// A tween's curve; the views carry none, so a tween's progress is never shaped by one here.
     /// </summary>
     [Serializable]
     public class AnimationCurve
     {
-        public Keyframe[] keys = new Keyframe[0];
-
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0) return 0f;
-            if (time <= keys[0].time) return keys[0].value;
-            for (int i = 1; i < keys.Length; i++)
-            {
-                if (time <= keys[i].time)
-                {
-                    Keyframe a = keys[i - 1], b = keys[i];
-                    float span = b.time - a.time;
-                    return span > 0f ? a.value + (b.value - a.value) * (time - a.time) / span : b.value;
-                }
-            }
-            return keys[keys.Length - 1].value;
-        }
     }
 }

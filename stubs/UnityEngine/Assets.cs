@@ -7,19 +7,9 @@ namespace UnityEngine
     {
         byte[] m_Bytes;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            m_Bytes = Encoding.UTF8.GetBytes(text ?? "");
-        }
-
-        internal TextAsset(byte[] bytes, string name)
+        internal TextAsset(byte[] bytes)
         {
             m_Bytes = bytes;
-            this.name = name;
         }
 
         public byte[] bytes
@@ -53,13 +43,11 @@ namespace UnityEngine
         public virtual int width
         {
             get { return m_Width; }
-            set { m_Width = value; }
         }
 
         public virtual int height
         {
             get { return m_Height; }
-            set { m_Height = value; }
         }
     }
 
@@ -69,17 +57,6 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-        }
-
-        /// <summary>
-        /// Takes the size from PNG data; the pixels are not decoded (nothing is drawn here).
-        /// </summary>
-        public bool LoadImage(byte[] data)
-        {
-            if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != (byte)'P') return false;
-            m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            return true;
         }
     }
 
@@ -98,10 +75,6 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite();
-        }
     }
 
     public sealed class AudioClip : Object

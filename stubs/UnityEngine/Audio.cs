@@ -1,4 +1,4 @@
-// Stand-in for Unity's audio components: AudioSource holds what is set; nothing is heard.
+// Stand-in for Unity's audio components: AudioSource holds what is set and whether it was played or stopped; nothing is heard.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -7,13 +7,16 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
+        public bool isPlaying { get; private set; }
 
         public void Play()
         {
+            isPlaying = true;
         }
 
         public void Stop()
         {
+            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)

@@ -18,16 +18,9 @@ namespace UnityEngine
 
     public class Logger : ILogger
     {
-        public bool logEnabled { get; set; } = true;
-
         public void Log(string tag, object message)
         {
-            Log(LogType.Log, tag, message);
-        }
-
-        public void Log(LogType logType, string tag, object message)
-        {
-            if (logEnabled) Debug.Write(logType, tag + ": " + Debug.Text(message), "");
+            Debug.Write(LogType.Log, tag + ": " + Debug.Text(message), "");
         }
     }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
         internal bool m_DontDestroyOnLoad;
         Transform m_Transform;
         int m_Layer;
-        string m_Tag = "Untagged";
 
         public GameObject() : this("New Game Object")
         {
@@ -53,12 +52,6 @@ namespace UnityEngine
         {
             get { return m_Layer; }
             set { m_Layer = value; }
-        }
-
-        public string tag
-        {
-            get { return m_Tag; }
-            set { m_Tag = value ?? "Untagged"; }
         }
 
         public bool activeSelf
@@ -167,20 +160,10 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         /// <summary>
@@ -203,11 +186,6 @@ namespace UnityEngine
             {
                 if (includeInactive || child.m_GameObject.m_ActiveSelf) CollectInChildren(child.m_GameObject, includeInactive, list);
             }
-        }
-
-        public void SendMessage(string methodName)
-        {
-            Engine.SendMessage(this, methodName, false, null, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)

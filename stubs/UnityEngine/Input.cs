@@ -36,8 +36,19 @@ namespace UnityEngine
             get { return Vector3.zero; }
         }
 
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static float GetAxis(string axisName) { return 0f; }
+        public static bool GetMouseButton(int button)
+        {
+            return false;
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return false;
+        }
+
+        public static float GetAxis(string axisName)
+        {
+            return 0f;
+        }
     }
 }

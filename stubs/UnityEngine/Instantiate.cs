@@ -70,7 +70,6 @@ namespace UnityEngine
             GameObject go = new GameObject(source.name);
             go.m_ActiveSelf = source.m_ActiveSelf;
             go.layer = source.layer;
-            go.tag = source.tag;
             if (source.transform is RectTransform) go.transform.ReplaceWith(new RectTransform());
             go.transform.CopyLocal(source.transform);
             if (parent != null) go.transform.Attach(parent);

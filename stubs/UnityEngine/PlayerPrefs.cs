@@ -118,10 +118,5 @@ namespace UnityEngine
             object v;
             return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
         }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) Write();
-        }
     }
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader != null ? shader.name : "";
         }
 
@@ -52,26 +51,44 @@ namespace UnityEngine
             name = source.name;
         }
 
-        public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
-
         public Texture mainTexture
         {
             get { return GetTexture("_MainTex"); }
             set { SetTexture("_MainTex", value); }
         }
 
-        public void SetColor(string name, Color color) { m_Colors[name] = color; }
-        public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
-        public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
-        public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
-        public void SetTextureOffset(string name, Vector2 value) { }
-        public void SetTextureScale(string name, Vector2 value) { }
+        public void SetColor(string name, Color color)
+        {
+            m_Colors[name] = color;
+        }
+
+        public Color GetColor(string name)
+        {
+            Color c;
+            return m_Colors.TryGetValue(name, out c) ? c : Color.white;
+        }
+
+        public void SetTexture(string name, Texture value)
+        {
+            m_Textures[name] = value;
+        }
+
+        public Texture GetTexture(string name)
+        {
+            Texture t;
+            return m_Textures.TryGetValue(name, out t) ? t : null;
+        }
+
+        public void SetTextureOffset(string name, Vector2 value)
+        {
+        }
+
+        public void SetTextureScale(string name, Vector2 value)
+        {
+        }
 
         void CopyFrom(Material source)
         {
-            shader = source.shader;
-            renderQueue = source.renderQueue;
             m_Colors = new Dictionary<string, Color>(source.m_Colors);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
         }
@@ -185,7 +202,6 @@ namespace UnityEngine
         public float depth { get; set; }
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
 
         public float aspect
         {
@@ -211,7 +227,7 @@ namespace UnityEngine
         // Half the view's height at a distance along the view direction.
         float HalfHeight(float distance)
         {
-            return orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * distance;
+            return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * distance;
         }
 
         /// <summary>

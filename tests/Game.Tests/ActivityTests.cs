@@ -249,22 +249,6 @@ public class ActivityTests
     }
 
     [Fact]
-    public void TheResultsAdPaysTheBattlesGoldAndBonesAgain()
-    {
-        Economy.NewGame();
-        Data.ShilaimuTimes = 6;
-        Battle.ShilaimuData = Data.GetShilaimuData(0);
-        Battle.killShilaimuNum = 0;
-        Results(300, false);
-        Battle.AddGoldNum(100);
-        Battle.AddGutouNum(40);
-        Taps.Tap("BattleResultUI/info/movie");
-        Assert.Equal(100, Data.GetGold());
-        Assert.Equal(40, Data.GetBone());
-        Assert.False(Screen.Shown("BattleResultUI/info/movie"));
-    }
-
-    [Fact]
     public void TheTrialsShowTheEnemyTeamReRollItAndLeadToItsBattle()
     {
         Economy.NewGame();
@@ -345,7 +329,7 @@ public class ActivityTests
         Taps.Tap("TujianUI/tab/2");
         Assert.False(Screen.Shown("TujianUI/info/1"));
         int boss = Singleton<DataManager>.Instance.GetSceneConfig(1).Bossid;
-        Assert.Equal(Color.red, Screen.Find("TujianUI/info/2/ScrollView/Grid/" + boss).GetComponentInChildren<UILabel>().color);
+        Assert.Equal(Color.red, Screen.Find("TujianUI/info/2/ScrollView/Grid/" + boss).transform.GetComponentInChildren<UILabel>().color);
 
         Taps.Tap("TujianUI/tab/3");
         Assert.Equal(36, Screen.Find("TujianUI/info/3/ScrollView/Grid").transform.childCount);

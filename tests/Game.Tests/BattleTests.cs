@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -129,6 +130,15 @@ public class BattleTests : IDisposable
         // The loot flew to the counters.
         Assert.True(battle.GetGoldNum() > 0);
         Assert.Equal(battle.GetGoldNum().ToString(), Screen.Text("BattleUI/top/m1/Label"));
+        // The stage's begin and end are reported with its mission id, map 1 stage 1.
+        List<string> reports = TalkingDataManager.GetInstance().Events;
+        Assert.Equal(new[] { "OnBegin 101", "OnCompleted 101" }, reports.GetRange(reports.Count - 2, 2));
+        // A drop of 20 gold and 7 bones reaches the counters whole.
+        int gold = battle.GetGoldNum(), bones = battle.GetGutouNum();
+        BattleGoldFlyManager.Instance.AddGold(Vector3.zero, 20);
+        BattleGoldFlyManager.Instance.AddGutou(Vector3.zero, 7);
+        Program.RunFrames(1f);
+        Assert.Equal(new[] { gold + 20, bones + 7 }, new[] { battle.GetGoldNum(), battle.GetGutouNum() });
     }
 
     [Fact]
@@ -149,11 +159,20 @@ public class BattleTests : IDisposable
     public void WonRunPaysGoldBonesChestsDiamondsAndProgressAndItsSaveLoadsBack()
     {
         GameData data = Team(true);
+        // A summoning card (87) on each hero's part slot.
+        foreach (HeroData hero in data.HeroDataList)
+        {
+            data.AddItem(87);
+            data.CardList[data.CardList.Count - 1].bEquip = true;
+            hero.EquipCardUID[3] = data.CardList[data.CardList.Count - 1].UID;
+        }
         Battlelogic battle = OpenBattle(1, 4);
         // Each stage won offers the skill choice; the merchant may come after stage 8.
         for (float run = 0f; run < 600f && !Screen.Shown("BattleResultUI"); run += 0.5f)
         {
             Program.RunFrames(0.5f);
+            // The skeletons, however they die and come again, never stand on one spot.
+            Assert.Equal(battle.jiubingList.Count, battle.jiubingList.Select(j => j.startPosition).Distinct().Count());
             if (Screen.Shown("SelectSkillUI/info/Grid/0/Button"))
             {
                 Taps.Tap("SelectSkillUI/info/Grid/0/Button");
@@ -192,6 +211,7 @@ public class BattleTests : IDisposable
         // stage map quits the game at its check.
         Taps.Tap("BattleResultUI/info/movie");
         Assert.Equal(2 * gold, data.GetGold());
+        Assert.Equal(2 * battle.GetGutouNum(), data.GetBone());
         Assert.False(Screen.Shown("BattleResultUI/info/movie"));
         Taps.Tap("BattleResultUI/info/jixu");
         Assert.Null(GameObject.Find("AppMain"));

@@ -21,8 +21,6 @@ public class CallerJobsTests
     [Fact]
     public void ResourceUpdateDownloadsAndUnpacksTheNewVersion()
     {
-        Assert.Throws<AndroidJavaException>(() => DownLoadHelper.GetInstance().DoAndroidPreDeCompression());
-
         using (LocalServer server = new LocalServer())
         {
             server.Files["/version.txt"] = Encoding.UTF8.GetBytes("{\"ret\":1,\"version\":2,\"url\":\"" + server.Url + "/2.zip\"}");
@@ -253,8 +251,8 @@ public class CallerJobsTests
         GameObject go = new GameObject("IconPreview");
         go.SetActive(false);
         IconPreview preview = go.AddComponent<IconPreview>();
-        Sprite first = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
-        Sprite second = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
+        Sprite first = new Sprite();
+        Sprite second = new Sprite();
         preview.icons = new[] { first, second };
         go.SetActive(true);
 

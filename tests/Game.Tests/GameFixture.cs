@@ -96,6 +96,6 @@ public static class Screen
     public static bool Popped(string text)
     {
         GameObject layer = Find("Tip/PopWordUI");
-        return layer != null && layer.GetComponentsInChildren<UILabel>().Any(l => l.gameObject.activeSelf && l.text == text);
+        return layer != null && layer.transform.GetComponentsInChildren<UILabel>().Any(l => l.gameObject.activeSelf && l.text == text);
     }
 }

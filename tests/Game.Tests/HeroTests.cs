@@ -321,7 +321,7 @@ public class HeroTests
     {
         GameFixture.NewGame();
         Data.AddItem(2000, 3);
-        PlayerPrefs.DeleteKey("cardcaidan");
+        PlayerPrefs.SetInt("cardcaidan", 0);
         GameFixture.Title();
         Taps.Tap("LoginUI/Grid/card");
         Transform grid = Screen.Find("CardUI/info/ScrollView/Grid").transform;

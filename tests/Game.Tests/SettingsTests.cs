@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,19 +22,29 @@ public class SettingsTests
         Taps.Tap("LoginUI/TR/btn/Button");
     }
 
+    /// <summary>
+    /// Whether any music or sound source is playing.
+    /// </summary>
+    private static bool Playing()
+    {
+        return Object.FindObjectsOfType<AudioSource>().Any(s => s.isPlaying);
+    }
+
     [Fact]
     public void MusicAndSoundSwitchesAreKept()
     {
-        PlayerPrefs.DeleteKey("Music");
-        PlayerPrefs.DeleteKey("Sound");
+        PlayerPrefs.SetString("Music", "1");
+        PlayerPrefs.SetString("Sound", "1");
         try
         {
             OpenSettings();
             Assert.Equal("开启", Screen.Text("GameSetUI/setting/1/Labels"));
+            Assert.True(Playing());
             Taps.Tap("GameSetUI/setting/1");
             Taps.Tap("GameSetUI/setting/2");
             Assert.Equal("0", PlayerPrefs.GetString("Music"));
             Assert.Equal("0", PlayerPrefs.GetString("Sound"));
+            Assert.False(Playing());
 
             Taps.Tap("GameSetUI/bg");
             Taps.Tap("LoginUI/TR/btn/Button");
@@ -42,11 +53,12 @@ public class SettingsTests
             Taps.Tap("GameSetUI/setting/1");
             Assert.Equal("1", PlayerPrefs.GetString("Music"));
             Assert.Equal("开启", Screen.Text("GameSetUI/setting/1/Labels"));
+            Assert.True(Playing());
         }
         finally
         {
-            PlayerPrefs.DeleteKey("Music");
-            PlayerPrefs.DeleteKey("Sound");
+            PlayerPrefs.SetString("Music", "1");
+            PlayerPrefs.SetString("Sound", "1");
         }
     }
 

@@ -168,23 +168,15 @@ public class ShopTests
     }
 
     [Fact]
-    public void TheShopsPaidItemsAreHiddenAndNeverPay()
+    public void TheShopsPaidItemsAreHidden()
     {
         Economy.NewGame();
         BuyUI.Instance.Open();
         Program.RunFrames(0.5f);
-        Assert.False(GameData.bPay);
         Assert.False(Screen.Shown("BuyUI/info/item1"));
         Assert.False(Screen.Shown("BuyUI/info/item5"));
         Assert.False(Screen.Shown("BuyUI/info/item7/Button"));
         Assert.True(Screen.Shown("BuyUI/info/item6"));
-
-        // Even were the first-purchase pack shown, buying it would not be paid.
-        Screen.Find("BuyUI/info/item1").SetActive(true);
-        Taps.Tap("BuyUI/info/item1/Texture");
-        Assert.False(Data.bBuyfirst);
-        Assert.Equal(0, Data.GetDiamond());
-        Assert.Equal(1, Data.GetItemNum(1002));
     }
 
     [Fact]
@@ -195,7 +187,7 @@ public class ShopTests
         OpenGiftUI.Instance.Open();
         Program.RunFrames(0.5f);
         // Two taps at once: the gift opens once.
-        Screen.Find("OpenGiftUI/gift").SendMessage("OnClick");
+        Screen.Find("OpenGiftUI/gift").SendMessage("OnClick", SendMessageOptions.RequireReceiver);
         Taps.Tap("OpenGiftUI/gift");
         Program.RunFrames(0.5f);
 

@@ -39,7 +39,7 @@ public class TitleTests
             Assert.Equal("劍盾衞士", Singleton<DataManager>.Instance.GetHeroData(2).Name);
 
             // GameData.bPay is false: a system in another language gets Simplified Chinese.
-            PlayerPrefs.DeleteKey(Language.LanguageTag);
+            PlayerPrefs.SetInt(Language.LanguageTag, 0);
             Taps.Restart();
             Assert.Equal(1, Language.Type);
 
@@ -50,7 +50,7 @@ public class TitleTests
         finally
         {
             Environment.SetEnvironmentVariable("GAME_SYSTEM_LANGUAGE", system);
-            PlayerPrefs.DeleteKey(Language.LanguageTag);
+            PlayerPrefs.SetInt(Language.LanguageTag, 0);
             Taps.Restart();
         }
     }
@@ -82,7 +82,7 @@ public class TitleTests
         }
         finally
         {
-            PlayerPrefs.DeleteKey(Language.LanguageTag);
+            PlayerPrefs.SetInt(Language.LanguageTag, 0);
             Taps.Restart();
         }
     }
