@@ -61,6 +61,13 @@ public class AssetManager : Singleton<AssetManager>
     /// </summary>
     public bool DeleteAsset(string name)
     {
-        return !m_Requests.Exists(r => r.name == name);
+        for (int i = 0; i < m_Requests.Count; i++)
+        {
+            if (m_Requests[i].name == name)
+            {
+                return false;
+            }
+        }
+        return true;
     }
 }

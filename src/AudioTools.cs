@@ -65,7 +65,6 @@ public static class AudioTools
     /// </summary>
     public static void SetMusic(bool on)
     {
-        PlayerPrefs.SetString("Music", on ? "1" : "0");
         AudioSource source = GetSource(ref m_Music);
         if (!on)
         {

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
 
 /// <summary>
@@ -39,52 +38,122 @@ public class DataManager : Singleton<DataManager>
 
     private Rows<ItemConfig> Items
     {
-        get { return items ?? (items = new Rows<ItemConfig>("ItemConfig")); }
+        get
+        {
+            if (items == null)
+            {
+                items = new Rows<ItemConfig>("ItemConfig");
+            }
+            return items;
+        }
     }
 
     private Rows<HeroConfig> Heroes
     {
-        get { return heroes ?? (heroes = new Rows<HeroConfig>("HeroConfig")); }
+        get
+        {
+            if (heroes == null)
+            {
+                heroes = new Rows<HeroConfig>("HeroConfig");
+            }
+            return heroes;
+        }
     }
 
     private Rows<SkillConfig> Skills
     {
-        get { return skills ?? (skills = new Rows<SkillConfig>("SkillConfig")); }
+        get
+        {
+            if (skills == null)
+            {
+                skills = new Rows<SkillConfig>("SkillConfig");
+            }
+            return skills;
+        }
     }
 
     private Rows<BattleSkillConfig> BattleSkills
     {
-        get { return battleSkills ?? (battleSkills = new Rows<BattleSkillConfig>("BattleSkillConfig")); }
+        get
+        {
+            if (battleSkills == null)
+            {
+                battleSkills = new Rows<BattleSkillConfig>("BattleSkillConfig");
+            }
+            return battleSkills;
+        }
     }
 
     private Rows<SceneConfig> Scenes
     {
-        get { return scenes ?? (scenes = new Rows<SceneConfig>("SceneConfig")); }
+        get
+        {
+            if (scenes == null)
+            {
+                scenes = new Rows<SceneConfig>("SceneConfig");
+            }
+            return scenes;
+        }
     }
 
     private Rows<MonsterConfig> Monsters
     {
-        get { return monsters ?? (monsters = new Rows<MonsterConfig>("MonsterConfig")); }
+        get
+        {
+            if (monsters == null)
+            {
+                monsters = new Rows<MonsterConfig>("MonsterConfig");
+            }
+            return monsters;
+        }
     }
 
     private Rows<BuffConfig> Buffs
     {
-        get { return buffs ?? (buffs = new Rows<BuffConfig>("BuffConfig")); }
+        get
+        {
+            if (buffs == null)
+            {
+                buffs = new Rows<BuffConfig>("BuffConfig");
+            }
+            return buffs;
+        }
     }
 
     private Rows<ChengjiuConfig> Chengjius
     {
-        get { return chengjius ?? (chengjius = new Rows<ChengjiuConfig>("ChengjiuConfig")); }
+        get
+        {
+            if (chengjius == null)
+            {
+                chengjius = new Rows<ChengjiuConfig>("ChengjiuConfig");
+            }
+            return chengjius;
+        }
     }
 
     private Rows<ShiLianConfig> ShiLians
     {
-        get { return shilians ?? (shilians = new Rows<ShiLianConfig>("ShiLianConfig")); }
+        get
+        {
+            if (shilians == null)
+            {
+                shilians = new Rows<ShiLianConfig>("ShiLianConfig");
+            }
+            return shilians;
+        }
     }
 
     private Rows<LanguageConfig> Languages
     {
-        get { return languages ?? (languages = new Rows<LanguageConfig>("LanguageConfig")); }
+        get
+        {
+            if (languages == null)
+            {
+                languages = new Rows<LanguageConfig>("LanguageConfig");
+            }
+            return languages;
+        }
     }
 
     public ItemConfig GetItemConfig(int id)
@@ -210,9 +279,9 @@ public class DataManager : Singleton<DataManager>
     static string ReadTable(string name)
     {
         string path = FilePath.GetDataFilePath("ResTxt/" + name + ".bytes");
-        if (File.Exists(path))
+        if (FileUtils.FileExists(path))
         {
-            return File.ReadAllText(path);
+            return FileUtils.LoadStringFile(path);
         }
         TextAsset asset = Resources.Load("ResTxt/" + name) as TextAsset;
         if (asset == null)

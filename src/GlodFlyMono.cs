@@ -10,7 +10,7 @@ public class GlodFlyMono : MonoBehaviour
     public Vector3 End2pos;
     public int num;
     public Action<GlodFlyMono> FlyBack;
-    public float FlyTime = 0.6f;
+    private float FlyTime = 0.6f;
     private Vector3 startPos;
     private float passed = 0;
 

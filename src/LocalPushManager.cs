@@ -113,11 +113,17 @@ public class LocalPushManager :MonoBehaviour {
     {
         // One daily push for each switch that is on, at the hour its type names.
         if (physical_get)
+        {
             RegisterRepeatLocalPush(PHYSICAL_EVERY_DAY_9, Application.productName, "体力已送达，快来领取吧", 9, 0, 0, DAY_S * 1000);
+        }
         if (physical_full)
+        {
             RegisterRepeatLocalPush(PHYSICAL_EVERY_DAY_12, Application.productName, "体力已满", 12, 0, 0, DAY_S * 1000);
+        }
         if (guild)
+        {
             RegisterRepeatLocalPush(PHYSICAL_EVERY_DAY_21, Application.productName, "体力已送达，快来领取吧", 21, 0, 0, DAY_S * 1000);
+        }
     }
 
     void Start()

@@ -24,8 +24,15 @@ public class SkillBase
     private bool bPlay = false;
 
     // The Skill_* classes create and remove their effects as a MonoBehaviour would.
-    protected static UnityEngine.Object Instantiate(UnityEngine.Object original) { return UnityEngine.Object.Instantiate(original); }
-    protected static void Destroy(UnityEngine.Object obj, float t = 0f) { UnityEngine.Object.Destroy(obj, t); }
+    protected static UnityEngine.Object Instantiate(UnityEngine.Object original)
+    {
+        return UnityEngine.Object.Instantiate(original);
+    }
+
+    protected static void Destroy(UnityEngine.Object obj, float t = 0f)
+    {
+        UnityEngine.Object.Destroy(obj, t);
+    }
 
     public SkillBase(int id, BUnitbase _player)
     {

@@ -80,13 +80,6 @@ public class TeamUI : UILogicBase
         gameObject.SetActive(true);
     }
 
-    public override void Hide()
-    {
-        if (gameObject == null)
-            return;
-        gameObject.SetActive(false);
-    }
-
     /// <summary>
     /// Draws the six slots again from TeamIdList; the leader's item shows its mark, and the
     /// pointer follows the team.
@@ -149,11 +142,10 @@ public class TeamUI : UILogicBase
     }
 
     /// <summary>
-    /// HeroInfoUI has already emptied the hero's slot.
+    /// HeroInfoUI has already emptied the hero's slot and draws the team again itself.
     /// </summary>
     public void TeamRemoveHero(int heroId)
     {
-        UpdateTeam();
     }
 
     /// <summary>

@@ -10,8 +10,8 @@ public delegate void OnTimerTick(Timer timer);
 public class Timer
 {
     public OnTimerTick onTimerTick;
-    internal float delay;
-    internal bool scaled;
-    internal float nextTime;
-    internal bool disposed;
+    public float delay;
+    public bool scaled;
+    public float nextTime;
+    public bool disposed;
 }

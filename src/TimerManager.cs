@@ -44,7 +44,14 @@ public class TimerManager : Singleton<TimerManager>
         }
         else
         {
-            timer = m_Timers.Find(t => !t.disposed && t.onTimerTick == callback);
+            for (int i = 0; i < m_Timers.Count; i++)
+            {
+                if (!m_Timers[i].disposed && m_Timers[i].onTimerTick == callback)
+                {
+                    timer = m_Timers[i];
+                    break;
+                }
+            }
         }
         if (timer != null)
         {

@@ -9,9 +9,9 @@ public class UICurrencyCollect : MonoBehaviour
 {
     public static UICurrencyCollect Instance;
     public GameObject prefab;
-    public float BurstRadius = 80f;
-    public float BurstTime = 0.3f;
-    public float FlyTime = 0.5f;
+    private float BurstRadius = 80f;
+    private float BurstTime = 0.3f;
+    private float FlyTime = 0.5f;
 
     void Awake()
     {

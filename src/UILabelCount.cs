@@ -15,7 +15,7 @@ public class UILabelCount : MonoBehaviour
         {
             return;
         }
-        current = current < AimNum ? Mathf.Min(current + Mathf.Max(Speed, 1), AimNum) : AimNum;
+        current = Mathf.Min(current + Speed, AimNum);
         GetComponent<UILabel>().text = current.ToString();
     }
 }

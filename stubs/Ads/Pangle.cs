@@ -74,12 +74,11 @@ namespace ByteDance.Union
     }
 
     /// <summary>
-    /// A loaded ad; it can be shown once.
+    /// A loaded ad; the game shows each one once.
     /// </summary>
     public sealed class RewardVideoAd
     {
         private IRewardAdInteractionListener listener;
-        private bool used;
 
         public void SetRewardAdInteractionListener(IRewardAdInteractionListener listener)
         {
@@ -87,8 +86,7 @@ namespace ByteDance.Union
         }
 
         /// <summary>
-        /// Plays the video to the end: shown, completed, reward verified, closed. An ad already
-        /// shown or disposed reports a video error instead.
+        /// Plays the video to the end: shown, completed, reward verified, closed.
         /// </summary>
         public void ShowRewardVideoAd()
         {
@@ -96,12 +94,6 @@ namespace ByteDance.Union
             {
                 return;
             }
-            if (used)
-            {
-                listener.OnVideoError();
-                return;
-            }
-            used = true;
             listener.OnAdShow();
             listener.OnVideoComplete();
             listener.OnRewardVerify(true, 0, "");
@@ -110,7 +102,6 @@ namespace ByteDance.Union
 
         public void Dispose()
         {
-            used = true;
         }
     }
 
@@ -132,7 +123,6 @@ namespace ByteDance.Union
         void OnAdShow();
         void OnAdClose();
         void OnVideoComplete();
-        void OnVideoError();
         void OnRewardVerify(bool rewardVerify, int rewardAmount, string rewardName);
     }
 }

@@ -68,11 +68,10 @@ public class HUDText : MonoBehaviour
             case HeadTextColorType.MP:
                 return Color.yellow;
             case HeadTextColorType.Miss:
+            case HeadTextColorType.DecHp:
                 return Color.red;
             case HeadTextColorType.DecRage:
                 return new Color(1f, 0.5f, 0f);
-            case HeadTextColorType.DecHp:
-                return Color.red;
         }
         return Color.white;
     }

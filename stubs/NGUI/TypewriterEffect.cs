@@ -35,7 +35,7 @@ public class TypewriterEffect : MonoBehaviour
 
     protected virtual void Start()
     {
-        if (!mTyping && mFullText == null)
+        if (mFullText == null)
         {
             ResetToBeginning();
         }

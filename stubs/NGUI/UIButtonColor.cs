@@ -3,14 +3,8 @@ using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
 {
-    private bool mEnabled = true;
-
     /// <summary>
     /// A disabled button ignores taps (its UIEventListener does not fire).
     /// </summary>
-    public virtual bool isEnabled
-    {
-        get { return mEnabled; }
-        set { mEnabled = value; }
-    }
+    public bool isEnabled { get; set; } = true;
 }

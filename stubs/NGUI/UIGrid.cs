@@ -10,22 +10,10 @@ public class UIGrid : MonoBehaviour
     /// </summary>
     public int maxPerLine = 0;
 
-    private bool mReposition = false;
-
     /// <summary>
     /// Setting true lays the grid out again on its next Update.
     /// </summary>
-    public bool repositionNow
-    {
-        get { return mReposition; }
-        set
-        {
-            if (value)
-            {
-                mReposition = true;
-            }
-        }
-    }
+    public bool repositionNow = false;
 
     protected virtual void Start()
     {
@@ -34,7 +22,7 @@ public class UIGrid : MonoBehaviour
 
     protected virtual void Update()
     {
-        if (mReposition)
+        if (repositionNow)
         {
             Reposition();
         }
@@ -46,7 +34,7 @@ public class UIGrid : MonoBehaviour
     /// </summary>
     public virtual void Reposition()
     {
-        mReposition = false;
+        repositionNow = false;
         int index = 0;
         for (int i = 0; i < transform.childCount; i++)
         {

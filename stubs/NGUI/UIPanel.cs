@@ -6,22 +6,16 @@ public class UIPanel : UIRect
     public int depth = 0;
     public int sortingOrder = 0;
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
+    /// <summary>
+    /// The clip area: centre x, y and size z (width), w (height).
+    /// </summary>
+    public Vector4 clipRange;
 
     private float mAlpha = 1f;
-    private Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
 
     public override float alpha
     {
         get { return mAlpha; }
         set { mAlpha = Mathf.Clamp01(value); }
-    }
-
-    /// <summary>
-    /// The clip area: centre x, y and size z (width), w (height).
-    /// </summary>
-    public Vector4 clipRange
-    {
-        get { return mClipRange; }
-        set { mClipRange = value; }
     }
 }

@@ -8,29 +8,23 @@ public class UISlider : UIProgressBar
     /// </summary>
     private const float AimSpeed = 1f;
 
-    private float mAimValue = -1f;
-
     /// <summary>
     /// The game's addition: a value the bar runs to from its current value, frame by frame; -1 means none.
     /// Reaching it clears it back to -1.
     /// </summary>
-    public float AimValue
-    {
-        get { return mAimValue; }
-        set { mAimValue = value; }
-    }
+    public float AimValue = -1f;
 
     protected virtual void Update()
     {
-        if (mAimValue < 0f)
+        if (AimValue < 0f)
         {
             return;
         }
-        float aim = Mathf.Clamp01(mAimValue);
+        float aim = Mathf.Clamp01(AimValue);
         value = Mathf.MoveTowards(value, aim, AimSpeed * Time.unscaledDeltaTime);
         if (value == aim)
         {
-            mAimValue = -1f;
+            AimValue = -1f;
         }
     }
 }

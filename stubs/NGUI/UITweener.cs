@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UITweener: the base of the tweens, running from 0 to 1 over duration in the frame loop and calling back at the end.
-using System.Collections.Generic;
+using System;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -7,9 +7,7 @@ public abstract class UITweener : MonoBehaviour
     public enum Method
     {
         Linear,
-        EaseIn,
         EaseOut,
-        EaseInOut,
     }
 
     public Method method = Method.Linear;
@@ -23,17 +21,14 @@ public abstract class UITweener : MonoBehaviour
     public float delay = 0f;
     public float duration = 1f;
     /// <summary>
-    /// Called when a play ends, after the tween has disabled itself.
-    /// </summary>
-    public List<EventDelegate> onFinished = new List<EventDelegate>();
-    /// <summary>
-    /// Older form of onFinished: eventReceiver is sent the message callWhenFinished.
+    /// Older form of SetOnFinished: eventReceiver is sent the message callWhenFinished.
     /// </summary>
     public GameObject eventReceiver;
     public string callWhenFinished;
 
+    // Called when a play ends, after the tween has disabled itself.
+    private Action mOnFinished;
     private float mFactor = 0f;
-    private bool mForward = true;
     private bool mStarted = false;
     private float mDelayLeft = 0f;
 
@@ -46,41 +41,34 @@ public abstract class UITweener : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces the finish callbacks with del.
+    /// Replaces the finish callback with del.
     /// </summary>
-    public void SetOnFinished(EventDelegate.Callback del)
+    public void SetOnFinished(Action del)
     {
-        onFinished.Clear();
-        onFinished.Add(new EventDelegate(del));
+        mOnFinished = del;
     }
 
     public void PlayForward()
     {
-        Play(true);
-    }
-
-    public void Play()
-    {
-        Play(true);
+        Play();
     }
 
     /// <summary>
-    /// Runs from the current progress towards the end (forward) or the start, after delay.
+    /// Runs from the current progress towards the end, after delay.
     /// </summary>
-    public void Play(bool forward)
+    public void Play()
     {
-        mForward = forward;
         mStarted = false;
         enabled = true;
     }
 
     /// <summary>
-    /// Goes back to the start of the current direction and applies that value.
+    /// Goes back to the start and applies that value.
     /// </summary>
     public void ResetToBeginning()
     {
         mStarted = false;
-        mFactor = mForward ? 0f : 1f;
+        mFactor = 0f;
         Sample(mFactor);
     }
 
@@ -105,15 +93,18 @@ public abstract class UITweener : MonoBehaviour
         }
 
         float step = duration > 0f ? delta / duration : 1f;
-        float factor = mFactor + (mForward ? step : -step);
-        bool finished = factor >= 1f || factor <= 0f;
+        float factor = mFactor + step;
+        bool finished = factor >= 1f;
         mFactor = Mathf.Clamp01(factor);
         Sample(mFactor);
 
         if (finished)
         {
             enabled = false;
-            EventDelegate.Execute(onFinished);
+            if (mOnFinished != null)
+            {
+                mOnFinished();
+            }
             if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
             {
                 eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
@@ -126,20 +117,7 @@ public abstract class UITweener : MonoBehaviour
     /// </summary>
     private void Sample(float factor)
     {
-        float t = Mathf.Clamp01(factor);
-        switch (method)
-        {
-            case Method.EaseIn:
-                t = 1f - Mathf.Cos(t * Mathf.PI * 0.5f);
-                break;
-            case Method.EaseOut:
-                t = Mathf.Sin(t * Mathf.PI * 0.5f);
-                break;
-            case Method.EaseInOut:
-                t = t * t * (3f - 2f * t);
-                break;
-        }
-        OnUpdate(t);
+        OnUpdate(method == Method.EaseOut ? Mathf.Sin(factor * Mathf.PI * 0.5f) : factor);
     }
 
     /// <summary>
@@ -149,7 +127,7 @@ public abstract class UITweener : MonoBehaviour
 
     /// <summary>
     /// The tween T of go (added if missing), started afresh: playing once forward from the start over
-    /// duration, straight, with no delay and no finish callbacks until the caller sets them.
+    /// duration, straight, with no delay and no finish callback until the caller sets them.
     /// </summary>
     protected static T Begin<T>(GameObject go, float duration) where T : UITweener
     {
@@ -163,11 +141,11 @@ public abstract class UITweener : MonoBehaviour
         tween.delay = 0f;
         tween.method = Method.Linear;
         tween.animationCurve = null;
-        tween.onFinished.Clear();
+        tween.mOnFinished = null;
         tween.eventReceiver = null;
         tween.callWhenFinished = null;
         tween.mFactor = 0f;
-        tween.Play(true);
+        tween.Play();
         return comp;
     }
 }

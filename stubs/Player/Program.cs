@@ -39,8 +39,7 @@ public static class Program
         }
         if (!quit)
         {
-            Application.Quit();
-            RunFrames(float.MaxValue);
+            Execute("quit");
         }
         return 0;
     }
@@ -128,7 +127,7 @@ public static class Program
                     Console.WriteLine("error: no UIInput at " + path);
                     return;
                 }
-                input.value = rest.Length >= 2 && rest.StartsWith("\"") && rest.EndsWith("\"") ? rest.Substring(1, rest.Length - 2) : rest;
+                input.value = rest;
                 break;
             case "drag":
                 string targetPath = NextToken(ref rest);
@@ -142,38 +141,21 @@ public static class Program
                 UICamera.hoveredObject = target;
                 Vector3 delta = target.transform.position - go.transform.position;
                 go.SendMessage("OnDrag", new Vector2(delta.x, delta.y), SendMessageOptions.DontRequireReceiver);
-                target.SendMessage("OnDragOver", go, SendMessageOptions.DontRequireReceiver);
                 go.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
                 go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-                target.SendMessage("OnDrop", go, SendMessageOptions.DontRequireReceiver);
                 break;
         }
         RunFrames(CommandSeconds);
     }
 
     /// <summary>
-    /// The next word of rest, or the next "quoted words"; rest keeps what follows, trimmed.
+    /// The next word of rest; rest keeps what follows, trimmed.
     /// </summary>
     private static string NextToken(ref string rest)
     {
-        string token;
-        if (rest.StartsWith("\""))
-        {
-            int end = rest.IndexOf('"', 1);
-            if (end < 0)
-            {
-                end = rest.Length;
-            }
-            token = rest.Substring(1, Math.Max(0, end - 1));
-            rest = end < rest.Length ? rest.Substring(end + 1) : "";
-        }
-        else
-        {
-            int end = rest.IndexOf(' ');
-            token = end < 0 ? rest : rest.Substring(0, end);
-            rest = end < 0 ? "" : rest.Substring(end + 1);
-        }
-        rest = rest.Trim();
+        int end = rest.IndexOf(' ');
+        string token = end < 0 ? rest : rest.Substring(0, end);
+        rest = end < 0 ? "" : rest.Substring(end + 1).Trim();
         return token;
     }
 

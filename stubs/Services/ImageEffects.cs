@@ -29,6 +29,5 @@ public static class H3DUIBlur
 
     public static void ReleaseRenderTexture(RenderTexture texture)
     {
-        texture.Release();
     }
 }

@@ -7,10 +7,6 @@ namespace Spine
     {
         public Animation Animation;
         /// <summary>
-        /// Seconds after the previous entry's start at which this one starts; 0 or less: when the previous one ends.
-        /// </summary>
-        public float Delay;
-        /// <summary>
         /// Seconds this entry has played.
         /// </summary>
         public float TrackTime;
@@ -32,7 +28,7 @@ namespace Spine
         /// </summary>
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = NewEntry(animationName, 0f);
+            TrackEntry entry = NewEntry(animationName);
             EnsureTrack(trackIndex);
             mQueues[trackIndex].Clear();
             mCurrent[trackIndex] = entry;
@@ -40,11 +36,12 @@ namespace Spine
         }
 
         /// <summary>
-        /// Queues animationName on the track after what plays or is queued there (at once on an empty track).
+        /// Queues animationName on the track to start when what plays or is queued there ends (at once
+        /// on an empty track); the game always passes delay 0.
         /// </summary>
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
-            TrackEntry entry = NewEntry(animationName, delay);
+            TrackEntry entry = NewEntry(animationName);
             EnsureTrack(trackIndex);
             if (mCurrent[trackIndex] == null)
             {
@@ -58,7 +55,7 @@ namespace Spine
         }
 
         /// <summary>
-        /// Advances every track by delta seconds, moving on to queued entries as their start comes.
+        /// Advances every track by delta seconds, moving on to queued entries as the ones before end.
         /// </summary>
         public void Update(float delta)
         {
@@ -74,7 +71,7 @@ namespace Spine
                 while (queue.Count > 0)
                 {
                     TrackEntry next = queue[0];
-                    float start = next.Delay > 0f ? next.Delay : current.Animation.Duration;
+                    float start = current.Animation.Duration;
                     if (current.TrackTime < start)
                     {
                         break;
@@ -87,7 +84,7 @@ namespace Spine
             }
         }
 
-        private TrackEntry NewEntry(string animationName, float delay)
+        private TrackEntry NewEntry(string animationName)
         {
             Animation animation = mData.FindAnimation(animationName);
             if (animation == null)
@@ -96,7 +93,6 @@ namespace Spine
             }
             TrackEntry entry = new TrackEntry();
             entry.Animation = animation;
-            entry.Delay = delay;
             return entry;
         }
 

@@ -33,21 +33,11 @@ namespace Spine.Unity
             {
                 return data;
             }
-            foreach (string part in list.Split(','))
+            foreach (string item in list.Split(','))
             {
-                string item = part.Trim();
-                if (item.Length == 0)
-                {
-                    continue;
-                }
                 int colon = item.LastIndexOf(':');
-                string name = colon < 0 ? item : item.Substring(0, colon).Trim();
-                float duration = 0f;
-                if (colon >= 0)
-                {
-                    duration = float.Parse(item.Substring(colon + 1).Trim(), CultureInfo.InvariantCulture);
-                }
-                data.Animations.Add(new Spine.Animation(name, duration));
+                float duration = float.Parse(item.Substring(colon + 1), CultureInfo.InvariantCulture);
+                data.Animations.Add(new Spine.Animation(item.Substring(0, colon), duration));
             }
             return data;
         }

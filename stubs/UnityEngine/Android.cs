@@ -10,7 +10,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal static Exception NoRuntime(string what)
         {
@@ -39,10 +39,6 @@ namespace UnityEngine
         public FieldType GetStatic<FieldType>(string fieldName)
         {
             throw NoRuntime("AndroidJavaObject.GetStatic " + fieldName);
-        }
-
-        public void Dispose()
-        {
         }
     }
 

@@ -20,20 +20,11 @@ namespace UnityEngine
         public float length { get; set; }
     }
 
-    public class TrackedReference
-    {
-    }
-
     /// <summary>
-    /// A clip's state in an Animation; its time runs on from when it was played (scaled time, speed).
+    /// A clip's state in an Animation; nothing advances its time.
     /// </summary>
-    [Serializable]
-    public sealed class AnimationState : TrackedReference
+    public sealed class AnimationState
     {
-        bool m_Enabled;
-        float m_Time;
-        float m_SetAt;
-
         internal AnimationState(AnimationClip clip, string name)
         {
             this.clip = clip;
@@ -44,47 +35,12 @@ namespace UnityEngine
         public string name { get; set; }
         public int layer { get; set; }
         public float speed { get; set; } = 1f;
+        public float time { get; set; }
+        public bool enabled { get; set; }
 
         public float length
         {
             get { return clip != null ? clip.length : 0f; }
-        }
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set
-            {
-                if (m_Enabled == value) return;
-                m_Time = time;
-                m_SetAt = Time.time;
-                m_Enabled = value;
-            }
-        }
-
-        public float time
-        {
-            get { return m_Enabled ? m_Time + (Time.time - m_SetAt) * speed : m_Time; }
-            set
-            {
-                m_Time = value;
-                m_SetAt = Time.time;
-            }
-        }
-
-        // Playing until the clip has run its length (a clip of no length plays on).
-        internal bool playing
-        {
-            get
-            {
-                return m_Enabled && (length <= 0f || time < length);
-            }
-        }
-
-        internal void Start()
-        {
-            m_Enabled = true;
-            time = 0f;
         }
     }
 
@@ -112,30 +68,19 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return m_States.Exists(s => s.playing); }
+            get { return m_States.Exists(s => s.enabled); }
         }
 
         public bool IsPlaying(string name)
         {
             AnimationState s = this[name];
-            return s != null && s.playing;
-        }
-
-        public bool Play(string animation)
-        {
-            AnimationState state = this[animation];
-            if (state == null) return false;
-            foreach (AnimationState s in m_States)
-            {
-                if (s != state && s.layer == state.layer) s.enabled = false;
-            }
-            state.Start();
-            return true;
+            return s != null && s.enabled;
         }
 
         public void CrossFade(string animation, float fadeLength)
         {
-            Play(animation);
+            AnimationState s = this[animation];
+            if (s != null) s.enabled = true;
         }
 
         public void Stop()
@@ -143,16 +88,13 @@ namespace UnityEngine
             foreach (AnimationState s in m_States)
             {
                 s.enabled = false;
-                s.time = 0f;
             }
         }
 
         public void Stop(string name)
         {
             AnimationState s = this[name];
-            if (s == null) return;
-            s.enabled = false;
-            s.time = 0f;
+            if (s != null) s.enabled = false;
         }
 
         public IEnumerator GetEnumerator()

@@ -234,17 +234,17 @@ namespace UnityEngine
 
     public sealed class Screen
     {
-        static int s_Width = 1280;
-        static int s_Height = 720;
+        const int Width = 1280;
+        const int Height = 720;
 
         public static int width
         {
-            get { return s_Width; }
+            get { return Width; }
         }
 
         public static int height
         {
-            get { return s_Height; }
+            get { return Height; }
         }
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;

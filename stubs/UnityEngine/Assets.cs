@@ -40,12 +40,12 @@ namespace UnityEngine
         internal int m_Width;
         internal int m_Height;
 
-        public virtual int width
+        public int width
         {
             get { return m_Width; }
         }
 
-        public virtual int height
+        public int height
         {
             get { return m_Height; }
         }
@@ -66,10 +66,6 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-        }
-
-        public void Release()
-        {
         }
     }
 

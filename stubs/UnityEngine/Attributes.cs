@@ -1,13 +1,8 @@
-// Stand-in for Unity's script attributes: SerializeField (copied by Instantiate) and editor-only markers.
+// Stand-in for Unity's script attributes: editor-only markers.
 using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
-
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute
     {

@@ -7,11 +7,6 @@ namespace UnityEngine
     {
         internal GameObject m_GameObject;
 
-        public Component()
-        {
-            m_GameObject = Engine.s_PendingGameObject;
-        }
-
         public GameObject gameObject
         {
             get { return m_GameObject; }
@@ -29,7 +24,8 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return m_GameObject.GetComponentInChildren<T>(false);
+            T[] all = m_GameObject.GetComponentsInChildren<T>(false);
+            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>()

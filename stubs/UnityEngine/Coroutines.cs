@@ -1,7 +1,5 @@
 // Stand-in for Unity's coroutine types: YieldInstruction, Coroutine, WaitForSeconds, CustomYieldInstruction, AsyncOperation.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -10,24 +8,24 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A running coroutine: the stack of nested routines and what the top one waits for.
+    /// A running coroutine: its routine and what it waits for.
     /// </summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator m_Routine;
         internal bool m_Done;
         // The frame in which it last yielded: it resumes in a later frame.
         internal int m_YieldFrame;
         // Scaled time to wait for (WaitForSeconds), or -1.
         internal double m_WaitUntil = -1;
-        // An AsyncOperation, CustomYieldInstruction or Coroutine to wait for.
+        // An AsyncOperation or CustomYieldInstruction to wait for.
         internal object m_WaitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Stack.Push(routine);
+            m_Routine = routine;
         }
     }
 
@@ -41,23 +39,9 @@ namespace UnityEngine
         }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
     }
 
     /// <summary>
@@ -72,13 +56,9 @@ namespace UnityEngine
             get { return m_IsDone; }
         }
 
-        public event Action<AsyncOperation> completed;
-
         internal void Complete()
         {
-            if (m_IsDone) return;
             m_IsDone = true;
-            if (completed != null) completed(this);
         }
     }
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
     internal static class Engine
     {
-        // Set while AddComponent constructs a component, so its constructor knows its GameObject.
-        internal static GameObject s_PendingGameObject;
         // Set while Resources builds a view template: new GameObjects are assets, not scene objects.
         internal static bool s_BuildingAsset;
 
@@ -71,15 +69,14 @@ namespace UnityEngine
             return all;
         }
 
-        internal static List<Object> FindObjects(Type type)
+        internal static List<T> FindObjects<T>() where T : Object
         {
-            List<Object> found = new List<Object>();
+            List<T> found = new List<T>();
             foreach (GameObject go in SceneObjects())
             {
-                if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go.m_Components)
                 {
-                    if (type.IsInstanceOfType(c)) found.Add(c);
+                    if (c is T) found.Add((T)(object)c);
                 }
             }
             return found;
@@ -88,40 +85,17 @@ namespace UnityEngine
         internal static GameObject FindActive(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            bool rootOnly = name.StartsWith("/");
-            string path = name.TrimStart('/');
-            int slash = path.IndexOf('/');
-            string first = slash < 0 ? path : path.Substring(0, slash);
-            string rest = slash < 0 ? null : path.Substring(slash + 1);
+            int slash = name.IndexOf('/');
+            string first = slash < 0 ? name : name.Substring(0, slash);
+            string rest = slash < 0 ? null : name.Substring(slash + 1);
             foreach (GameObject go in SceneObjects())
             {
-                if (rootOnly && go.transform.m_Parent != null) continue;
                 if (go.name != first) continue;
                 if (rest == null) return go;
-                Transform t = FindActivePath(go.transform, rest);
+                Transform t = go.transform.FindPath(rest, true);
                 if (t != null) return t.m_GameObject;
             }
             return null;
-        }
-
-        static Transform FindActivePath(Transform t, string path)
-        {
-            foreach (string part in path.Split('/'))
-            {
-                if (part.Length == 0) continue;
-                Transform next = null;
-                foreach (Transform c in t.m_Children)
-                {
-                    if (c.m_GameObject.m_ActiveSelf && c.m_GameObject.name == part)
-                    {
-                        next = c;
-                        break;
-                    }
-                }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
         }
 
         // ---- messages ----
@@ -174,7 +148,7 @@ namespace UnityEngine
             return null;
         }
 
-        static object Call(MonoBehaviour mb, MethodInfo m, bool hasArg, object arg)
+        static void Call(MonoBehaviour mb, MethodInfo m, object arg)
         {
             object result;
             try
@@ -184,41 +158,30 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException ?? e);
-                return null;
+                return;
             }
             IEnumerator routine = result as IEnumerator;
             if (routine != null && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) StartCoroutine(mb, routine);
-            return result;
         }
 
         /// <summary>
         /// Calls the script's message method if it has one; a method returning IEnumerator runs as a coroutine.
         /// </summary>
-        internal static bool CallMessage(MonoBehaviour mb, string name, bool hasArg = false, object arg = null)
+        static void CallMessage(MonoBehaviour mb, string name, bool hasArg = false, object arg = null)
         {
             MethodInfo m = PickMethod(GetMethods(mb.GetType(), name), hasArg, arg);
-            if (m == null) return false;
-            Call(mb, m, hasArg, arg);
-            return true;
+            if (m != null) Call(mb, m, arg);
         }
 
-        internal static bool SendMessage(GameObject go, string name, bool hasArg, object arg, SendMessageOptions options)
+        internal static void SendMessage(GameObject go, string name, bool hasArg, object arg)
         {
-            bool found = false;
-            if (go.activeInHierarchy)
+            if (!go.activeInHierarchy) return;
+            foreach (Component c in go.m_Components.ToArray())
             {
-                foreach (Component c in go.m_Components.ToArray())
-                {
-                    MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb == null || mb.m_Destroyed) continue;
-                    found |= CallMessage(mb, name, hasArg, arg);
-                }
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || mb.m_Destroyed) continue;
+                CallMessage(mb, name, hasArg, arg);
             }
-            if (!found && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + name + " has no receiver!");
-            }
-            return found;
         }
 
         // Sends a message to every script on an active object (OnLevelWasLoaded, OnApplicationQuit ...).
@@ -402,7 +365,7 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
+        static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in s_Coroutines)
             {
@@ -413,45 +376,34 @@ namespace UnityEngine
         // Runs the coroutine until it yields something to wait for, or ends.
         static void Step(Coroutine co)
         {
-            while (!co.m_Done)
+            bool moved;
+            try
             {
-                IEnumerator top = co.m_Stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    co.m_Done = true;
-                    return;
-                }
-                if (co.m_Done) return;
-                if (!moved)
-                {
-                    co.m_Stack.Pop();
-                    if (co.m_Stack.Count == 0) co.m_Done = true;
-                    continue;
-                }
-                object cur = top.Current;
-                co.m_YieldFrame = Time.frameCount;
-                co.m_WaitUntil = -1;
-                co.m_WaitFor = null;
-                if (cur is CustomYieldInstruction || cur is AsyncOperation || cur is Coroutine)
-                {
-                    co.m_WaitFor = cur;
-                    return;
-                }
-                if (cur is IEnumerator)
-                {
-                    co.m_Stack.Push((IEnumerator)cur);
-                    continue;
-                }
-                WaitForSeconds wait = cur as WaitForSeconds;
-                if (wait != null) co.m_WaitUntil = Time.s_Time + wait.m_Seconds;
+                moved = co.m_Routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                co.m_Done = true;
                 return;
             }
+            if (co.m_Done) return;
+            if (!moved)
+            {
+                co.m_Done = true;
+                return;
+            }
+            object cur = co.m_Routine.Current;
+            co.m_YieldFrame = Time.frameCount;
+            co.m_WaitUntil = -1;
+            co.m_WaitFor = null;
+            if (cur is CustomYieldInstruction || cur is AsyncOperation)
+            {
+                co.m_WaitFor = cur;
+                return;
+            }
+            WaitForSeconds wait = cur as WaitForSeconds;
+            if (wait != null) co.m_WaitUntil = Time.s_Time + wait.m_Seconds;
         }
 
         static bool Ready(Coroutine co)
@@ -461,9 +413,7 @@ namespace UnityEngine
             object w = co.m_WaitFor;
             if (w == null) return true;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
-            if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
-            if (w is Coroutine) return ((Coroutine)w).m_Done;
-            return true;
+            return !((CustomYieldInstruction)w).keepWaiting;
         }
 
         static void RunCoroutines()
@@ -499,7 +449,7 @@ namespace UnityEngine
             s_Invokes.Add(new PendingInvoke { owner = owner, name = name, due = Time.s_Time + time });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner)
+        static void CancelInvoke(MonoBehaviour owner)
         {
             foreach (PendingInvoke p in s_Invokes)
             {
@@ -525,7 +475,7 @@ namespace UnityEngine
                     Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.name + " couldn't be called.");
                     continue;
                 }
-                Call(p.owner, m, false, null);
+                Call(p.owner, m, null);
             }
             s_Invokes.RemoveAll(p => p.cancelled);
         }
@@ -557,7 +507,7 @@ namespace UnityEngine
         {
             mb.m_Started = true;
             MethodInfo m = LoopMethod(mb, 0);
-            if (m != null) Call(mb, m, false, null);
+            if (m != null) Call(mb, m, null);
         }
 
         static void RunLoop(int which)
@@ -572,7 +522,7 @@ namespace UnityEngine
                     if (!Runs(mb)) continue;
                 }
                 MethodInfo m = LoopMethod(mb, which);
-                if (m != null) Call(mb, m, false, null);
+                if (m != null) Call(mb, m, null);
             }
         }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
         DontRequireReceiver = 1
     }
 
@@ -61,19 +60,11 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get
-            {
-                if (m_IsAsset) return false;
-                for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                {
-                    if (!t.m_GameObject.m_ActiveSelf) return false;
-                }
-                return true;
-            }
+            get { return !m_IsAsset && activeInTree; }
         }
 
         // Active counting only the activeSelf flags up the tree (assets too).
-        internal bool activeInTree
+        bool activeInTree
         {
             get
             {
@@ -103,28 +94,17 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type componentType)
-        {
-            return AddComponentInternal(componentType, true);
+            return (T)AddComponentInternal(typeof(T), true);
         }
 
         internal Component AddComponentInternal(Type type, bool runMessages)
         {
-            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+            if (type == typeof(RectTransform))
             {
-                Debug.LogError("AddComponent: '" + type + "' is not a component type that can be added (" + name + ")");
-                return null;
-            }
-            if (typeof(Transform).IsAssignableFrom(type))
-            {
-                if (type == typeof(RectTransform) && !(m_Transform is RectTransform)) m_Transform.ReplaceWith(new RectTransform());
+                if (!(m_Transform is RectTransform)) m_Transform.ReplaceWith(new RectTransform());
                 return m_Transform;
             }
             Component c;
-            Engine.s_PendingGameObject = this;
             try
             {
                 c = (Component)Activator.CreateInstance(type, true);
@@ -133,10 +113,6 @@ namespace UnityEngine
             {
                 ExceptionDispatchInfo.Capture(e.InnerException ?? e).Throw();
                 throw;
-            }
-            finally
-            {
-                Engine.s_PendingGameObject = null;
             }
             c.m_GameObject = this;
             m_Components.Add(c);
@@ -158,12 +134,6 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c)) return c;
             }
             return null;
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         /// <summary>
@@ -190,16 +160,16 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            Engine.SendMessage(this, methodName, false, null, options);
+            Engine.SendMessage(this, methodName, false, null);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            Engine.SendMessage(this, methodName, true, value, options);
+            Engine.SendMessage(this, methodName, true, value);
         }
 
         /// <summary>
-        /// The first active object in the scene with this name, or at this path ("a/b"; "/a/b" from a root).
+        /// The first active object in the scene with this name, or at this path ("a/b").
         /// </summary>
         public static GameObject Find(string name)
         {

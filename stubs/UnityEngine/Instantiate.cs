@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
-// [Serializable]/[NonSerialized] are read as Unity reads them, not for formatter serialization.
+// [Serializable] is read as Unity reads it, not for formatter serialization.
 #pragma warning disable SYSLIB0050
 
 namespace UnityEngine
@@ -84,7 +84,7 @@ namespace UnityEngine
             return go;
         }
 
-        // The fields Instantiate copies for a class: public and [SerializeField] ones (not [NonSerialized], not readonly);
+        // The fields Instantiate copies for a class: public ones (not readonly);
         // every instance field of the stand-ins' own classes; only of the types CanCopy accepts.
         static FieldInfo[] PlanFor(Type type, bool component)
         {
@@ -97,7 +97,7 @@ namespace UnityEngine
                 bool all = k.Assembly == s_Stubs;
                 foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!all && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly)) continue;
+                    if (!all && (!f.IsPublic || f.IsInitOnly)) continue;
                     if (CanCopy(f.FieldType)) list.Add(f);
                 }
             }
@@ -115,8 +115,7 @@ namespace UnityEngine
 
         static bool CanCopyElement(Type t)
         {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;
-            if (typeof(Object).IsAssignableFrom(t)) return true;
+            if (t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsPointer || t.IsByRef) return false;
             if (t.IsValueType) return !t.ContainsGenericParameters;
             return IsPlainSerializable(t);

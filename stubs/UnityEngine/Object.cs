@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Object: names, Unity's null rule, Instantiate, Destroy, DontDestroyOnLoad, FindObjectsOfType.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +7,7 @@ namespace UnityEngine
     {
         static int s_NextInstanceID;
 
-        internal int m_InstanceID = ++s_NextInstanceID;
+        int m_InstanceID = ++s_NextInstanceID;
         internal bool m_Destroyed;
         // Being destroyed: OnDisable/OnDestroy are running.
         internal bool m_Destroying;
@@ -124,20 +123,13 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
+            List<T> found = Engine.FindObjects<T>();
+            return found.Count > 0 ? found[0] : null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            List<T> list = new List<T>();
-            foreach (Object o in Engine.FindObjects(typeof(T))) list.Add((T)o);
-            return list.ToArray();
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            List<Object> found = Engine.FindObjects(type);
-            return found.Count > 0 ? found[0] : null;
+            return Engine.FindObjects<T>().ToArray();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class PlayerPrefs
     {
-        // One line a key: type letter (i, f, s), tab, key, tab, value; tabs, newlines and backslashes escaped.
+        // One line a key: type letter (i, s), tab, key, tab, value; tabs, newlines and backslashes escaped.
         const string FileName = "playerprefs.txt";
 
         static Dictionary<string, object> s_Values;
@@ -40,9 +40,7 @@ namespace UnityEngine
                 string key = Unescape(parts[1]);
                 string value = Unescape(parts[2]);
                 int i;
-                float f;
                 if (parts[0] == "i" && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) values[key] = i;
-                else if (parts[0] == "f" && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) values[key] = f;
                 else if (parts[0] == "s") values[key] = value;
             }
             return values;
@@ -53,8 +51,8 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in s_Values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string value = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string type = kv.Value is int ? "i" : "s";
+                string value = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
             File.WriteAllText(s_LoadedFrom, sb.ToString(), new UTF8Encoding(false));
@@ -76,7 +74,10 @@ namespace UnityEngine
                     char n = s[++i];
                     sb.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
                 }
-                else sb.Append(c);
+                else
+                {
+                    sb.Append(c);
+                }
             }
             return sb.ToString();
         }

@@ -7,8 +7,7 @@ namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode
     {
-        Off = 0,
-        On = 1
+        Off = 0
     }
 }
 
@@ -16,46 +15,27 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-
         /// <summary>
-        /// A named shader; the same one each time for a name.
+        /// A shader that only carries its name.
         /// </summary>
         public static Shader Find(string name)
         {
-            Shader s;
-            if (name == null) return null;
-            if (!s_Shaders.TryGetValue(name, out s) || !s)
-            {
-                s = new Shader();
-                s.name = name;
-                s_Shaders[name] = s;
-            }
+            Shader s = new Shader();
+            s.name = name;
             return s;
         }
     }
 
     public class Material : Object
     {
-        Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-        Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+        readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 
         public Material(Shader shader)
         {
-            name = shader != null ? shader.name : "";
+            name = shader.name;
         }
 
-        public Material(Material source)
-        {
-            CopyFrom(source);
-            name = source.name;
-        }
-
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
+        public Texture mainTexture { get; set; }
 
         public void SetColor(string name, Color color)
         {
@@ -68,17 +48,6 @@ namespace UnityEngine
             return m_Colors.TryGetValue(name, out c) ? c : Color.white;
         }
 
-        public void SetTexture(string name, Texture value)
-        {
-            m_Textures[name] = value;
-        }
-
-        public Texture GetTexture(string name)
-        {
-            Texture t;
-            return m_Textures.TryGetValue(name, out t) ? t : null;
-        }
-
         public void SetTextureOffset(string name, Vector2 value)
         {
         }
@@ -86,80 +55,32 @@ namespace UnityEngine
         public void SetTextureScale(string name, Vector2 value)
         {
         }
-
-        void CopyFrom(Material source)
-        {
-            m_Colors = new Dictionary<string, Color>(source.m_Colors);
-            m_Textures = new Dictionary<string, Texture>(source.m_Textures);
-        }
-
-        internal override Object CloneAsset()
-        {
-            Material copy = (Material)base.CloneAsset();
-            copy.CopyFrom(this);
-            return copy;
-        }
     }
 
+    /// <summary>
+    /// Holds the material the game gives it, which is this renderer's own (nothing hands it a shared one).
+    /// </summary>
     public class Renderer : Component
     {
-        Material[] m_SharedMaterials = new Material[0];
-        bool m_OwnMaterials;
+        Material[] m_Materials = new Material[0];
 
         public bool receiveShadows { get; set; } = true;
-        public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-
-        public Material sharedMaterial
-        {
-            get { return m_SharedMaterials.Length > 0 ? m_SharedMaterials[0] : null; }
-            set { m_SharedMaterials = new Material[] { value }; m_OwnMaterials = false; }
-        }
+        public ShadowCastingMode shadowCastingMode { get; set; }
 
         public Material[] sharedMaterials
         {
-            get { return (Material[])m_SharedMaterials.Clone(); }
-            set { m_SharedMaterials = value != null ? (Material[])value.Clone() : new Material[0]; m_OwnMaterials = false; }
+            get { return (Material[])m_Materials.Clone(); }
         }
 
-        /// <summary>
-        /// This renderer's own copy of its material(s), made on first use as in Unity.
-        /// </summary>
         public Material material
         {
-            get
-            {
-                MakeOwn();
-                return sharedMaterial;
-            }
-            set
-            {
-                m_SharedMaterials = new Material[] { value };
-                m_OwnMaterials = true;
-            }
+            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+            set { m_Materials = new Material[] { value }; }
         }
 
         public Material[] materials
         {
-            get
-            {
-                MakeOwn();
-                return sharedMaterials;
-            }
-            set
-            {
-                sharedMaterials = value;
-                m_OwnMaterials = true;
-            }
-        }
-
-        void MakeOwn()
-        {
-            if (m_OwnMaterials) return;
-            m_OwnMaterials = true;
-            for (int i = 0; i < m_SharedMaterials.Length; i++)
-            {
-                if (m_SharedMaterials[i]) m_SharedMaterials[i] = new Material(m_SharedMaterials[i]) { name = m_SharedMaterials[i].name + " (Instance)" };
-            }
+            get { return sharedMaterials; }
         }
     }
 

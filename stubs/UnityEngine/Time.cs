@@ -8,7 +8,7 @@ namespace UnityEngine
         static float s_DeltaTime;
         static float s_UnscaledDeltaTime;
         static float s_TimeScale = 1f;
-        static float s_FixedDeltaTime = 0.02f;
+        const float FixedDeltaTime = 0.02f;
         static int s_FrameCount;
 
         /// <summary>
@@ -42,8 +42,7 @@ namespace UnityEngine
 
         public static float fixedDeltaTime
         {
-            get { return s_FixedDeltaTime; }
-            set { s_FixedDeltaTime = value; }
+            get { return FixedDeltaTime; }
         }
 
         public static int frameCount

@@ -25,7 +25,7 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value, true); }
+            set { SetParent(value); }
         }
 
         public Transform root
@@ -93,7 +93,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Vector3 TransformPoint(Vector3 position)
@@ -125,14 +124,20 @@ namespace UnityEngine
         public Transform Find(string n)
         {
             if (n == null) throw new ArgumentNullException("n");
+            return FindPath(n, false);
+        }
+
+        // Find's walk; with activeOnly it passes only active children (GameObject.Find).
+        internal Transform FindPath(string path, bool activeOnly)
+        {
             Transform t = this;
-            foreach (string part in n.Split('/'))
+            foreach (string part in path.Split('/'))
             {
                 if (part.Length == 0) continue;
                 Transform next = null;
                 foreach (Transform c in t.m_Children)
                 {
-                    if (c.m_GameObject.name == part)
+                    if ((!activeOnly || c.m_GameObject.m_ActiveSelf) && c.m_GameObject.name == part)
                     {
                         next = c;
                         break;
@@ -146,21 +151,14 @@ namespace UnityEngine
 
         public Transform GetChild(int index)
         {
-            if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
             return m_Children[index];
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent == null) return;
-            List<Transform> list = m_Parent.m_Children;
-            list.Remove(this);
-            list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
 
         public void SetAsFirstSibling()
         {
-            SetSiblingIndex(0);
+            if (m_Parent == null) return;
+            m_Parent.m_Children.Remove(this);
+            m_Parent.m_Children.Insert(0, this);
         }
 
         public bool IsChildOf(Transform parent)
@@ -172,15 +170,10 @@ namespace UnityEngine
             return false;
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         /// <summary>
-        /// Moves this under parent (last child) or to the scene root; keeps the world position, rotation and scale if worldPositionStays.
+        /// Moves this under parent (last child) or to the scene root, keeping the world position, rotation and scale.
         /// </summary>
-        public void SetParent(Transform parent, bool worldPositionStays)
+        public void SetParent(Transform parent)
         {
             if (ReferenceEquals(parent, null) || parent.m_Destroyed) parent = null;
             if (parent == m_Parent) return;
@@ -195,12 +188,9 @@ namespace UnityEngine
             Quaternion wr = rotation;
             Vector3 ws = lossyScale;
             Attach(parent);
-            if (worldPositionStays)
-            {
-                position = wp;
-                rotation = wr;
-                localScale = parent == null ? ws : Divide(ws, parent.lossyScale);
-            }
+            position = wp;
+            rotation = wr;
+            localScale = parent == null ? ws : Divide(ws, parent.lossyScale);
             bool nowActive = go.activeInHierarchy;
             if (!wasActive && nowActive) Engine.Activate(go);
             else if (wasActive && !nowActive) Engine.Deactivate(go);
@@ -246,12 +236,5 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-    }
-
-    public class UnityException : Exception
-    {
-        public UnityException(string message) : base(message)
-        {
-        }
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     internal static class ViewLoader
     {
-        static readonly string[] s_Namespaces = { "", "UnityEngine.", "UnityEngine.UI.", "Spine.Unity." };
+        static readonly string[] s_Namespaces = { "", "UnityEngine.", "Spine.Unity." };
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
         class Token
@@ -33,11 +33,11 @@ namespace UnityEngine
         /// <summary>
         /// The template: an asset tree (never in the scene, no Awake) that Instantiate copies. The file
         /// has one line per GameObject, indented two spaces a level under the root (the first line):
-        /// its name (quoted if it has spaces), then component type names and key=value tokens.
-        /// active= and layer= set the GameObject; another key sets that field or property of the
-        /// nearest component named before it on the line that has it (else of any on the line, else
-        /// of the Transform). Values: "quoted" or bare; numbers, bools, enum names, x,y[,z[,w]]
-        /// vectors, r,g,b[,a] colours, @a/b for the object at a/b under the root. # starts a comment.
+        /// its name, then component type names and key=value tokens, all separated by spaces.
+        /// active=false hides the GameObject; another key sets that field or property of the nearest
+        /// component named before it on the line that has it, else of the Transform. Values: text,
+        /// numbers, x,y,z vectors, r,g,b colours, @a/b for the GameObject (or its component) at a/b
+        /// under the root. # starts a comment.
         /// </summary>
         internal static GameObject Build(string file)
         {
@@ -86,11 +86,7 @@ namespace UnityEngine
                         }
                         else if (t.key == "active")
                         {
-                            go.m_ActiveSelf = ParseBool(t.value);
-                        }
-                        else if (t.key == "layer")
-                        {
-                            go.layer = int.Parse(t.value, CultureInfo.InvariantCulture);
+                            go.m_ActiveSelf = t.value == "true";
                         }
                         else
                         {
@@ -112,53 +108,26 @@ namespace UnityEngine
             }
         }
 
-        // Splits a line at spaces; "..." quotes a name or a value (\" and \\ inside); key=value pairs are split at the first bare '='.
+        // Splits a line at spaces; key=value pairs are split at the first '='.
         static List<Token> Tokenize(string s)
         {
             List<Token> tokens = new List<Token>();
-            int i = 0;
-            while (i < s.Length)
+            foreach (string text in s.Split(' ', StringSplitOptions.RemoveEmptyEntries))
             {
-                if (s[i] == ' ' || s[i] == '\t')
-                {
-                    i++;
-                    continue;
-                }
-                StringBuilder sb = new StringBuilder();
-                int eq = -1;
-                while (i < s.Length && s[i] != ' ' && s[i] != '\t')
-                {
-                    if (s[i] == '"')
-                    {
-                        i++;
-                        while (i < s.Length && s[i] != '"')
-                        {
-                            if (s[i] == '\\' && i + 1 < s.Length && (s[i + 1] == '"' || s[i + 1] == '\\')) i++;
-                            sb.Append(s[i]);
-                            i++;
-                        }
-                        i++;
-                    }
-                    else
-                    {
-                        if (s[i] == '=' && eq < 0) eq = sb.Length;
-                        sb.Append(s[i]);
-                        i++;
-                    }
-                }
-                Token t = new Token { text = sb.ToString() };
+                Token t = new Token { text = text };
+                int eq = text.IndexOf('=');
                 if (eq > 0)
                 {
-                    t.key = t.text.Substring(0, eq);
-                    t.value = t.text.Substring(eq + 1);
+                    t.key = text.Substring(0, eq);
+                    t.value = text.Substring(eq + 1);
                 }
                 tokens.Add(t);
             }
             return tokens;
         }
 
-        // A component class by simple name: global namespace first, then UnityEngine, UnityEngine.UI, Spine.Unity, in every loaded assembly.
-        internal static Type FindComponentType(string name)
+        // A component class by simple name: global namespace first, then UnityEngine, Spine.Unity, in every loaded assembly.
+        static Type FindComponentType(string name)
         {
             Type found;
             if (s_Types.TryGetValue(name, out found)) return found;
@@ -183,11 +152,6 @@ namespace UnityEngine
             object target = null;
             MemberInfo member = null;
             for (int i = a.before - 1; i >= 0 && member == null; i--)
-            {
-                member = FindMember(a.components[i].GetType(), a.key);
-                target = a.components[i];
-            }
-            for (int i = 0; i < a.components.Count && member == null; i++)
             {
                 member = FindMember(a.components[i].GetType(), a.key);
                 target = a.components[i];
@@ -241,17 +205,12 @@ namespace UnityEngine
             return null;
         }
 
-        static bool ParseBool(string s)
-        {
-            return s == "1" || string.Equals(s, "true", StringComparison.OrdinalIgnoreCase);
-        }
-
-        static float[] Floats(string s, int min, int max)
+        static float[] Floats(string s)
         {
             string[] parts = s.Split(',');
-            if (parts.Length < min || parts.Length > max) throw new FormatException("expected " + min + " to " + max + " numbers");
-            float[] f = new float[max];
-            for (int i = 0; i < parts.Length; i++) f[i] = float.Parse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture);
+            if (parts.Length != 3) throw new FormatException("expected 3 numbers");
+            float[] f = new float[3];
+            for (int i = 0; i < 3; i++) f[i] = float.Parse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture);
             return f;
         }
 
@@ -260,10 +219,9 @@ namespace UnityEngine
             if (type == typeof(string)) return s;
             if (s.StartsWith("@"))
             {
-                string path = s.Substring(1);
-                Transform t = path.Length == 0 || path == "." ? root.transform : root.transform.Find(path);
+                Transform t = root.transform.Find(s.Substring(1));
                 if (t == null) throw new FormatException("no object at " + s);
-                if (type == typeof(GameObject) || type == typeof(Object)) return t.gameObject;
+                if (type == typeof(GameObject)) return t.gameObject;
                 if (typeof(Component).IsAssignableFrom(type))
                 {
                     Component c = t.gameObject.GetComponent(type);
@@ -272,27 +230,15 @@ namespace UnityEngine
                 }
                 throw new FormatException("a reference can't be a " + type.Name);
             }
-            if (type == typeof(bool)) return ParseBool(s);
-            if (type.IsEnum) return Enum.Parse(type, s, true);
-            if (type == typeof(Vector2))
-            {
-                float[] f = Floats(s, 2, 2);
-                return new Vector2(f[0], f[1]);
-            }
             if (type == typeof(Vector3))
             {
-                float[] f = Floats(s, 2, 3);
+                float[] f = Floats(s);
                 return new Vector3(f[0], f[1], f[2]);
-            }
-            if (type == typeof(Vector4))
-            {
-                float[] f = Floats(s, 4, 4);
-                return new Vector4(f[0], f[1], f[2], f[3]);
             }
             if (type == typeof(Color))
             {
-                float[] f = Floats(s, 3, 4);
-                return new Color(f[0], f[1], f[2], s.Split(',').Length == 4 ? f[3] : 1f);
+                float[] f = Floats(s);
+                return new Color(f[0], f[1], f[2]);
             }
             if (type.IsPrimitive) return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
             throw new FormatException("a " + type.Name + " can't be written in a view");

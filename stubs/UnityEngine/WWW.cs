@@ -11,21 +11,10 @@ namespace UnityEngine
     public class WWWForm
     {
         readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-        readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
-
-        public WWWForm()
-        {
-            m_Headers["Content-Type"] = "application/x-www-form-urlencoded";
-        }
 
         public void AddField(string fieldName, string value)
         {
             m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        }
-
-        public Dictionary<string, string> headers
-        {
-            get { return m_Headers; }
         }
 
         /// <summary>
@@ -46,7 +35,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
 
@@ -58,23 +47,21 @@ namespace UnityEngine
         /// <summary>
         /// GET (or a file:// read).
         /// </summary>
-        public WWW(string url) : this(url, null, null)
+        public WWW(string url)
         {
+            m_Task = Task.Run(() => Fetch(url, null));
         }
 
         /// <summary>
-        /// POST of the form's fields.
+        /// POST of the form's fields (form-urlencoded).
         /// </summary>
-        public WWW(string url, WWWForm form) : this(url, form != null ? form.data : new byte[0], form != null ? form.headers : null)
+        public WWW(string url, WWWForm form)
         {
+            byte[] postData = form.data;
+            m_Task = Task.Run(() => Fetch(url, postData));
         }
 
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
-        {
-            m_Task = Task.Run(() => Fetch(url, postData, headers));
-        }
-
-        async Task Fetch(string url, byte[] postData, Dictionary<string, string> headers)
+        async Task Fetch(string url, byte[] postData)
         {
             try
             {
@@ -92,19 +79,10 @@ namespace UnityEngine
                 else if (uri.Scheme == "http" || uri.Scheme == "https")
                 {
                     HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, uri);
-                    string contentType = "application/x-www-form-urlencoded";
-                    if (headers != null)
-                    {
-                        foreach (KeyValuePair<string, string> h in headers)
-                        {
-                            if (string.Equals(h.Key, "Content-Type", StringComparison.OrdinalIgnoreCase)) contentType = h.Value;
-                            else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                        }
-                    }
                     if (postData != null)
                     {
                         request.Content = new ByteArrayContent(postData);
-                        request.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
+                        request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
                     }
                     using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
                     {
@@ -177,23 +155,14 @@ namespace UnityEngine
             get { return null; }
         }
 
-        public void Dispose()
-        {
-        }
-
-        public static string EscapeURL(string s)
-        {
-            return EscapeURL(s, Encoding.UTF8);
-        }
-
         /// <summary>
-        /// URL-encodes the text (spaces as +).
+        /// URL-encodes the text as UTF-8 (spaces as +).
         /// </summary>
-        public static string EscapeURL(string s, Encoding e)
+        public static string EscapeURL(string s)
         {
             if (s == null) return null;
             StringBuilder sb = new StringBuilder();
-            foreach (byte b in e.GetBytes(s))
+            foreach (byte b in Encoding.UTF8.GetBytes(s))
             {
                 char c = (char)b;
                 if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '_' || c == '.' || c == '*') sb.Append(c);

@@ -97,7 +97,7 @@ public class BattleTests : IDisposable
         CardData horn = data.CardList[data.CardList.Count - 1];
         horn.bEquip = true;
         data.GetHeroData(1).EquipCardUID[3] = horn.UID;
-        string save = FilePath.GetDataFilePath(data.FileName);
+        string save = Taps.SaveFile;
         FileUtils.DeleteFile(save);
         PlayerPrefs.SetInt("battlespeed", 1);
 
@@ -115,7 +115,7 @@ public class BattleTests : IDisposable
         Taps.Tap("BattleUI/c/enemypos/enemy_5");
         Assert.True(Screen.Shown("BattleUI/c/enemypos/enemy_5/jihuoeffect"));
         BUnitbase marked = battle.EnemyList.Find(e => e.PosIndex == 5);
-        while (battle.EnemyList.Count == 6)
+        for (float run = 0f; run < 120f && battle.EnemyList.Count == 6; run += 0.1f)
         {
             Program.RunFrames(0.1f);
         }
@@ -398,7 +398,7 @@ public class BattleTests : IDisposable
         Assert.Equal("10", Screen.Text("ShopUI/info/diamond/Label"));
         Assert.False(Screen.Shown("ShopUI/info/Grid/1/Sprite2"));
 
-        string save = FilePath.GetDataFilePath(data.FileName);
+        string save = Taps.SaveFile;
         FileUtils.DeleteFile(save);
         Taps.Tap("ShopUI/B/info/Sprite2/Button");
         Assert.Null(Screen.Find("ShopUI"));

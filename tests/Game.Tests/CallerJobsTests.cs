@@ -122,10 +122,7 @@ public class CallerJobsTests
     [Fact]
     public void HttpHelpersReportAnUnreachableServer()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        string closed = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/x";
-        probe.Stop();
+        string closed = FreeUrl() + "/x";
         string error = null;
         HttpHelpMono.GetInstance().HttpRequest(closed, text => error = "answered " + text, e => error = e);
         RunUntil(() => error != null);
@@ -173,16 +170,16 @@ public class CallerJobsTests
     [Fact]
     public void SplashAdLoadsAndShows()
     {
-        List<string> log = new List<string>();
-        Application.LogCallback record = (text, stack, type) => log.Add(text);
-        Application.logMessageReceived += record;
         GameObject go = new GameObject("Splash");
         try
         {
-            SplashExample splash = go.AddComponent<SplashExample>();
-            splash.PreloadSplash();
-            splash.LoadSplash();
-            splash.ShowSplashAd();
+            List<string> log = Logs.During(() =>
+            {
+                SplashExample splash = go.AddComponent<SplashExample>();
+                splash.PreloadSplash();
+                splash.LoadSplash();
+                splash.ShowSplashAd();
+            });
 
             Assert.Contains("gdt splash: OnAdLoaded", log);
             Assert.Contains("gdt splash: OnAdShown", log);
@@ -190,7 +187,6 @@ public class CallerJobsTests
         }
         finally
         {
-            Application.logMessageReceived -= record;
             UnityEngine.Object.Destroy(go);
         }
     }
@@ -307,6 +303,18 @@ public class CallerJobsTests
         Assert.True(done(), "timed out");
     }
 
+    /// <summary>
+    /// http://127.0.0.1 at a port that was free a moment ago.
+    /// </summary>
+    private static string FreeUrl()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return url;
+    }
+
     private static byte[] Zip(string name, string text)
     {
         MemoryStream ms = new MemoryStream();
@@ -343,10 +351,7 @@ public class CallerJobsTests
 
         public LocalServer()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Url = FreeUrl();
             listener.Prefixes.Add(Url + "/");
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -58,6 +59,28 @@ public class GameFixture
 [CollectionDefinition("Game")]
 public class GameCollection : ICollectionFixture<GameFixture>
 {
+}
+
+/// <summary>
+/// What the game logs while a test does something.
+/// </summary>
+public static class Logs
+{
+    public static List<string> During(Action action)
+    {
+        List<string> logs = new List<string>();
+        Application.LogCallback record = (text, stack, type) => logs.Add(text);
+        Application.logMessageReceived += record;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Application.logMessageReceived -= record;
+        }
+        return logs;
+    }
 }
 
 /// <summary>

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using UnityEngine;
@@ -87,7 +86,7 @@ public class HeroTests
     public void HeroEightIsGivenAfterThreeAds()
     {
         GameFixture.NewGame();
-        Taps.Delete(Taps.SaveFile);
+        FileUtils.DeleteFile(Taps.SaveFile);
         OpenHeroInfo(8);
         Assert.Equal("观看视频获得(0/3)", Screen.Text("HeroInfoUI/B/info/Sprite4/Button/Label"));
         Taps.Tap("HeroInfoUI/B/info/Sprite4/Button");
@@ -352,7 +351,7 @@ public class HeroTests
         {
             Data.AddHero(id);
         }
-        Taps.Delete(Taps.SaveFile);
+        FileUtils.DeleteFile(Taps.SaveFile);
         GameFixture.Title();
         Taps.Tap("LoginUI/Grid/chengjiu");
         Assert.Equal("5/5", Screen.Text("ChengJiuUI/info/ScrollView/Grid/5/progressbar/Label"));

@@ -66,7 +66,7 @@ public class SettingsTests
     public void BackToTheTitleSavesAndLanguageStaysShutWithoutPay()
     {
         GameFixture.NewGame();
-        Taps.Delete(Taps.SaveFile);
+        FileUtils.DeleteFile(Taps.SaveFile);
         OpenSettings();
         // GameData.bPay is false: the language button does nothing.
         Taps.Tap("GameSetUI/setting/3");
@@ -90,18 +90,8 @@ public class SettingsTests
         Assert.True(Screen.Popped("请填写内容"));
 
         Program.Execute("type EmailUI/info/neirong/Input body text");
-        List<string> logs = new List<string>();
-        Application.LogCallback log = (text, stack, type) => logs.Add(text);
-        Application.logMessageReceived += log;
-        try
-        {
-            // The mail host can't be reached from here: the code opens a mailto link instead.
-            Taps.Tap("EmailUI/info/Sprite1/Button");
-        }
-        finally
-        {
-            Application.logMessageReceived -= log;
-        }
+        // The mail host can't be reached from here: the code opens a mailto link instead.
+        List<string> logs = Logs.During(() => Taps.Tap("EmailUI/info/Sprite1/Button"));
         Assert.Contains(logs, l => l.StartsWith("OpenURL: mailto:feedback@studio.example?subject=hello%20world%20") && l.EndsWith("&body=body%20text"));
         Assert.True(Screen.Shown("EmailUI"));
         Assert.False(Screen.Popped("发送成功"));
@@ -111,7 +101,7 @@ public class SettingsTests
     public void RedeemCodesPayOnceEachAndAWrongCodeIsRefused()
     {
         GameFixture.NewGame();
-        Taps.Delete(Taps.SaveFile);
+        FileUtils.DeleteFile(Taps.SaveFile);
         OpenSettings();
         Taps.Tap("GameSetUI/setting/6");
         Program.Execute("type DuihuanUI/info/Input azyugks");

@@ -187,7 +187,7 @@ public class ShopTests
         OpenGiftUI.Instance.Open();
         Program.RunFrames(0.5f);
         // Two taps at once: the gift opens once.
-        Screen.Find("OpenGiftUI/gift").SendMessage("OnClick", SendMessageOptions.RequireReceiver);
+        Screen.Find("OpenGiftUI/gift").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         Taps.Tap("OpenGiftUI/gift");
         Program.RunFrames(0.5f);
 
@@ -236,7 +236,7 @@ public class ShopTests
 }
 
 /// <summary>
-/// What the economy and activity tests share.
+/// What the economy, activity and hero tests share.
 /// </summary>
 internal static class Economy
 {

@@ -168,7 +168,7 @@ public class TitleTests
     {
         GameFixture.NewGame();
         GameFixture.Title();
-        Taps.Delete(Taps.SaveFile);
+        FileUtils.DeleteFile(Taps.SaveFile);
         // MainUI opens the tutorial and stays behind it; opened here, it would open the stage
         // map, whose check ends the game. Its view stands in for it as the diamonds' target.
         MainUI.Instance.transform = (Resources.Load("ResUI/UIPKG/MainUI_uipkg") as GameObject).transform;
@@ -205,7 +205,7 @@ public class TitleTests
         data.TeamIdList[0] = 5;
         data.ChengjiuStar[5] = 1;
         GameFixture.Title();
-        Taps.Delete(Taps.SaveFile);
+        FileUtils.DeleteFile(Taps.SaveFile);
         // Settings' way back to the title saves.
         Taps.Tap("LoginUI/TR/btn/Button");
         Taps.Tap("GameSetUI/setting/4");
@@ -226,7 +226,7 @@ public class TitleTests
 }
 
 /// <summary>
-/// The Player's commands as the title, hero and settings tests use them, and what they look at.
+/// The Player's commands as the tests use them, and what they look at.
 /// </summary>
 internal static class Taps
 {
@@ -268,14 +268,6 @@ internal static class Taps
         GameFixture.Start();
     }
 
-    public static void Delete(string file)
-    {
-        if (File.Exists(file))
-        {
-            File.Delete(file);
-        }
-    }
-
     public static string SaveFile
     {
         get { return FilePath.GetDataFilePath(Singleton<GameData>.Instance.FileName); }
@@ -290,7 +282,7 @@ internal static class Taps
     {
         for (int i = 1; i <= 4; i++)
         {
-            Delete(SlotFile(i));
+            FileUtils.DeleteFile(SlotFile(i));
         }
     }
 
@@ -308,7 +300,6 @@ internal static class Taps
         start.Environment["GAME_DATA_PATH"] = Application.dataPath;
         using (Process player = Process.Start(start))
         {
-            player.ErrorDataReceived += (s, e) => { };
             player.BeginErrorReadLine();
             player.StandardInput.WriteLine("wait 2");
             foreach (string command in commands)

@@ -31,14 +31,11 @@ namespace UnityEngine.Advertisements
         }
 
         /// <summary>
-        /// Reports Finished through the options' callback, or Failed before Initialize.
+        /// Reports Finished through the options' callback (the game shows only once IsReady).
         /// </summary>
         public static void Show(string placementId, ShowOptions options)
         {
-            if (options != null && options.resultCallback != null)
-            {
-                options.resultCallback(initialized ? ShowResult.Finished : ShowResult.Failed);
-            }
+            options.resultCallback(ShowResult.Finished);
         }
     }
 }

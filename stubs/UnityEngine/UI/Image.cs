@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Image: holds its sprite and colour (nothing is drawn).
+// Stand-in for Unity's UnityEngine.UI.Image: holds its sprite (nothing is drawn).
 namespace UnityEngine.UI
 {
     public class Image : MonoBehaviour
