@@ -166,8 +166,11 @@ public class ChjManager : MonoBehaviour
         {
             Debug.Log("rewardVideoAd close");
             example.information = "rewardVideoAd close";
-            // Because rewardAd is null here, LoadRewardAd skips Dispose on the ad that just
-            // closed.
+            // The ad that just closed is disposed here, as LoadRewardAd then finds rewardAd null.
+            if (example.rewardAd != null)
+            {
+                example.rewardAd.Dispose();
+            }
             example.rewardAd = null;   // 旧的广告将无法使用，可以使用示例中的此方法、或销毁旧广告
             example.LoadRewardAd();   // 加载新的广告为下一次广告展示做准备
         }

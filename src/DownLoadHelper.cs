@@ -30,7 +30,10 @@ public class DownLoadHelper : MonoBehaviour
 
     public static DownLoadHelper GetInstance()
     {
-        _instance = GameObject.Find("AppMain").AddComponent<DownLoadHelper>();
+        if (_instance == null)
+        {
+            _instance = GameObject.Find("AppMain").AddComponent<DownLoadHelper>();
+        }
         return _instance;
     }
 
@@ -50,6 +53,8 @@ public class DownLoadHelper : MonoBehaviour
     /// </summary>
     public IEnumerator FPointDownload(string url, string saveFile, string outFile, Action<bool> onCompleteCallback = null, Action<string, float> onProgressCallback = null)
     {
+        onCompleteCallback = onCompleteCallback ?? (status => { });
+        onProgressCallback = onProgressCallback ?? ((tip, value) => { });
         System.Net.HttpWebRequest request = null;
         string progress = "";
         string progressStr = "";
@@ -117,6 +122,7 @@ public class DownLoadHelper : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log("Exception url=" + url + " e=" + e.ToString());
+            fs.Close();
             onCompleteCallback(false);
             yield break;
         }
@@ -133,7 +139,7 @@ public class DownLoadHelper : MonoBehaviour
             {
                 fs.Write(nbytes, 0, nReadSize);
                 nReadSize = ns.Read(nbytes, 0, len);
-                if (runFram == updateFram)
+                if (runFram == updateFram && countLength > 0)
                 {
                     runFram = 0;
                     percent = System.Math.Round(System.Convert.ToDecimal((System.Convert.ToDouble(fs.Length) / Convert.ToDouble(countLength) * 100.0f)), 2);
@@ -150,6 +156,9 @@ public class DownLoadHelper : MonoBehaviour
             {
                 e.ToString();
                 onCompleteCallback(false);
+                ns.Close();
+                fs.Close();
+                yield break;
             }
             yield return false;
         }
@@ -180,6 +189,8 @@ public class DownLoadHelper : MonoBehaviour
     /// </summary>
     public IEnumerator UnGZ(string ZipFile, string outFile, Action<bool> onCompleteCallback = null, Action<string, float> onProgressCallback = null)
     {
+        onCompleteCallback = onCompleteCallback ?? (status => { });
+        onProgressCallback = onProgressCallback ?? ((tip, value) => { });
         string strZipPath = ZipFile;
         int size = BUFF_SIZE;
         byte[] data = new byte[BUFF_SIZE];
@@ -250,6 +261,8 @@ public class DownLoadHelper : MonoBehaviour
     /// <param name="outFile">解压包出来的文件夹/表示根目录</param>
     public IEnumerator UnZip(string ZipFile, string outFile, Action<bool> onCompleteCallback = null, Action<string, float> onProgressCallback = null, bool isUnZipOverRelease = true)
     {
+        onCompleteCallback = onCompleteCallback ?? (status => { });
+        onProgressCallback = onProgressCallback ?? ((tip, value) => { });
         string strZipPath = ZipFile;
         string strUnZipPath = outFile;
 
@@ -262,7 +275,7 @@ public class DownLoadHelper : MonoBehaviour
         {
             Debug.LogError("解压失败 不存在文件" + ZipFile);
             onCompleteCallback(false);
-            yield return false;
+            yield break;
         }
         int decompressedFileSize = GetDecompressedFileSize(strZipPath, "");
 

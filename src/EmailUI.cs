@@ -54,7 +54,7 @@ public class EmailUI : UILogicBase
 
         try
         {
-            var mail = new MailMessage();
+            using var mail = new MailMessage();
             mail.From = new MailAddress("feedback@studio.example");
             mail.To.Add("feedback@studio.example");
             var model = " 像素探险队 苹果";
@@ -63,10 +63,10 @@ public class EmailUI : UILogicBase
             #endif
             mail.Subject = zhuti + model + Application.version;
             mail.Body = neirong;
-            SmtpClient client = new SmtpClient();
+            using SmtpClient client = new SmtpClient();
 
             client.Host = "smtp.qq.com";
-            client.Credentials = new NetworkCredential("feedback@studio.example", "YOUR_SMTP_PASSWORD");
+            client.Credentials = new NetworkCredential("feedback@studio.example", Environment.GetEnvironmentVariable("GAME_MAIL_PASSWORD"));
             ServicePointManager.ServerCertificateValidationCallback = (s, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
             client.EnableSsl = true;
 

@@ -719,8 +719,8 @@ public class GameData : Singleton<GameData>
 			// OpenOrCreate does not truncate, so a shorter save leaves old bytes at the end of the
 			// file.
 			FileUtils.ensureFolder (FilePath.GetDataFilePath (FileName, false));
-			FileStream fs = new FileStream (FilePath.GetDataFilePath (FileName, false), FileMode.OpenOrCreate);
-			BinaryWriter w = new BinaryWriter (fs);
+			using FileStream fs = new FileStream (FilePath.GetDataFilePath (FileName, false), FileMode.OpenOrCreate);
+			using BinaryWriter w = new BinaryWriter (fs);
 
 			// The write order here is the file format, and Load must read in the same order.
 			w.Write(baseRandom);
@@ -801,7 +801,7 @@ public class GameData : Singleton<GameData>
 			FileStream fs = new FileStream (FilePath.GetDataFilePath (FileName, false), FileMode.Open, FileAccess.Read);
 			BinaryReader r = new BinaryReader (fs);
 			// On a read error, the fields read so far are kept, and the checks below rebuild the
-			// empty boss, slime and trial data.
+			// empty boss data and the slime and trial data left empty or cut short.
 			try
 			{
 				baseRandom = r.ReadInt32();
@@ -899,9 +899,9 @@ public class GameData : Singleton<GameData>
 			}
 			if (BossList.Count == 0)
 					InitBoss ();
-            if(ShilaimuDataList.Count == 0)
+            if(ShilaimuDataList.Count < 5)
                 InitShilaimu();
-			if (Singleton<ShiLianData>.Instance.Herodatas [0] == null)
+			if (Singleton<ShiLianData>.Instance.Herodatas [5] == null)
 					Singleton<ShiLianData>.Instance.ReInit ();
 
 			r.Close ();

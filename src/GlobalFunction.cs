@@ -376,7 +376,8 @@ public static class GlobalFunction
             httpWebRequest.Credentials = CredentialCache.DefaultCredentials;
             httpWebRequest.Timeout = timeOut;
             httpWebRequest.ReadWriteTimeout = timeOut;
-            return new StreamReader(httpWebRequest.GetResponse().GetResponseStream(), Encoding.UTF8).ReadToEnd();
+            using StreamReader reader = new StreamReader(httpWebRequest.GetResponse().GetResponseStream(), Encoding.UTF8);
+            return reader.ReadToEnd();
         }
         catch (System.Exception e)
         {

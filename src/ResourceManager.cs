@@ -74,7 +74,8 @@ public class ResourceManager : Singleton<ResourceManager>
 		} else {
 
 			if (callBack != null) {
-				tempData.m_callBackList.Add (callBack);
+				// The completing load may be another caller's, so the callback keeps its own parameter.
+				tempData.m_callBackList.Add ((id, param) => callBack (id, callBackParam));
 			}
 
 			if (tempData.m_ProgressCallBack != null) {
@@ -149,8 +150,8 @@ public class ResourceManager : Singleton<ResourceManager>
     /// <param name="type">Type.</param>
     private void ReleaseResourceType(EAssetType type)
     {
-        // Names containing "ui019" are skipped. For the rest the asset is deleted, but the entries
-        // stay in the list.
+        // Names containing "ui019" are skipped. For the rest the asset is deleted and, as in
+        // ReleaseResource, the entry goes too, so a later request loads it again.
         List<ResourceData> dataList = m_ResourceData[type];
         for (int i = 0; i < dataList.Count; i++)
         {
@@ -159,7 +160,10 @@ public class ResourceManager : Singleton<ResourceManager>
             {
                 continue;
             }
-            AssetManager.Instance.DeleteAsset(dataList[i].m_szAssetName);
+            if (AssetManager.Instance.DeleteAsset(dataList[i].m_szAssetName))
+            {
+                dataList.RemoveAt(i--);
+            }
         }
     }
 
@@ -172,7 +176,7 @@ public class ResourceManager : Singleton<ResourceManager>
         {
             return null;
         }
-        return tempData.m_WWW.assetBundle;
+        return tempData.m_WWW != null ? tempData.m_WWW.assetBundle : null;
     }
 
     //获取资源信息
@@ -183,7 +187,7 @@ public class ResourceManager : Singleton<ResourceManager>
         {
             return null;
         }
-        return tempData.m_WWW.bytes;
+        return tempData.m_WWW != null ? tempData.m_WWW.bytes : null;
     }
 
     /// <summary>
@@ -262,8 +266,8 @@ public class ResourceManager : Singleton<ResourceManager>
             while (tempData.m_callBackList.Count > 0)
             {
                 // Each callback is removed only after it returns, so one queued during this loop
-                // also runs in this pass. Every caller gets this load's nResId and param, not its
-                // own callBackParam.
+                // also runs in this pass. Every caller gets this load's nResId; a callback queued
+                // on an existing entry gets its own callBackParam.
                 AssetLoadFinish tempCallBack = tempData.m_callBackList[0];
                 if (tempCallBack != null)
                 {
@@ -376,7 +380,7 @@ public class ResourceManager : Singleton<ResourceManager>
             return null;
         }
 
-        AssetBundle asset = tempData.m_WWW.assetBundle;
+        AssetBundle asset = tempData.m_WWW != null ? tempData.m_WWW.assetBundle : null;
         if (null == asset)
         {
             Debug.LogError("szResourceName : " + szResourceName + " create assetbundle faild");

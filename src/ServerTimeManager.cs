@@ -26,13 +26,14 @@ public class ServerTimeManager : Singleton<ServerTimeManager> {
         this.ServerTime = servertime;
         this.ServerZone = timezone;
         // Environment.TickCount is milliseconds since system start. This marks the calibration
-        // point in seconds.
-        localTime = Environment.TickCount / 1000;
+        // point in milliseconds; the elapsed time is taken as a difference of ticks, which stays
+        // right when the counter wraps.
+        localTime = Environment.TickCount;
     }
 
     public int GetCurrentServerTime()
     {
-        int interval = Environment.TickCount/1000 - localTime;
+        int interval = (Environment.TickCount - localTime) / 1000;
         return ServerTime + interval;
     }
 
@@ -44,7 +45,7 @@ public class ServerTimeManager : Singleton<ServerTimeManager> {
     {
         // The same offset expression is repeated in GetTodayLastTime, GetTodayLastSecond and
         // GetCurrentMonth, so change them together.
-        long skipwhenday = Environment.TickCount / 1000 - localTime + 946598400 + ServerTime + 3600 * (ServerZone - 5);
+        long skipwhenday = (Environment.TickCount - localTime) / 1000 + 946598400 + ServerTime + 3600 * (ServerZone - 5);
         DateTime dt = GetDateTimeBySeconds(skipwhenday);
         return CaculateWeekDay(dt.Year, dt.Month, dt.Day);
     }
@@ -55,7 +56,7 @@ public class ServerTimeManager : Singleton<ServerTimeManager> {
     /// <returns></returns>
     public string GetTodayLastTime()
     {
-        long skipwhenday = Environment.TickCount / 1000 - localTime + 946598400 + ServerTime + 3600 * (ServerZone - 5);
+        long skipwhenday = (Environment.TickCount - localTime) / 1000 + 946598400 + ServerTime + 3600 * (ServerZone - 5);
         DateTime dt = GetDateTimeBySeconds(skipwhenday);
         int TimeSecond = dt.Hour * 60 * 60 + dt.Minute * 60 + dt.Second;
         // Seconds to midnight. At 22:15:30 this gives 6270, shown as "01:44:30". At exactly
@@ -97,7 +98,7 @@ public class ServerTimeManager : Singleton<ServerTimeManager> {
 
     public int GetTodayLastSecond()
     {
-        long skipwhenday = Environment.TickCount / 1000 - localTime + 946598400 + ServerTime + 3600 * (ServerZone - 5);
+        long skipwhenday = (Environment.TickCount - localTime) / 1000 + 946598400 + ServerTime + 3600 * (ServerZone - 5);
         DateTime dt = GetDateTimeBySeconds(skipwhenday);
         int TimeSecond = dt.Hour * 60 * 60 + dt.Minute * 60 + dt.Second;
         return 24 * 60 * 60 - TimeSecond;
@@ -136,7 +137,7 @@ public class ServerTimeManager : Singleton<ServerTimeManager> {
     /// <returns></returns>
     public int GetCurrentMonth()
     {
-        long skipwhenday = Environment.TickCount / 1000 - localTime + 946598400 + ServerTime + 3600 * (ServerZone - 5);
+        long skipwhenday = (Environment.TickCount - localTime) / 1000 + 946598400 + ServerTime + 3600 * (ServerZone - 5);
         DateTime dt = GetDateTimeBySeconds(skipwhenday);
         return dt.Month;       
     }

@@ -99,8 +99,8 @@ public class TeamData : Singleton<TeamData> {
         // OpenOrCreate does not truncate, so a shorter save leaves old bytes at the end of the
         // file, beyond what Load reads.
         FileUtils.ensureFolder(FilePath.GetDataFilePath(FileName + TeamIndex.ToString()));
-        FileStream fs = new FileStream(FilePath.GetDataFilePath(FileName + TeamIndex.ToString()), FileMode.OpenOrCreate);
-        BinaryWriter w = new BinaryWriter(fs);
+        using FileStream fs = new FileStream(FilePath.GetDataFilePath(FileName + TeamIndex.ToString()), FileMode.OpenOrCreate);
+        using BinaryWriter w = new BinaryWriter(fs);
 
         w.Write(randomseed);
         w.Write(gold);
@@ -121,18 +121,26 @@ public class TeamData : Singleton<TeamData> {
         FileStream fs = new FileStream(FilePath.GetDataFilePath(FileName + TeamIndex.ToString()), FileMode.Open, FileAccess.Read);
         BinaryReader r = new BinaryReader(fs);
 
-        randomseed = r.ReadInt32();
-        gold = r.ReadInt32();
-        int count = r.ReadInt32();
-        HeroDataList.Clear();
-        for (int i = 0; i < count; i++)
+        // On a read error (a file cut short), what was read so far is kept, as GameData.Load does.
+        try
         {
-            HeroData data = new HeroData();
-            data.Load(r);
-            HeroDataList.Add(data);
-        }
+            randomseed = r.ReadInt32();
+            gold = r.ReadInt32();
+            int count = r.ReadInt32();
+            HeroDataList.Clear();
+            for (int i = 0; i < count; i++)
+            {
+                HeroData data = new HeroData();
+                data.Load(r);
+                HeroDataList.Add(data);
+            }
 
-        Singleton<MapData>.Instance.Load(r);
+            Singleton<MapData>.Instance.Load(r);
+        }
+        catch (System.Exception e)
+        {
+            Debug.LogError(e);
+        }
 
         r.Close();
         fs.Close();

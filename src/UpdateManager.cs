@@ -29,6 +29,8 @@ public class UpdateManager : Singleton<UpdateManager>
     public void CheckResource(string url)
     {
         UpdateResUrl = url;
+        // The version unpacked at an earlier launch.
+        clientResVersion = PlayerPrefs.GetInt("clientResVersion");
         // The timer disposes itself on its first tick, so it acts as a one-shot 0.5 second delay.
         Singleton<TimerManager>.Instance.Schedule(0.5f, (Timer timer) =>
         {
@@ -137,14 +139,15 @@ public class UpdateManager : Singleton<UpdateManager>
     //检查或下载新版本
     public void CheckOrDownLoadNewVersion()
     {
-        // Nothing to download. A leftover <version>.zip is unzipped and the check reruns. On a
-        // failed unzip the zip is deleted, so the rerun cannot hit the same archive again.
+        // No version pack to download. A leftover <version>.zip is unzipped and the check reruns;
+        // without one the per-file checksums are compared with the server's. On a failed unzip
+        // the zip is deleted, so the rerun cannot hit the same archive again.
         if (clientResVersion == serverResVersion || serverResVersion == 0)
         {
             string versionPath = FilePath.GetDataFilePath(clientResVersion + ".zip");
             if (!FileUtils.FileExists(versionPath))
             {
-                ResourceCheckOK();
+                CheckAssetBundleResourceFromServer();
                 return;
             }
 
@@ -174,6 +177,7 @@ public class UpdateManager : Singleton<UpdateManager>
             if (status)
             {
                 clientResVersion = serverResVersion;
+                PlayerPrefs.SetInt("clientResVersion", clientResVersion);
                 Singleton<TimerManager>.Instance.Schedule(0.5f, (Timer timer) =>
                 {
                     Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);
@@ -328,12 +332,12 @@ public class UpdateManager : Singleton<UpdateManager>
     public void UnZipResource(bool isStringAssets = true)
     {
         // The flag is set before unzipping starts, so a second call while one is running returns
-        // at once.
+        // at once. isFifstUnZip is true on a first try and false on its retry.
         if (reUnzip)
         {
             return;
         }
-        isFifstUnZip = true;
+        isFifstUnZip = !isFifstUnZip;
         reUnzip = true;
         string zipPath = FilePath.GetDataFilePath("Resource.zip", isStringAssets);
         DownLoadHelper.GetInstance().StartUnZip(zipPath, FilePath.GetDataFilePath(""), status =>
@@ -348,9 +352,10 @@ public class UpdateManager : Singleton<UpdateManager>
             }
             else
             {
-                if (!reUnzip)
+                // A failed first try is retried once: the pack is copied out and unzipped again.
+                reUnzip = false;
+                if (isFifstUnZip)
                 {
-                    reUnzip = true;
                     CheckResourceUnZip();
                 }
             }

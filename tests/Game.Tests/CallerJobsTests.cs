@@ -12,7 +12,8 @@ using Xunit;
 
 /// <summary>
 /// The jobs that parts of the game offer to a caller though nothing in the game calls them:
-/// updates and downloads against a local HTTP server, the HTTP helpers, server time, local
+/// updates and downloads against a local HTTP server, the HTTP helpers, the resource cache's
+/// lookups and release, server time, local
 /// notifications, splash and Unity ads, debug markers, the icon preview and the GM panel.
 /// </summary>
 [Collection("Game")]
@@ -36,12 +37,94 @@ public class CallerJobsTests
                 Assert.Equal("2", File.ReadAllText(unpacked));
                 Assert.False(File.Exists(FilePath.GetDataFilePath("2.zip")));
                 Assert.Equal(2, Singleton<UpdateManager>.Instance.serverResVersion);
+                Assert.Equal(2, PlayerPrefs.GetInt("clientResVersion"));
             }
             finally
             {
                 File.Delete(FilePath.GetDataFilePath(GlobalVariable.Resource_AssetBundle_Info_Name));
                 File.Delete(unpacked);
             }
+        }
+    }
+
+    [Fact]
+    public void ResourceUpdateTakesTheVersionAnEarlierLaunchUnpacked()
+    {
+        using (LocalServer server = new LocalServer())
+        {
+            server.Files["/version.txt"] = Encoding.UTF8.GetBytes("{\"ret\":1,\"version\":3,\"url\":\"" + server.Url + "/3.zip\"}");
+            server.Files["/3.zip"] = Zip("Res/ver3.txt", "3");
+            string info = FilePath.GetDataFilePath(GlobalVariable.Resource_AssetBundle_Info_Name);
+            FileUtils.SaveStringFile(info, "");
+            PlayerPrefs.SetInt("clientResVersion", 3);
+            try
+            {
+                Singleton<UpdateManager>.Instance.CheckResource(server.Url);
+                // After the version check come the per-file checksums.
+                RunUntil(() => server.Count("/" + GlobalVariable.Resource_AssetBundle_Info_Name + ".gz") > 0);
+
+                Assert.Equal(0, server.Count("/3.zip"));
+            }
+            finally
+            {
+                File.Delete(info);
+            }
+        }
+    }
+
+    [Fact]
+    public void ResourceUpdateFetchesTheFilesWhoseChecksumChanged()
+    {
+        using (LocalServer server = new LocalServer())
+        {
+            server.Files["/version.txt"] = Encoding.UTF8.GetBytes("{\"ret\":1,\"version\":0,\"url\":\"\"}");
+            server.Files["/" + GlobalVariable.Resource_AssetBundle_Info_Name + ".gz"] = GZip("Res/changed.txt:m2#Res/same.txt:s1");
+            server.Files["/Res/changed.txt.gz"] = GZip("new");
+            string info = FilePath.GetDataFilePath(GlobalVariable.Resource_AssetBundle_Info_Name);
+            string changed = FilePath.GetDataFilePath("Res/changed.txt");
+            string same = FilePath.GetDataFilePath("Res/same.txt");
+            FileUtils.SaveStringFile(info, "Res/changed.txt:m1#Res/same.txt:s1");
+            FileUtils.SaveStringFile(changed, "old");
+            FileUtils.SaveStringFile(same, "same");
+            try
+            {
+                Singleton<UpdateManager>.Instance.CheckResource(server.Url);
+                RunUntil(() => File.ReadAllText(info).Contains("Res/changed.txt:m2"));
+
+                Assert.Equal("new", File.ReadAllText(changed));
+                Assert.Equal(0, server.Count("/Res/same.txt.gz"));
+            }
+            finally
+            {
+                File.Delete(info);
+                File.Delete(info + "server");
+                File.Delete(changed);
+                File.Delete(same);
+            }
+        }
+    }
+
+    [Fact]
+    public void ResourcePackUnzipsOnTheTryAfterAFailedOne()
+    {
+        string pack = FilePath.GetDataFilePath("Resource.zip");
+        string info = FilePath.GetDataFilePath(GlobalVariable.Resource_AssetBundle_Info_Name);
+        // No pack copied out yet: the unzip fails, and its retry asks Android (not here) for a copy.
+        Singleton<UpdateManager>.Instance.UnZipResource(false);
+        Program.RunFrames(0.1f);
+        File.WriteAllBytes(pack, Zip(GlobalVariable.Resource_AssetBundle_Info_Name, ""));
+        try
+        {
+            // The copy done, Android calls back to unzip it.
+            DownLoadHelper.GetInstance().startUnZip("");
+            RunUntil(() => File.Exists(info));
+
+            Assert.False(File.Exists(pack));
+        }
+        finally
+        {
+            FileUtils.DeleteFile(info);
+            File.Delete(pack);
         }
     }
 
@@ -103,6 +186,29 @@ public class CallerJobsTests
     }
 
     [Fact]
+    public void DownloadOfAZipWithoutCallbacksUnpacksIt()
+    {
+        using (LocalServer server = new LocalServer())
+        {
+            server.Files["/pack.zip"] = Zip("Res/pack.txt", "p");
+            string zip = FilePath.GetDataFilePath("pack.zip");
+            string unpacked = FilePath.GetDataFilePath("Res/pack.txt");
+            FileUtils.ensureFolder(zip);
+            try
+            {
+                DownLoadHelper.GetInstance().StartDownload(server.Url + "/pack.zip", zip, FilePath.GetDataFilePath(""));
+                RunUntil(() => File.Exists(unpacked) && !File.Exists(zip));
+
+                Assert.Equal("p", File.ReadAllText(unpacked));
+            }
+            finally
+            {
+                FileUtils.DeleteFile(unpacked);
+            }
+        }
+    }
+
+    [Fact]
     public void HttpHelpersGetAndPostAgainstTheServer()
     {
         using (LocalServer server = new LocalServer())
@@ -129,6 +235,34 @@ public class CallerJobsTests
 
         Assert.False(error.StartsWith("answered"));
         Assert.Equal("", GlobalFunction.httpRequest(closed));
+    }
+
+    [Fact]
+    public void ResourceCallersOfOneLoadGetTheirOwnParameters()
+    {
+        List<object> got = new List<object>();
+        Singleton<ResourceManager>.Instance.CreateResource("battle_soundpkg", (id, param) => got.Add(param), "first");
+        Singleton<ResourceManager>.Instance.CreateResource("battle_soundpkg", (id, param) => got.Add(param), "second");
+        Program.RunFrames(0.1f);
+
+        Assert.Equal(new object[] { "first", "second" }, got);
+    }
+
+    [Fact]
+    public void ResourcesLoadedAsObjectsHaveNoBundleAndReleasedSoundsLoadAgain()
+    {
+        ResourceManager res = Singleton<ResourceManager>.Instance;
+        res.CreateResource("shilaimu_soundpkg");
+        Program.RunFrames(0.1f);
+        Assert.NotNull(res.GetResource("shilaimu_soundpkg"));
+        Assert.Null(res.GetResourceFromBundle("shilaimu_soundpkg"));
+        Assert.Null(res.FindResourceBundle(EAssetType.Sound, "shilaimu_soundpkg"));
+
+        res.ReleaseUselessResource();
+        Assert.Null(res.GetResource("shilaimu_soundpkg"));
+        res.CreateResource("shilaimu_soundpkg");
+        Program.RunFrames(0.1f);
+        Assert.NotNull(res.GetResource("shilaimu_soundpkg"));
     }
 
     [Fact]

@@ -164,6 +164,44 @@ public class TitleTests
     }
 
     [Fact]
+    public void SlotCutShortIsListedWithTheOthers()
+    {
+        Taps.DeleteSlots();
+        Singleton<TeamData>.Instance.TeamIndex = 1;
+        Singleton<TeamData>.Instance.init(new System.Collections.Generic.List<int> { 1 });
+        Singleton<TeamData>.Instance.Save();
+        byte[] whole = File.ReadAllBytes(Taps.SlotFile(1));
+        File.WriteAllBytes(Taps.SlotFile(1), whole.Take(whole.Length / 2).ToArray());
+        GameFixture.Title();
+        Taps.Tap("LoginUI/Grid/new");
+
+        Assert.Equal("存档2:空", Screen.Text("LoadGameUI/info/Grid/2/Label"));
+        Taps.Tap("LoadGameUI/B/info/Sprite2/Button");
+        Taps.DeleteSlots();
+    }
+
+    [Fact]
+    public void SaveCutShortInTheSlimesIsLoadedAndSavedAgain()
+    {
+        GameFixture.NewGame();
+        GameData data = Singleton<GameData>.Instance;
+        FileUtils.DeleteFile(Taps.SaveFile);
+        data.Save();
+        // The save ends with the five slime entries and the trials: three slime entries are kept.
+        MemoryStream slime = new MemoryStream();
+        data.GetShilaimuData(0).Save(new BinaryWriter(slime));
+        MemoryStream trials = new MemoryStream();
+        Singleton<ShiLianData>.Instance.Save(new BinaryWriter(trials));
+        byte[] whole = File.ReadAllBytes(Taps.SaveFile);
+        File.WriteAllBytes(Taps.SaveFile, whole.Take(whole.Length - (int)trials.Length - 2 * (int)slime.Length).ToArray());
+
+        data.Load();
+        data.Save();
+        data.Load();
+        Assert.NotNull(data.GetShilaimuData(4));
+    }
+
+    [Fact]
     public void TutorialEndsWith900DiamondsOnceAndIsSaved()
     {
         GameFixture.NewGame();
