@@ -464,8 +464,8 @@ public class BHero : BUnitbase
         BarTrans.gameObject.SetActive(true);
         ModelTrans.gameObject.SetActive(true);
         Singleton<Battlelogic>.Instance.SetHeroRevive(this);
-        // MP gain is taken from MaxHp, not MaxMP: half of MaxHp, e.g. 500 for MaxHp 1000.
-        IncMP((int)(MaxHp * 0.5f), null);
+        // MP gain is half of MaxMP, e.g. 50 for MaxMP 100.
+        IncMP((int)(MaxMP * 0.5f), null);
     }
 
     public HeroData heroData;

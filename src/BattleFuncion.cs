@@ -107,7 +107,7 @@ public class BattleFuncion
         }
         Vector3 dirNorPos = (dirPos - startPos).normalized;
         Vector3 checkNorPos = (checkpos - startPos).normalized;
-        float dirAngle = Vector3.Angle(checkpos - startPos, dirPos);
+        float dirAngle = Vector3.Angle(checkpos - startPos, dirNorPos);
         // angel is the full sector width, and the test is strict, so points exactly on the edge
         // count as outside.
         if (angel * 0.5f > dirAngle)

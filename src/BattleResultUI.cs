@@ -354,7 +354,7 @@ public class BattleResultUI : UILogicBase
                 newItem.transform.localScale = UnityEngine.Vector3.one;
                 newItem.transform.Find("Sprite").gameObject.GetComponent<UISprite>().spriteName = "box3";
                 newItem.transform.Find("diamond").gameObject.SetActive(false);
-                newItem.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x1";
+                newItem.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x2";
                 //发奖励
                 Singleton<GameData>.Instance.AddItem(1002, 2);//击杀首领的奖励是2个宝箱3
                 //等待0.3秒显示

@@ -60,9 +60,9 @@ public class BattleSkillManager:Singleton<BattleSkillManager>
         {
             for (int i = 0; i < Singleton<Battlelogic>.Instance.HeroList.Count; i++)
             {
-                // Integer division: bonus is attack value per full 100 HP, e.g. 350 HP with value
-                // 5 gives 3 * 5 = 15.
-                Singleton<Battlelogic>.Instance.HeroList[i].TempAddAttack += Singleton<Battlelogic>.Instance.HeroList[i].HP / 100 * m_item.battleSkillConfig.Att_value[0];
+                // Integer division: bonus is attack value per full 100 HP times the level, e.g.
+                // 350 HP with value 5 at level 1 gives 3 * 5 = 15.
+                Singleton<Battlelogic>.Instance.HeroList[i].TempAddAttack += Singleton<Battlelogic>.Instance.HeroList[i].HP / 100 * m_item.battleSkillConfig.Att_value[0] * m_item.Level;
             }
         }
         m_item = GetBattleSkillItem(EBattleSkillType.EBST_battlestart_zhongdu);

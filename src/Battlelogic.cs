@@ -294,9 +294,9 @@ public class Battlelogic : Singleton<Battlelogic>
 		if (mapID == 400) {
 			transform.Find ("info2/itemGrid").gameObject.SetActive (false);
 			transform.Find ("info2/Button1").gameObject.SetActive (false);
-			UseItemNum[0] = 0;
-			UseItemNum[1] = 0;
-			UseItemNum[2] = 0;
+			UseItemNum[0] = -grandom;
+			UseItemNum[1] = -grandom;
+			UseItemNum[2] = -grandom;
 		}
     }
 	void SetAuto(GameObject go){

@@ -94,10 +94,12 @@ public class Buff : BuffBase
 	{
 		if (!string.IsNullOrEmpty(this.buffConfig.Effect_res))
 		{
-			// The effect is created in the load callback, so it can still appear after
-			// RemoveBuffEffect has run if removal comes before loading ends.
+			// The effect is created in the load callback, and not at all when the buff was
+			// removed before loading ended.
 			Singleton<ResourceManager>.Instance.CreateResource(this.buffConfig.Effect_res, delegate(int po, object pa)
 			                                                   {
+				if (!this.carrier.buffManager.buffList.Contains(this))
+					return;
 				GameObject original = Singleton<ResourceManager>.Instance.GetResource(this.buffConfig.Effect_res) as GameObject;
 				this.buffeffect = UnityEngine.Object.Instantiate<GameObject>(original);
 				this.buffeffect.transform.parent = this.carrier.ModelTrans;

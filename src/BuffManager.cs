@@ -14,7 +14,13 @@ public class BuffManager
     {
         for (int i = 0; i < this.buffList.Count; i++)
         {
-            this.buffList[i].UpdateRound();
+            Buff buff = this.buffList[i];
+            buff.UpdateRound();
+            // A buff that runs out leaves the list, so the next one moves into its index.
+            if (!this.buffList.Contains(buff))
+            {
+                i--;
+            }
         }
     }
     public List<Buff> GetBuffbyType(EBuffType type)

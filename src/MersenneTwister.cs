@@ -26,7 +26,7 @@ public sealed class MersenneTwister
     public void init(uint seed)
     {
 
-        m_index = 0;
+        m_index = MAX_SEED_NUM;
         m_MT[0] = seed;
         for (uint i = 1; i < MAX_SEED_NUM; i++)
         {

@@ -112,11 +112,11 @@ public class SelectSkillUI : UILogicBase
             else
             {
                 int rand = BattleFuncion.GetRandomPCT();
-                if (rand < 50)
+                if (rand < 30)
                 {
                     showtype = 1;
                 }
-                else if(rand < 30)
+                else if(rand < 50)
                 {
                     showtype = 2;
                 }
@@ -133,7 +133,7 @@ public class SelectSkillUI : UILogicBase
                 if (a.Show_type == showtype)
                 {
                     // An Openstage or Limitstage of 0 or less puts no restriction on the map.
-                    if(a.Openstage<=0 || a.Openstage < Singleton<Battlelogic>.Instance.mapID)
+                    if(a.Openstage<=0 || a.Openstage <= Singleton<Battlelogic>.Instance.mapID)
                     {
                         if(a.Limitstage<=0 || a.Limitstage == Singleton<Battlelogic>.Instance.mapID)
                         {

@@ -180,7 +180,7 @@ public class ShiLianHero : BUnitbase
             ShiLianHero m_hero = Singleton<Battlelogic>.Instance.EnemyList[i] as ShiLianHero;
             // Starts at j = 1, so slot 0 never counts as a passive; a level of 1 or less gives no
             // passives.
-            for (int j = 1; j < m_hero.heroData.Level; j++)
+            for (int j = 1; j < m_hero.heroData.heroConfig.Skill_list.Count && j < m_hero.heroData.Level; j++)
             {
                 SkillConfig m_skilconfg = Singleton<DataManager>.Instance.GetSkillConfig(m_hero.heroData.heroConfig.Skill_list[j]);
                 // A null config here throws and ends in the catch in Instance, which skips the
@@ -407,8 +407,8 @@ public class ShiLianHero : BUnitbase
         IncHp((int)(MaxHp * pct), null, true, "HealOne_effectpkg");
         BarTrans.gameObject.SetActive(true);
         ModelTrans.gameObject.SetActive(true);
-        // The MP refill uses MaxHp, not MaxMP: half of MaxHp, e.g. 400 MP for a MaxHp of 800.
-        IncMP((int)(MaxHp * 0.5f), null);
+        // The MP refill is half of MaxMP, e.g. 50 MP for a MaxMP of 100.
+        IncMP((int)(MaxMP * 0.5f), null);
 
     }
 

@@ -411,7 +411,7 @@ public class SkillBase
         }
         if (player.GetAtt(EAttID.EAID_skill_addHPdamage) > 0)
         {
-            res = res + player.MP * player.GetAtt(EAttID.EAID_skill_addHPdamage) * 0.01f;
+            res = res + player.HP * player.GetAtt(EAttID.EAID_skill_addHPdamage) * 0.01f;
         }
 
         result.Damage = (int)res;

@@ -33,6 +33,9 @@ public class Skill_nvwu_26 : SkillBase
 		{
             for(int i=0;i<TargetList.Count;i++)
             {
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if(Singleton<ResourceManager>.Instance.GetResource("w_hongxi_effectpkg") == null)
+                    break;
                 var tmpGameObject = Instantiate(Singleton<ResourceManager>.Instance.GetResource("w_hongxi_effectpkg") as GameObject) as GameObject;
                 tmpGameObject.transform.parent = TargetList[i].Point_tou_trans;
                 // The red effect is scaled to 0.6 and placed 20 below the head point.

@@ -34,6 +34,9 @@ public class Skill_toudu_56 : SkillBase
 		{
             for(int i=0;i<TargetList.Count;i++)
             {
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if(Singleton<ResourceManager>.Instance.GetResource("toudu_effectpkg") == null)
+                    break;
                 var tmpGameObject = Instantiate(Singleton<ResourceManager>.Instance.GetResource("toudu_effectpkg") as GameObject) as GameObject;
                 tmpGameObject.transform.parent = TargetList[i].ModelTrans;
                 tmpGameObject.transform.localScale = Vector3.one;

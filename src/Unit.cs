@@ -726,7 +726,7 @@ public class Unit : Life
             {
                 cam.enabled = false;
                 cam.transform.eulerAngles = new Vector3(0, 0, 0);
-                cam.transform.localRotation = new Quaternion(0, 0, 0, 0);                
+                cam.transform.localRotation = Quaternion.identity;                
             }
         }
 
@@ -741,7 +741,7 @@ public class Unit : Life
             {
                 cam.enabled = false;
                 cam.transform.eulerAngles = new Vector3(0, 0, 0);
-                cam.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                cam.transform.localRotation = Quaternion.identity;
             }
         }
     }

@@ -142,6 +142,55 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
+    public void ABuffRunningOutLetsTheNextBuffCountItsRound()
+    {
+        Team(false);
+        BUnitbase hero = OpenBattle(1, 4).HeroList[0];
+        // A freeze of one round (109), then a bleed of three (107).
+        Buff freeze = hero.buffManager.AddBuff(109, null);
+        Buff bleed = hero.buffManager.AddBuff(107, null);
+        hero.buffManager.UpdateRound();
+        hero.buffManager.UpdateRound();
+        Assert.DoesNotContain(freeze, hero.buffManager.buffList);
+        Assert.Equal(2, bleed.currentBuffTime);
+    }
+
+    [Fact]
+    public void HpDamageBonusAddsTheCastersHpToItsHit()
+    {
+        Team(false);
+        Battlelogic battle = OpenBattle(1, 4);
+        Program.RunFrames(1f);
+        BUnitbase hero = battle.HeroList[0];
+        // A bonus of the whole HP, with no MP left.
+        hero.ChangAtt(EAttID.EAID_skill_addHPdamage, 100);
+        hero.DecMp(hero.MP);
+        Assert.True(new Skill_normal(1000, hero).GetDamage(battle.EnemyList[0]).Damage >= hero.HP);
+    }
+
+    [Fact]
+    public void CurseAndPoisonDartStrikeWhenTheirEffectHasNotLoadedInTime()
+    {
+        Team(false);
+        Battlelogic battle = OpenBattle(1, 4);
+        Program.RunFrames(1f);
+        BUnitbase hero = battle.HeroList[0];
+        // The effects of the 0.3 s step are asked for at the cast, and no frame runs to load them.
+        Singleton<ResourceManager>.Instance.ReleaseResource("w_hongxi_effectpkg");
+        Singleton<ResourceManager>.Instance.ReleaseResource("toudu_effectpkg");
+        SkillBase curse = new Skill_nvwu_26(26, hero), dart = new Skill_toudu_56(56, hero);
+        curse.OnPlay();
+        dart.OnPlay();
+        for (float run = 0f; run < 0.5f; run += Time.deltaTime)
+        {
+            curse.Update();
+            dart.Update();
+        }
+        Assert.True(curse.TargetList[0].buffManager.BHaveBuffType(EBuffType.BuffType_zuzhou));
+        Assert.True(battle.EnemyList.TrueForAll(e => e.buffManager.BHaveBuffType(EBuffType.BuffType_zhongdu)));
+    }
+
+    [Fact]
     public void StageMapRefusesABattleWithOneHeroInTheTeam()
     {
         GameFixture.Start();
