@@ -25,6 +25,12 @@ public class Skill_86 : SkillBase
             for (int i = 0; i < TargetList.Count; i++)
             {
                 var target = TargetList[i];
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if (Singleton<ResourceManager>.Instance.GetResource("jian_effectpkg") == null)
+                {
+                    HitBack(target);
+                    continue;
+                }
                 var obj = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("jian_effectpkg")) as GameObject;
                 obj.transform.parent = Singleton<Battlelogic>.Instance.transform;
                 // Enemy casters mirror the projectile on x so it flies toward the hero side.

@@ -28,6 +28,12 @@ public class Skill_92 : SkillBase
             for (int i = 0; i < TargetList.Count; i++)
             {
                 var target = TargetList[i];
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if (Singleton<ResourceManager>.Instance.GetResource("jian_effectpkg") == null)
+                {
+                    HitBack(target);
+                    continue;
+                }
                 var obj = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("jian_effectpkg")) as GameObject;
                 obj.transform.parent = Singleton<Battlelogic>.Instance.transform;
                 if (player.unitType == EUnitType.Hero)

@@ -35,11 +35,15 @@ public class Skill_boss_bing_1104 : SkillBase
         {
 
             currentIndex = 1;
-            var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bing_1_effectpkg")) as GameObject;
-            shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
-            shiawa1.transform.localScale = new Vector3(150, 150, 0);
-            shiawa1.transform.localPosition = new Vector3(-200, 143, 0);
-            UnityEngine.Object.Destroy(shiawa1, 1);
+            // An effect that has not loaded yet is left out; the blow still comes.
+            if (Singleton<ResourceManager>.Instance.GetResource("boss_bing_1_effectpkg") != null)
+            {
+                var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bing_1_effectpkg")) as GameObject;
+                shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
+                shiawa1.transform.localScale = new Vector3(150, 150, 0);
+                shiawa1.transform.localPosition = new Vector3(-200, 143, 0);
+                UnityEngine.Object.Destroy(shiawa1, 1);
+            }
         }
         // Stage 2 at 1.0 s: targets are chosen once here, a hit effect is placed on each, and the
         // screen shakes.
@@ -50,6 +54,9 @@ public class Skill_boss_bing_1104 : SkillBase
             TargetList = Singleton<Battlelogic>.Instance.GetSkillTarget(player, ETargetType.ETarget_enemy_all);
             for (int i = 0; i < TargetList.Count; i++)
             {
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if (Singleton<ResourceManager>.Instance.GetResource("boss_bing_2_effectpkg") == null)
+                    break;
                 var shiawa2 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bing_2_effectpkg")) as GameObject;
                 shiawa2.transform.parent = Singleton<Battlelogic>.Instance.transform;
                 shiawa2.transform.localScale = new Vector3(300, 300, 0);

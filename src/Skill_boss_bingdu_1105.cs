@@ -36,11 +36,15 @@ public class Skill_boss_bingdu_1105 : SkillBase
         {
 
             currentIndex = 1;
-            var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bingdu_effectpkg")) as GameObject;
-            shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
-            shiawa1.transform.localScale = new Vector3(200, 200, 200);
-            shiawa1.transform.localPosition = new Vector3(-224, 139, 0);
-            UnityEngine.Object.Destroy(shiawa1, 1);
+            // An effect that has not loaded yet is left out; the blow still comes.
+            if (Singleton<ResourceManager>.Instance.GetResource("boss_bingdu_effectpkg") != null)
+            {
+                var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bingdu_effectpkg")) as GameObject;
+                shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
+                shiawa1.transform.localScale = new Vector3(200, 200, 200);
+                shiawa1.transform.localPosition = new Vector3(-224, 139, 0);
+                UnityEngine.Object.Destroy(shiawa1, 1);
+            }
             Singleton<Battlelogic>.Instance.ShakeEffect(0.3f, 20);
         }
         // At 1.0 s: each unit in TargetList takes a 180-value hit. Each has a 30% chance of buff

@@ -68,11 +68,15 @@ public class Skill_boss_long_1100 : SkillBase
         {
             return;
         }
-        var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg")) as GameObject;
-        shiawa1.transform.parent = target.GetPointTou();
-        shiawa1.transform.localScale = Vector3.one;
-        shiawa1.transform.localPosition = new Vector3(0, -10, 0);
-        UnityEngine.Object.Destroy(shiawa1, 0.38f);
+        // An effect that has not loaded yet is left out; the blow still comes.
+        if (Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg") != null)
+        {
+            var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg")) as GameObject;
+            shiawa1.transform.parent = target.GetPointTou();
+            shiawa1.transform.localScale = Vector3.one;
+            shiawa1.transform.localPosition = new Vector3(0, -10, 0);
+            UnityEngine.Object.Destroy(shiawa1, 0.38f);
+        }
         // The hit lands 0.35 s later, just before the 0.38 s ball effect is destroyed. Damage is
         // worked out before the head check, but applied only if the head point still exists.
         Singleton<TimerManager>.Instance.Schedule(0.35f, delegate (Timer timer)
@@ -85,11 +89,15 @@ public class Skill_boss_long_1100 : SkillBase
                 return;
             }
             target.DecHp(res, true);
-            var boom = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_boom_effectpkg")) as GameObject;
-            boom.transform.parent = target.GetPointTou();
-            boom.transform.localScale = Vector3.one;
-            boom.transform.localPosition = new Vector3(0, -10, 0);
-            UnityEngine.Object.Destroy(boom, 0.2f);
+            // An effect that has not loaded yet is left out; the blow still comes.
+            if (Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_boom_effectpkg") != null)
+            {
+                var boom = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_boom_effectpkg")) as GameObject;
+                boom.transform.parent = target.GetPointTou();
+                boom.transform.localScale = Vector3.one;
+                boom.transform.localPosition = new Vector3(0, -10, 0);
+                UnityEngine.Object.Destroy(boom, 0.2f);
+            }
             Singleton<Battlelogic>.Instance.ShakeEffect(0.3f, 15);
         }, true);
     }

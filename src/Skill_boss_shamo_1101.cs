@@ -53,11 +53,15 @@ public class Skill_boss_shamo_1101 : SkillBase
         {
 
             currentIndex = 2;
-            var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss2_effectpkg")) as GameObject;
-            shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
-            shiawa1.transform.localScale = new Vector3(330, 330, 0);
-            shiawa1.transform.localPosition = new Vector3(-219, 97, 0);
-            UnityEngine.Object.Destroy(shiawa1, 1.5f);
+            // An effect that has not loaded yet is left out; the blow still comes.
+            if (Singleton<ResourceManager>.Instance.GetResource("boss2_effectpkg") != null)
+            {
+                var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss2_effectpkg")) as GameObject;
+                shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
+                shiawa1.transform.localScale = new Vector3(330, 330, 0);
+                shiawa1.transform.localPosition = new Vector3(-219, 97, 0);
+                UnityEngine.Object.Destroy(shiawa1, 1.5f);
+            }
         }
         // Second hit at 2.0 s.
         if (currentPlayTime > 2f && currentIndex == 2)

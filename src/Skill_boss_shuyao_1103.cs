@@ -37,6 +37,9 @@ public class Skill_boss_shuyao_1103 : SkillBase
             TargetList = Singleton<Battlelogic>.Instance.GetSkillTarget(player, ETargetType.ETarget_enemy_all);
             for (int i = 0; i < TargetList.Count; i++)
             {
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if (Singleton<ResourceManager>.Instance.GetResource("boss_shuyao_effectpkg") == null)
+                    break;
                 var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_shuyao_effectpkg")) as GameObject;
                 shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
                 shiawa1.transform.localScale = new Vector3(300, 300, 0);

@@ -47,6 +47,9 @@ public class Skill_boss_zhangyu_1102 : SkillBase
 			TargetList = Singleton<Battlelogic>.Instance.GetSkillTarget(player,ETargetType.ETarget_enemy_all);
             for(int i=0;i<TargetList.Count;i++)
             {
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if(Singleton<ResourceManager>.Instance.GetResource("boss_zhangyu_effectpkg") == null)
+                    break;
                 var tmpGameObject = Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_zhangyu_effectpkg") as GameObject) as GameObject;
                 tmpGameObject.transform.parent =Singleton<Battlelogic>.Instance.transform ;
                 tmpGameObject.transform.localScale = new Vector3(300, 300, 0);

@@ -39,6 +39,9 @@ public class Skill_bozang_50 : SkillBase
 		{
             for(int i=0;i<TargetList.Count;i++)
             {
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if(Singleton<ResourceManager>.Instance.GetResource("hy_siwang_effectpkg") == null)
+                    break;
                 var tmpGameObject = Instantiate(Singleton<ResourceManager>.Instance.GetResource("hy_siwang_effectpkg") as GameObject) as GameObject;
                 tmpGameObject.transform.parent = TargetList[i].Point_tou_trans;
                 tmpGameObject.transform.localScale = Vector3.one;
@@ -53,6 +56,9 @@ public class Skill_bozang_50 : SkillBase
 		{
             for (int i = 0; i < TargetList.Count; i++)
             {
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if(Singleton<ResourceManager>.Instance.GetResource("hy_shouji_effectpkg") == null)
+                    break;
                 var tmpGameObject = Instantiate(Singleton<ResourceManager>.Instance.GetResource("hy_shouji_effectpkg") as GameObject) as GameObject;
                 tmpGameObject.transform.parent = TargetList[i].Point_tou_trans;
                 tmpGameObject.transform.localScale = Vector3.one;

@@ -16,7 +16,7 @@ public class Skill_emo_1106 : SkillBase
 	{
 		
 		base.OnPlay();
-        // This preload must finish before the 0.6 s step calls GetResource.
+        // This preload has no callback and is used at 0.6 s.
         Singleton<ResourceManager>.Instance.CreateResource("b207_effectpkg",null);
         if (player.spineAnimation != null)
         {
@@ -39,6 +39,9 @@ public class Skill_emo_1106 : SkillBase
 			TargetList = Singleton<Battlelogic>.Instance.GetSkillTarget(player,ETargetType.ETarget_enemy_all);
             for(int i=0;i<TargetList.Count;i++)
             {
+                // An effect that has not loaded yet is left out; the blow still comes.
+                if(Singleton<ResourceManager>.Instance.GetResource("b207_effectpkg") == null)
+                    break;
                 var tmpGameObject = Instantiate(Singleton<ResourceManager>.Instance.GetResource("b207_effectpkg") as GameObject) as GameObject;
                 tmpGameObject.transform.parent = TargetList[i].ModelTrans ;
                 tmpGameObject.transform.localScale = new Vector3(300, 300, 300);

@@ -16,8 +16,8 @@ public class Skill_huoqiushu_44 : SkillBase
 	{
 		
 		base.OnPlay();
-        // These preloads have no callback. PlayBoll relies on both being loaded by the time the
-        // first ball spawns.
+        // These preloads have no callback. PlayBoll leaves out either effect that has not loaded
+        // by the time it is needed.
         Singleton<ResourceManager>.Instance.CreateResource("huofashi_ball_effectpkg",null);
         Singleton<ResourceManager>.Instance.CreateResource("huofashi_ball_boom_effectpkg",null);
 
@@ -70,11 +70,15 @@ public class Skill_huoqiushu_44 : SkillBase
 		// Units without a head point get no ball and no damage.
 		if(target.GetPointTou() == null)
 			return;
-        var ball = Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg") as GameObject) as GameObject;
-        ball.transform.parent = target.GetPointTou();
-        ball.transform.localScale = Vector3.one;
-        ball.transform.localPosition = new Vector3(0, -10, 0);
-        Destroy (ball, 0.38f);
+        // An effect that has not loaded yet is left out; the blow still comes.
+        if (Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg") != null)
+        {
+            var ball = Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg") as GameObject) as GameObject;
+            ball.transform.parent = target.GetPointTou();
+            ball.transform.localScale = Vector3.one;
+            ball.transform.localPosition = new Vector3(0, -10, 0);
+            Destroy (ball, 0.38f);
+        }
 
         // Damage lands 0.35 s after the ball spawns, just before the ball is destroyed at 0.38 s.
         // The head point is checked again because the target may have lost it in the meantime.
@@ -86,11 +90,15 @@ public class Skill_huoqiushu_44 : SkillBase
                 return;
             target.DecHp(damage, true, "");
 
-            var boom = Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_boom_effectpkg") as GameObject) as GameObject;
-            boom.transform.parent = target.GetPointTou();
-            boom.transform.localScale = Vector3.one;
-            boom.transform.localPosition = new Vector3(0, -10, 0);
-            Destroy(boom, 0.2f);
+            // An effect that has not loaded yet is left out; the blow still comes.
+            if (Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_boom_effectpkg") != null)
+            {
+                var boom = Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_boom_effectpkg") as GameObject) as GameObject;
+                boom.transform.parent = target.GetPointTou();
+                boom.transform.localScale = Vector3.one;
+                boom.transform.localPosition = new Vector3(0, -10, 0);
+                Destroy(boom, 0.2f);
+            }
             //播爆炸特效
 
             Singleton<Battlelogic>.Instance.ShakeEffect(0.15f,10);

@@ -31,12 +31,15 @@ public class Skill_wutouqishi_1107 : SkillBase
 		if(currentPlayTime > 0.6f  && currentIndex == 0)
 		{
 			currentIndex ++;
-			// The effect package was created in OnPlay; GetResource assumes that already happened.
-			GameObject g = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource("b315_effectpkg") as GameObject) as GameObject;
-			g.transform.parent = Singleton<Battlelogic>.Instance.transform;
-			g.transform.localScale = new Vector3(180,180,180);
-			g.transform.localPosition = new Vector3(-238,165,0);
-			GameObject.Destroy(g,2f);
+			// The effect package was created in OnPlay; one that has not loaded yet is left out.
+			if(Singleton<ResourceManager>.Instance.GetResource("b315_effectpkg") != null)
+			{
+				GameObject g = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource("b315_effectpkg") as GameObject) as GameObject;
+				g.transform.parent = Singleton<Battlelogic>.Instance.transform;
+				g.transform.localScale = new Vector3(180,180,180);
+				g.transform.localPosition = new Vector3(-238,165,0);
+				GameObject.Destroy(g,2f);
+			}
 		}
 		if(currentPlayTime > 0.8f  && currentIndex == 1)
 		{

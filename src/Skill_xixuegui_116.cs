@@ -23,6 +23,9 @@ public class Skill_xixuegui_116 : SkillBase {
 		{
 			for(int i = 0 ; i < TargetList.Count ; i ++)
 			{
+				// An effect that has not loaded yet is left out; the blow still comes.
+				if(Singleton<ResourceManager>.Instance.GetResource("w_hongxi_xixuegui_effectpkg") == null)
+					break;
 				GameObject g = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource("w_hongxi_xixuegui_effectpkg") as GameObject) as GameObject;
 				g.transform.parent = TargetList[i].Point_tou_trans;
 				g.transform.localScale = new Vector3(0.6f,0.6f,0.6f);
