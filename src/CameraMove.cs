@@ -141,6 +141,7 @@ public class CameraMove : MonoBehaviour
                     temp = 0.5f;
                 GameCamera.Instance.GetCamera().orthographicSize = temp;
             }
+            distance = 0;
         }
     }
     bool lasttowtouch = false;

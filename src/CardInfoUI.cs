@@ -112,7 +112,7 @@ public class CardInfoUI : UILogicBase
             {
                 if (cdata.Config.Professionlimit[i] > 0)
                 {
-                    if (i > 0)
+                    if (btxt1)
                     {
                         txt1 += ",";
                     }

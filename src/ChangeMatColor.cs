@@ -130,7 +130,7 @@ public class ChangeMatColor : MonoBehaviour
                     }
                     else
                     {
-                        m_ChangeMat.SetColor( MAT_COLOR, MaxColor);
+                        m_ChangeMat.SetColor( MAT_COLOR, MaxColor + oldColor);
                         m_ChangeMat.SetTextureScale( MAT_UV, StayTiling );
                         m_ChangeMat.SetTextureOffset( MAT_UV, StayOffset );
                         m_eState = ChangeMatState.Max;
@@ -146,7 +146,7 @@ public class ChangeMatColor : MonoBehaviour
                     }
                     else
                     {
-                        m_ChangeMat.SetColor( MAT_COLOR, MaxColor);
+                        m_ChangeMat.SetColor( MAT_COLOR, MaxColor + oldColor);
                         m_ChangeMat.SetTextureScale( MAT_UV, StayTiling );
                         m_ChangeMat.SetTextureOffset( MAT_UV, StayOffset );
                     }
@@ -161,8 +161,8 @@ public class ChangeMatColor : MonoBehaviour
                         // MaxFadeStayTime.
                         float ratio = (timeUpDate - FadeInTime - MaxStayTime) / MaxFadeStayTime;
                         m_ChangeMat.SetColor( MAT_COLOR, Color.Lerp( MaxColor, StayColor, ratio ) + oldColor);
-                        m_ChangeMat.SetTextureScale( MAT_UV, Vector2.Lerp( StartTiling, StayTiling, ratio ) );
-                        m_ChangeMat.SetTextureOffset( MAT_UV, Vector2.Lerp( StartOffset, StayOffset, ratio ) );
+                        m_ChangeMat.SetTextureScale( MAT_UV, StayTiling );
+                        m_ChangeMat.SetTextureOffset( MAT_UV, StayOffset );
                     }
                     else
                     {

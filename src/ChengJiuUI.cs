@@ -128,7 +128,7 @@ public class ChengJiuUI : UILogicBase
             Singleton<GameData>.Instance.ChengjiuStar[id]++;
             // The glow stays on when progress already meets the next target, so stars can be
             // claimed back to back.
-            if (config.Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] > 0 && Singleton<GameData>.Instance.ChengjiuData[id] < config.Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]])
+            if (config.Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] <= 0 || Singleton<GameData>.Instance.ChengjiuData[id] < config.Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]])
             {
                 transform.Find("info/ScrollView/Grid/"+id.ToString()+"/effect").gameObject.SetActive(false);
             }
@@ -171,7 +171,7 @@ public class ChengJiuUI : UILogicBase
             }
 
             Vector3 start = go.transform.parent.Find("progressbar/Label").position;
-            UICurrencyCollect.Instance.BoombToCollectCurrency(config.Neednum[Singleton<GameData>.Instance.ChengjiuStar[id] - 1], start, end);
+            UICurrencyCollect.Instance.BoombToCollectCurrency(config.Diamondnum[Singleton<GameData>.Instance.ChengjiuStar[id] - 1], start, end);
             // Saving is deferred to Destroy, so it happens at most once per opening and only if
             // something was claimed.
             bsave = true;

@@ -31,16 +31,18 @@ public class DebugManager : MonoBehaviour
             return;
 
         clearPostionList();
-        // One cube is kept as a template and cloned for every marker.
+        // One hidden cube is kept as a template and cloned for every marker.
         if (m_posObj == null)
         {
-            GameObject go = Instantiate(GameObject.CreatePrimitive(PrimitiveType.Cube)) as GameObject;
+            GameObject go = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            go.SetActive(false);
             m_posObj = go;
         }
 
         foreach (var pos in posList)
         {
             GameObject go = Instantiate(m_posObj) as GameObject;
+            go.SetActive(true);
             go.transform.localPosition = pos;
             go.transform.localScale = new Vector3(0.1f, 0.8f, 0.1f);
             m_posObjList.Add(go);

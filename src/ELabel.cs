@@ -20,7 +20,7 @@ public class ELabel : MonoBehaviour {
     public GameObject mSprite;
 
     /** 大写字母 */
-    string muppercase = "ABCDEFGHIGKLMNOPQRSTUVWXYZ";
+    string muppercase = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
     /** 小写字母 */
     string mlowcase = "abcdefghijklmnopqrstuvwxyz";
     /** 数字 */
@@ -141,6 +141,7 @@ public class ELabel : MonoBehaviour {
         if (mIsEquipment && s.Contains(mEquipmentStr))
         {
             mStrList.Add(mEquipmentStr);
+            mOffset += CalcStringLength(mEquipmentStr);
             s = s.Remove(s.IndexOf(mEquipmentStr), mEquipmentStr.Length);
         }
         Split(s);
@@ -341,11 +342,11 @@ public class ELabel : MonoBehaviour {
 		    }		     
 	    }
 
-        if (displayStr.Length > pos + 4 && displayStr[pos + 4] == ']')
+        if (displayStr.Length > pos + 3 && displayStr[pos + 3] == ']')
         {
             if (displayStr.Substring(pos, 4).Equals("[/u]"))
             {
-                displayStr = displayStr.Remove(pos, 5);
+                displayStr = displayStr.Remove(pos, 4);
                 DisplayStr(displayStr);
                 return;
             }

@@ -244,7 +244,7 @@ public class GameCamera : MonoBehaviour
 
     public void SetDistance(float dis)
     {
-        distance = 8;
+        distance = dis;
     }
 
 }

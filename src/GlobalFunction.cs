@@ -218,7 +218,7 @@ public static class GlobalFunction
             TrailRenderer trailRenderer = obj.GetComponent<TrailRenderer>();
             if (null != trailRenderer)
             {
-                foreach(Material item in trailRenderer.materials)
+                foreach(Material item in trailRenderer.sharedMaterials)
                 {
                     lstMaterial.Add(item);
                 }
@@ -286,7 +286,7 @@ public static class GlobalFunction
 		// check. On failure c stays white. Example: "RGBA(1.000, 0.500, 0.000, 1.000)" gives
 		// Color(1, 0.5, 0, 1).
 		c = Color.white;
-		if(string.IsNullOrEmpty(s) || s.Length < 2)
+		if(string.IsNullOrEmpty(s) || s.Length < 6)
 			return false;
 		
 		s = s.Substring(4, s.Length - 4); 	//RGBA( 

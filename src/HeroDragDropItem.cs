@@ -34,6 +34,7 @@ using System.Linq;
         protected override void OnDragDropRelease(GameObject surface)
         {
             base.OnDragDropRelease(surface);  
+            Back();
         }
 
         /// <summary>

@@ -127,7 +127,10 @@ public class HeroTrainUI : UILogicBase
         GameData.Instance.UseGold(cost);
         hdata.TrainData[gridindex]++;
         UpdateTrain();
-        animator.Play("trainshow");
+        if (animator != null)
+        {
+            animator.Play("trainshow");
+        }
         // Turning the effect off and then on restarts it on every click.
         transform.Find("info/effect").gameObject.SetActive(false);
         transform.Find("info/effect").gameObject.SetActive(true);

@@ -429,7 +429,7 @@ public class ShiLianHeroInfoUI : UILogicBase
         {
             for (int i = 0; i < 5; i++)
             {
-                if (hdata.EquipCardUID[i] > 0)
+                if (hdata.EquipCardUID[i] > 0 && Singleton<ShiLianData>.Instance.GetCardData(hdata.EquipCardUID[i]) != null)
                 {
                     CardData carddata = Singleton<ShiLianData>.Instance.GetCardData(hdata.EquipCardUID[i]);
                     GameObject temple = transform.Find("info/hero/card/carditem").gameObject;

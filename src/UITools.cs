@@ -70,7 +70,7 @@ public class UITools
 			// Only type 3 lists its attributes, and entries with a type of 0 or less are left out.
 			for(var i=0;i<cdata.Config.Att_type.Count;i++){
 				if(cdata.Config.Att_type[i]>0){
-					if(i>0)
+					if(desc!="")
 					desc+=",";
 					// The value is multiplied by card level, so a value of 5 at level 3 shows
 					// "+15".
@@ -91,7 +91,7 @@ public class UITools
 			string desc="";
 			for(var i=0;i<Config.Att_type.Count;i++){
 				if(Config.Att_type[i]>0){
-					if(i>0)
+					if(desc!="")
 						desc+=",";
 					desc+=Language.GetLanguage(Language.attName[Config.Att_type[i]]) +":+"+Config.Att_value[i].ToString()+ Language.GetLanguage(Language.attName2[Config.Att_type[i]]);
 					
