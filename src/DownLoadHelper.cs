@@ -189,8 +189,6 @@ public class DownLoadHelper : MonoBehaviour
     /// </summary>
     public IEnumerator UnGZ(string ZipFile, string outFile, Action<bool> onCompleteCallback = null, Action<string, float> onProgressCallback = null)
     {
-        onCompleteCallback = onCompleteCallback ?? (status => { });
-        onProgressCallback = onProgressCallback ?? ((tip, value) => { });
         string strZipPath = ZipFile;
         int size = BUFF_SIZE;
         byte[] data = new byte[BUFF_SIZE];
