@@ -226,9 +226,9 @@ public static class GlobalFunction
 
 			foreach (Transform item in obj.transform)
             {
-				foreach (Material item2 in GatherMaterials(item.gameObject, name))
+				foreach (Material material in GatherMaterials(item.gameObject, name))
                 {
-                    lstMaterial.Add(item2);
+                    lstMaterial.Add(material);
                 }
             }
         }
@@ -466,10 +466,10 @@ public static class GlobalFunction
             else GlobalVariable.BShake = true;  
         } 
 		//发光
-        string value1 = UnityEngine.PlayerPrefs.GetString(GlobalVariable.key_bloom);
-        if (!string.IsNullOrEmpty(value1))
+        string bloomValue = UnityEngine.PlayerPrefs.GetString(GlobalVariable.key_bloom);
+        if (!string.IsNullOrEmpty(bloomValue))
         { 
-            if (value1.Equals("0")) GlobalVariable.BBloom = false; 
+            if (bloomValue.Equals("0")) GlobalVariable.BBloom = false; 
             else GlobalVariable.BBloom = true;
 
             // The camera is updated only when a bloom value was stored.
@@ -496,13 +496,13 @@ public static class GlobalFunction
         if (worldobj == null || screenobj == null)
             return;
           
-        Vector3 trans = GlobalScripts.Instance.mGameCamera.GetCamera().WorldToViewportPoint(worldobj.transform.position);
-        trans.z = 0;
+        Vector3 pos = GlobalScripts.Instance.mGameCamera.GetCamera().WorldToViewportPoint(worldobj.transform.position);
+        pos.z = 0;
         // The viewport range 0..1 becomes a position measured from the screen centre. Example:
         // width 1280 and viewport x 0.75 give 0.75 * 1280 - 640 = 320.
-        trans.x = trans.x * GlobalScripts.ScreenWidth - GlobalScripts.ScreenWidth * 0.5f ;
-        trans.y = trans.y * GlobalScripts.ScreenHeight - GlobalScripts.ScreenHeight * 0.5f;
-        screenobj.transform.localPosition = trans;
+        pos.x = pos.x * GlobalScripts.ScreenWidth - GlobalScripts.ScreenWidth * 0.5f ;
+        pos.y = pos.y * GlobalScripts.ScreenHeight - GlobalScripts.ScreenHeight * 0.5f;
+        screenobj.transform.localPosition = pos;
     }
 
     public static void IphoneXInit()

@@ -187,40 +187,40 @@ public class LocalPushManager :MonoBehaviour {
         int currentMinute = DateTime.Now.Minute;
         int currentSecond = DateTime.Now.Second;
         int currentWeek = (int)DateTime.Now.DayOfWeek;
-        bool NextDay = false;
+        bool isToday = false;
 
         if (currentHour < hour)
         {
             // Now 8:30:15, target 9:10: 3600 - 1800 - 15 + 600 = 2385 s.
             finalTime = (hour - currentHour) * 60 * 60 - currentMinute * 60 - currentSecond + minute * 60;
-            // NextDay is true when the target time is still ahead today.
-            NextDay = true;
+            // isToday is true when the target time is still ahead today.
+            isToday = true;
         }
         else if (currentHour == hour)
         {
             if (currentMinute < minute)
             {
                 finalTime = (minute - currentMinute) * 60 - currentSecond;
-                NextDay = true;
+                isToday = true;
             }
             else
             {
                 finalTime = DAY_S - (currentMinute - minute) * 60 - currentSecond;
-                NextDay = false;
+                isToday = false;
             }
         }
         else
         {
             // Now 10:30:15, target 9:00: 86400 - 3600 - 1800 - 15 = 80985 s, 9:00 tomorrow.
             finalTime = DAY_S - (currentHour - hour) * 60 * 60 - currentMinute * 60 - currentSecond + minute * 60;
-            NextDay = false;
+            isToday = false;
         }
 
         // week is compared with DayOfWeek (Sunday 0, Monday 1). 0 here means no weekday.
         if (week != 0)
         {
             int finalweek = 0;
-            if (NextDay)
+            if (isToday)
             {
                 // Tuesday (2) with target Monday (1) gives 7 - 2 + 1 = 6 days.
                 if (week >= currentWeek)

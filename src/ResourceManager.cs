@@ -380,14 +380,14 @@ public class ResourceManager : Singleton<ResourceManager>
             return null;
         }
 
-        AssetBundle asset = tempData.m_WWW != null ? tempData.m_WWW.assetBundle : null;
-        if (null == asset)
+        AssetBundle bundle = tempData.m_WWW != null ? tempData.m_WWW.assetBundle : null;
+        if (null == bundle)
         {
             Debug.LogError("szResourceName : " + szResourceName + " create assetbundle faild");
             return null;
         }
 
-        return asset.LoadAsset<UnityEngine.Object>(szResourceName);
+        return bundle.LoadAsset<UnityEngine.Object>(szResourceName);
     }
 
     /// <summary>

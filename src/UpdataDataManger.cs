@@ -18,17 +18,17 @@ public class UpdataDataManger : Singleton<UpdataDataManger>
     public void StartCheckDataUpdate(string URL)
     {
         UpdateURL = URL;
-        string md5file = FilePath.GetDataFilePath(localres + md5File, false);
+        string md5Path = FilePath.GetDataFilePath(localres + md5File, false);
 
         string serverdata = GetServerfile(UpdateURL + "/" + md5File);
         string localdata = "";
-        if (FileUtils.FileExists(md5file))
+        if (FileUtils.FileExists(md5Path))
         {
-            localdata = FileUtils.LoadStringFile(md5file);
+            localdata = FileUtils.LoadStringFile(md5Path);
         }
         else
         {
-            FileUtils.ensureFolder(md5file);
+            FileUtils.ensureFolder(md5Path);
         }
         CheckUpdataFile(serverdata, localdata);
     }

@@ -99,12 +99,12 @@ public class UpdateManager : Singleton<UpdateManager>
         // Json.Deserialize yields whole numbers as long, hence the cast through long. "ret" is
         // read outside the try, so it must be present. If "version" is missing, neither it nor
         // "url" is assigned, and both keep their previous values.
-        Dictionary<string, object> matr = Json.Deserialize(info) as Dictionary<string, object>;
-        clientRet = (int)((long)(matr["ret"]));
+        Dictionary<string, object> response = Json.Deserialize(info) as Dictionary<string, object>;
+        clientRet = (int)((long)(response["ret"]));
         try
         {
-            serverResVersion = (int)((long)(matr["version"]));//latest
-            serverUrl = (string)(matr["url"]);//url
+            serverResVersion = (int)((long)(response["version"]));//latest
+            serverUrl = (string)(response["url"]);//url
         }
         catch (System.Exception)
         {
