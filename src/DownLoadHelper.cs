@@ -76,9 +76,8 @@ public class DownLoadHelper : MonoBehaviour
             {
                 fs = File.OpenWrite(saveFile);
                 startPos = fs.Length;
-                long t = countLength - startPos;
 
-                if (t <= 0)
+                if (countLength - startPos <= 0)
                 {
                     fs.Close();
                     request.Abort(); request = null;
@@ -439,8 +438,7 @@ public class DownLoadHelper : MonoBehaviour
     {
         get
         {
-            float statePercent = jc.CallStatic<float>("GetPercent");
-            Percent = statePercent;
+            Percent = jc.CallStatic<float>("GetPercent");
             return Percent;
         }
         set

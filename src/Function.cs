@@ -33,9 +33,7 @@ public class Function  {
 	{
 		
 		// Cd is stored in tenths of a second; level is not used.
-		float ret = skillConfig.Cd*0.1f;
-
-		return ret;
+		return skillConfig.Cd*0.1f;
 	}
 
 }

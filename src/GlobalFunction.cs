@@ -136,9 +136,8 @@ public static class GlobalFunction
         Obj.layer = LayerName;
         foreach (Transform item in Obj.transform)
         {
-            Component trans = item as Component;
-            trans.gameObject.layer = LayerName;
-            SetLayerRecurrence(trans.gameObject, LayerName);
+            item.gameObject.layer = LayerName;
+            SetLayerRecurrence(item.gameObject, LayerName);
         }
     }
 
@@ -158,9 +157,8 @@ public static class GlobalFunction
 		Obj.layer = ParentTrans.gameObject.layer;
 		foreach (Transform item in Obj.transform)
 		{
-			Component trans = item as Component;
-			trans.gameObject.layer = ParentTrans.gameObject.layer;
-			SetLayerRecurrence(trans.gameObject, ParentTrans);
+			item.gameObject.layer = ParentTrans.gameObject.layer;
+			SetLayerRecurrence(item.gameObject, ParentTrans);
 		}
 	}
 

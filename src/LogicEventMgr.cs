@@ -75,12 +75,10 @@ public class LogicEventMgr : Singleton<LogicEventMgr>
 	//获取逻辑事件
 	private EventBase GetLogicEvent(ELoigc_Event eEvent)
 	{
-		EventBase logicEvent;
         // Returns null instead of throwing, so callers can log the missing event and carry on.
         if (m_LogicEventDic.ContainsKey(eEvent))
         {
-			logicEvent = m_LogicEventDic[eEvent];
-            return logicEvent;
+			return m_LogicEventDic[eEvent];
         }
         return null;
 	}

@@ -78,11 +78,9 @@ public class MessageEventMgr : Singleton<MessageEventMgr>
     //获取消息事件
     private EventBase GetMsgEvent(int iMsgID)
     {
-        EventBase logicEvent;
 		if (m_MsgEventDic.ContainsKey(iMsgID))
         {
-			logicEvent = m_MsgEventDic[iMsgID];
-            return logicEvent;
+			return m_MsgEventDic[iMsgID];
         }
         return null;
     }

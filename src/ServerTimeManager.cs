@@ -119,8 +119,7 @@ public class ServerTimeManager : Singleton<ServerTimeManager> {
     {
         if (m == 1) { m = 13; y--; }
         if (m == 2) { m = 14; y--; }
-        int week = (d + 2 * m + 3 * (m + 1) / 5 + y + y / 4 - y / 100 + y / 400) % 7 + 1;
-        return week;
+        return (d + 2 * m + 3 * (m + 1) / 5 + y + y / 4 - y / 100 + y / 400) % 7 + 1;
     }
 
     private DateTime GetDateTimeBySeconds(double seconds)

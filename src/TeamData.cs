@@ -54,9 +54,7 @@ public class TeamData : Singleton<TeamData> {
 
 	public int GetTeamNum()
 	{
-		int ret = 0;
-
-		return ret;
+		return 0;
 	}
 
     public HeroData GetHeroDataByID(int id)

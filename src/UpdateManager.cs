@@ -44,8 +44,7 @@ public class UpdateManager : Singleton<UpdateManager>
         // The asset bundle info file marks resources as already unpacked. Without it the data
         // folder is created and Android pre-decompression takes over.
         string dataPath = FilePath.GetDataFilePath(GlobalVariable.Resource_AssetBundle_Info_Name);
-        bool ex = FileUtils.FileExists(dataPath);
-        if(ex)
+        if(FileUtils.FileExists(dataPath))
         {
             preLoadResource();
             Singleton<TimerManager>.Instance.Schedule(1, (Timer timer) =>
