@@ -546,7 +546,7 @@ public class GameData : Singleton<GameData>
 	int Cardsort (CardData c1, CardData c2)
 	{
 			// When either card's type is below 3, only the UID order is used, newest first.
-			if (c1.Config.Type < 3 || c2.Config.Type < 3)
+			if (c1.Config.Type < (int)ECardType.Equip || c2.Config.Type < (int)ECardType.Equip)
 			{
 					return c2.UID.CompareTo (c1.UID); 
 			}
@@ -556,7 +556,7 @@ public class GameData : Singleton<GameData>
 			}
 			// Type 3 sorts by quality, then level (both high first), then subtype (low first),
 			// then newest UID.
-			if (c1.Config.Type == c2.Config.Type && c2.Config.Type == 3)
+			if (c1.Config.Type == c2.Config.Type && c2.Config.Type == (int)ECardType.Equip)
 			{
 					if (c1.Config.Quality != c2.Config.Quality)
 					{

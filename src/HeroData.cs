@@ -124,9 +124,9 @@ public class HeroData
 					card = Singleton<ShiLianData>.Instance.GetCardData (EquipCardUID [i]);
 				}
 				if (card != null) {
-					if (card.Config.Type == 3 && card.Config.Subtype == 1) {
+					if (card.Config.Type == (int)ECardType.Equip && card.Config.Subtype == 1) {
 						W1Str = card.Config.Icon;
-					} else if (card.Config.Type == 3 && card.Config.Subtype == 2) {
+					} else if (card.Config.Type == (int)ECardType.Equip && card.Config.Subtype == 2) {
 						W2Str = card.Config.Icon;
 					}
 				}
@@ -166,7 +166,7 @@ public class HeroData
 					card = Singleton<ShiLianData>.Instance.GetCardData (EquipCardUID [i]);
 				}
 				if (card != null) {
-					if (card.Config.Type == 3) {
+					if (card.Config.Type == (int)ECardType.Equip) {
 						starnum += card.Config.Quality;
 					}
 				}
