@@ -472,7 +472,7 @@ public class BUnitbase
         // Position is a local position and MoveSpeed is in local units per second. The arrival
         // test uses only the XZ squared distance under 0.2.
         Position = Vector3.MoveTowards(Position, MoveDesPosition, MoveSpeed * Time.deltaTime);
-        if (GlobalFunction.XZSqrMagnitude(Position, MoveDesPosition) < 0.2f)
+        if (GlobalFunction.XZDistance(Position, MoveDesPosition) < 0.2f)
         {
 			
 			// Idle is set before the callback runs, so a callback that starts a new move or skill

@@ -101,7 +101,7 @@ public class BattleFuncion
     public static bool chenkInSector(Vector3 startPos, Vector3 dirPos, float angel, float r, Vector3 checkpos)
     {
 
-        if (GlobalFunction.XZSqrMagnitude(startPos, checkpos) > r)
+        if (GlobalFunction.XZDistance(startPos, checkpos) > r)
         {
             return false;
         }

@@ -349,10 +349,10 @@ public static class GlobalFunction
 	/// <summary>
 	/// 计算两个Xz平面坐标差
 	/// </summary>
-	/// <returns>The sqr magnitude.</returns>
+	/// <returns>The distance.</returns>
 	/// <param name="a">The alpha component.</param>
 	/// <param name="b">The blue component.</param>
-	public static float XZSqrMagnitude(Vector3 a, Vector3 b) 
+	public static float XZDistance(Vector3 a, Vector3 b) 
 	{
 		// Only x and z count and y is ignored. The result is the plain distance: (0,5,0) and
 		// (3,9,4) give 5.

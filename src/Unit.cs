@@ -143,7 +143,7 @@ public class Unit : Life
         // Once within the 0.2 threshold, only the final waypoint is snapped to exactly. Earlier
         // waypoints are dropped from wherever the unit stands. On the next frame the empty path
         // triggers Idle and the callback.
-        if (GlobalFunction.XZSqrMagnitude(Position, end) < 0.2f)
+        if (GlobalFunction.XZDistance(Position, end) < 0.2f)
         {
             if (m_vMovePath.Count <= 1)
             {
