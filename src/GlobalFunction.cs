@@ -136,9 +136,8 @@ public static class GlobalFunction
         Obj.layer = LayerName;
         foreach (Transform item in Obj.transform)
         {
-            Component trans = item as Component;
-            trans.gameObject.layer = LayerName;
-            SetLayerRecurrence(trans.gameObject, LayerName);
+            item.gameObject.layer = LayerName;
+            SetLayerRecurrence(item.gameObject, LayerName);
         }
     }
 
@@ -158,9 +157,8 @@ public static class GlobalFunction
 		Obj.layer = ParentTrans.gameObject.layer;
 		foreach (Transform item in Obj.transform)
 		{
-			Component trans = item as Component;
-			trans.gameObject.layer = ParentTrans.gameObject.layer;
-			SetLayerRecurrence(trans.gameObject, ParentTrans);
+			item.gameObject.layer = ParentTrans.gameObject.layer;
+			SetLayerRecurrence(item.gameObject, ParentTrans);
 		}
 	}
 
@@ -226,9 +224,9 @@ public static class GlobalFunction
 
 			foreach (Transform item in obj.transform)
             {
-				foreach (Material item2 in GatherMaterials(item.gameObject, name))
+				foreach (Material material in GatherMaterials(item.gameObject, name))
                 {
-                    lstMaterial.Add(item2);
+                    lstMaterial.Add(material);
                 }
             }
         }
@@ -351,10 +349,10 @@ public static class GlobalFunction
 	/// <summary>
 	/// 计算两个Xz平面坐标差
 	/// </summary>
-	/// <returns>The sqr magnitude.</returns>
+	/// <returns>The distance.</returns>
 	/// <param name="a">The alpha component.</param>
 	/// <param name="b">The blue component.</param>
-	public static float XZSqrMagnitude(Vector3 a, Vector3 b) 
+	public static float XZDistance(Vector3 a, Vector3 b) 
 	{
 		// Only x and z count and y is ignored. The result is the plain distance: (0,5,0) and
 		// (3,9,4) give 5.
@@ -466,10 +464,10 @@ public static class GlobalFunction
             else GlobalVariable.BShake = true;  
         } 
 		//发光
-        string value1 = UnityEngine.PlayerPrefs.GetString(GlobalVariable.key_bloom);
-        if (!string.IsNullOrEmpty(value1))
+        string bloomValue = UnityEngine.PlayerPrefs.GetString(GlobalVariable.key_bloom);
+        if (!string.IsNullOrEmpty(bloomValue))
         { 
-            if (value1.Equals("0")) GlobalVariable.BBloom = false; 
+            if (bloomValue.Equals("0")) GlobalVariable.BBloom = false; 
             else GlobalVariable.BBloom = true;
 
             // The camera is updated only when a bloom value was stored.
@@ -496,13 +494,13 @@ public static class GlobalFunction
         if (worldobj == null || screenobj == null)
             return;
           
-        Vector3 trans = GlobalScripts.Instance.mGameCamera.GetCamera().WorldToViewportPoint(worldobj.transform.position);
-        trans.z = 0;
+        Vector3 pos = GlobalScripts.Instance.mGameCamera.GetCamera().WorldToViewportPoint(worldobj.transform.position);
+        pos.z = 0;
         // The viewport range 0..1 becomes a position measured from the screen centre. Example:
         // width 1280 and viewport x 0.75 give 0.75 * 1280 - 640 = 320.
-        trans.x = trans.x * GlobalScripts.ScreenWidth - GlobalScripts.ScreenWidth * 0.5f ;
-        trans.y = trans.y * GlobalScripts.ScreenHeight - GlobalScripts.ScreenHeight * 0.5f;
-        screenobj.transform.localPosition = trans;
+        pos.x = pos.x * GlobalScripts.ScreenWidth - GlobalScripts.ScreenWidth * 0.5f ;
+        pos.y = pos.y * GlobalScripts.ScreenHeight - GlobalScripts.ScreenHeight * 0.5f;
+        screenobj.transform.localPosition = pos;
     }
 
     public static void IphoneXInit()

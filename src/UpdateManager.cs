@@ -44,8 +44,7 @@ public class UpdateManager : Singleton<UpdateManager>
         // The asset bundle info file marks resources as already unpacked. Without it the data
         // folder is created and Android pre-decompression takes over.
         string dataPath = FilePath.GetDataFilePath(GlobalVariable.Resource_AssetBundle_Info_Name);
-        bool ex = FileUtils.FileExists(dataPath);
-        if(ex)
+        if(FileUtils.FileExists(dataPath))
         {
             preLoadResource();
             Singleton<TimerManager>.Instance.Schedule(1, (Timer timer) =>
@@ -99,12 +98,12 @@ public class UpdateManager : Singleton<UpdateManager>
         // Json.Deserialize yields whole numbers as long, hence the cast through long. "ret" is
         // read outside the try, so it must be present. If "version" is missing, neither it nor
         // "url" is assigned, and both keep their previous values.
-        Dictionary<string, object> matr = Json.Deserialize(info) as Dictionary<string, object>;
-        clientRet = (int)((long)(matr["ret"]));
+        Dictionary<string, object> response = Json.Deserialize(info) as Dictionary<string, object>;
+        clientRet = (int)((long)(response["ret"]));
         try
         {
-            serverResVersion = (int)((long)(matr["version"]));//latest
-            serverUrl = (string)(matr["url"]);//url
+            serverResVersion = (int)((long)(response["version"]));//latest
+            serverUrl = (string)(response["url"]);//url
         }
         catch (System.Exception)
         {
