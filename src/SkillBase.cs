@@ -482,8 +482,8 @@ public class SkillBase
     {
         // Skill_type, Skill_target_list and the Skill_value lists are parallel and must have at
         // least as many entries as index.
-        ESkillType stype = (ESkillType)this.skillConfig.Skill_type[index];
-        ETargetType ttype = (ETargetType)this.skillConfig.Skill_target_list[index];
+        ESkillType stype = this.skillConfig.Skill_type[index];
+        ETargetType ttype = this.skillConfig.Skill_target_list[index];
         int val1 = this.skillConfig.Skill_value1[index];
         int val2 = this.skillConfig.Skill_value2[index];
 		int val3 = this.skillConfig.Skill_value3 [index];
@@ -502,7 +502,7 @@ public class SkillBase
             case ESkillType.ESkillType_Heal:
                 {
                     List<BUnitbase> templist = this.GetTarget(ttype);
-                    int num3 = (int)((float)this.player.Attack * ((float)val1 * 0.01f));
+                    int num3 = (int)(this.player.Attack * (val1 * 0.01f));
                     for (int j = 0; j < templist.Count; j++)
                     {
                         templist[j].IncHp(num3, this.player, true, "HealOne_effectpkg");
@@ -538,7 +538,7 @@ public class SkillBase
             case ESkillType.ESkillType_Healminhpfirend:
                 {
                         BUnitbase tempb = Singleton<Battlelogic>.Instance.GetHeroMinHp(this.player);
-                        int heal = (int)((float)this.player.Attack * ((float)val1 * 0.01f));
+                        int heal = (int)(this.player.Attack * (val1 * 0.01f));
                         tempb.IncHp(heal, this.player, true, "HealOne_effectpkg");
                 }
                 break;
@@ -591,8 +591,8 @@ public class SkillBase
                         {
                             if (Singleton<Battlelogic>.Instance.mapID != 400)
                             {
-                                int num = BattleFuncion.GetRandom((int)templist[0].Level * 2, (int)templist[0].Level * 5);
-                                BattleGoldFlyManager.Instance.AddGold(templist[0].Position, (int)num);
+                                int num = BattleFuncion.GetRandom(templist[0].Level * 2, templist[0].Level * 5);
+                                BattleGoldFlyManager.Instance.AddGold(templist[0].Position, num);
                             }
                         }
                     }
