@@ -502,23 +502,23 @@ public class SkillBase
             case ESkillType.ESkillType_Heal:
                 {
                     List<BUnitbase> templist = this.GetTarget(ttype);
-                    int num3 = (int)(this.player.Attack * (val1 * 0.01f));
+                    int heal = (int)(this.player.Attack * (val1 * 0.01f));
                     for (int j = 0; j < templist.Count; j++)
                     {
-                        templist[j].IncHp(num3, this.player, true, "HealOne_effectpkg");
+                        templist[j].IncHp(heal, this.player, true, "HealOne_effectpkg");
                     }
                 }
                 break;
             case ESkillType.ESkillType_adbuff:
                 {
                     List<BUnitbase> templist = this.GetTarget(ttype);
-                    for (int num4 = 0; num4 < templist.Count; num4++)
+                    for (int i = 0; i < templist.Count; i++)
                     {
                         // With <= the buff is applied at Skill_target_pct percent, assuming
                         // GetRandomPCT returns 0-99.
                         if (BattleFuncion.GetRandomPCT() <= skillConfig.Skill_target_pct[index])
                         {
-                            templist[num4].buffManager.AddBuff(val1, player);
+                            templist[i].buffManager.AddBuff(val1, player);
                         }
                     }
                 }
@@ -591,8 +591,8 @@ public class SkillBase
                         {
                             if (Singleton<Battlelogic>.Instance.mapID != 400)
                             {
-                                int num = BattleFuncion.GetRandom(templist[0].Level * 2, templist[0].Level * 5);
-                                BattleGoldFlyManager.Instance.AddGold(templist[0].Position, num);
+                                int gold = BattleFuncion.GetRandom(templist[0].Level * 2, templist[0].Level * 5);
+                                BattleGoldFlyManager.Instance.AddGold(templist[0].Position, gold);
                             }
                         }
                     }
