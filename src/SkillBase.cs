@@ -176,7 +176,7 @@ public class SkillBase
                     if (heroData.EquipCardUID[i] > 0)
                     {
                         CardData tempcard = Singleton<GameData>.Instance.GetItemData(heroData.EquipCardUID[i]);
-                        if (tempcard.Config.Type == 3)
+                        if (tempcard.Config.Type == (int)ECardType.Equip)
                         {
                             tempzhibei += tempcard.Config.Quality;
                         }

@@ -41,7 +41,7 @@ public class SkillManager
         {
             // Monsters with a nonzero enemyType use the elite basic attack instead of
             // Skill_normal.
-            if (player.unitType == EUnitType.Monster && (int)player.enemyType != 0)
+            if (player.unitType == EUnitType.Monster && player.enemyType != EEnemyType.EEnemyType_normal)
             {
                 skillbase = new EnemyElite_skill(id, player);
             }
