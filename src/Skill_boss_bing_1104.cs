@@ -38,11 +38,11 @@ public class Skill_boss_bing_1104 : SkillBase
             // An effect that has not loaded yet is left out; the blow still comes.
             if (Singleton<ResourceManager>.Instance.GetResource("boss_bing_1_effectpkg") != null)
             {
-                var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bing_1_effectpkg")) as GameObject;
-                shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
-                shiawa1.transform.localScale = new Vector3(150, 150, 0);
-                shiawa1.transform.localPosition = new Vector3(-200, 143, 0);
-                UnityEngine.Object.Destroy(shiawa1, 1);
+                var castEffect = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bing_1_effectpkg")) as GameObject;
+                castEffect.transform.parent = Singleton<Battlelogic>.Instance.transform;
+                castEffect.transform.localScale = new Vector3(150, 150, 0);
+                castEffect.transform.localPosition = new Vector3(-200, 143, 0);
+                UnityEngine.Object.Destroy(castEffect, 1);
             }
         }
         // Stage 2 at 1.0 s: targets are chosen once here, a hit effect is placed on each, and the
@@ -57,12 +57,12 @@ public class Skill_boss_bing_1104 : SkillBase
                 // An effect that has not loaded yet is left out; the blow still comes.
                 if (Singleton<ResourceManager>.Instance.GetResource("boss_bing_2_effectpkg") == null)
                     break;
-                var shiawa2 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bing_2_effectpkg")) as GameObject;
-                shiawa2.transform.parent = Singleton<Battlelogic>.Instance.transform;
-                shiawa2.transform.localScale = new Vector3(300, 300, 0);
+                var hitEffect = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bing_2_effectpkg")) as GameObject;
+                hitEffect.transform.parent = Singleton<Battlelogic>.Instance.transform;
+                hitEffect.transform.localScale = new Vector3(300, 300, 0);
 
-                shiawa2.transform.position = TargetList[i].ModelTrans.position;
-                UnityEngine.Object.Destroy(shiawa2, 1.4f);
+                hitEffect.transform.position = TargetList[i].ModelTrans.position;
+                UnityEngine.Object.Destroy(hitEffect, 1.4f);
             }
             Singleton<Battlelogic>.Instance.ShakeEffect(0.3f, 10);
         }

@@ -39,11 +39,11 @@ public class Skill_boss_bingdu_1105 : SkillBase
             // An effect that has not loaded yet is left out; the blow still comes.
             if (Singleton<ResourceManager>.Instance.GetResource("boss_bingdu_effectpkg") != null)
             {
-                var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bingdu_effectpkg")) as GameObject;
-                shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
-                shiawa1.transform.localScale = new Vector3(200, 200, 200);
-                shiawa1.transform.localPosition = new Vector3(-224, 139, 0);
-                UnityEngine.Object.Destroy(shiawa1, 1);
+                var castEffect = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_bingdu_effectpkg")) as GameObject;
+                castEffect.transform.parent = Singleton<Battlelogic>.Instance.transform;
+                castEffect.transform.localScale = new Vector3(200, 200, 200);
+                castEffect.transform.localPosition = new Vector3(-224, 139, 0);
+                UnityEngine.Object.Destroy(castEffect, 1);
             }
             Singleton<Battlelogic>.Instance.ShakeEffect(0.3f, 20);
         }

@@ -71,11 +71,11 @@ public class Skill_boss_long_1100 : SkillBase
         // An effect that has not loaded yet is left out; the blow still comes.
         if (Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg") != null)
         {
-            var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg")) as GameObject;
-            shiawa1.transform.parent = target.GetPointTou();
-            shiawa1.transform.localScale = Vector3.one;
-            shiawa1.transform.localPosition = new Vector3(0, -10, 0);
-            UnityEngine.Object.Destroy(shiawa1, 0.38f);
+            var ball = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg")) as GameObject;
+            ball.transform.parent = target.GetPointTou();
+            ball.transform.localScale = Vector3.one;
+            ball.transform.localPosition = new Vector3(0, -10, 0);
+            UnityEngine.Object.Destroy(ball, 0.38f);
         }
         // The hit lands 0.35 s later, just before the 0.38 s ball effect is destroyed. Damage is
         // worked out before the head check, but applied only if the head point still exists.

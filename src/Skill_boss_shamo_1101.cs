@@ -56,11 +56,11 @@ public class Skill_boss_shamo_1101 : SkillBase
             // An effect that has not loaded yet is left out; the blow still comes.
             if (Singleton<ResourceManager>.Instance.GetResource("boss2_effectpkg") != null)
             {
-                var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss2_effectpkg")) as GameObject;
-                shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
-                shiawa1.transform.localScale = new Vector3(330, 330, 0);
-                shiawa1.transform.localPosition = new Vector3(-219, 97, 0);
-                UnityEngine.Object.Destroy(shiawa1, 1.5f);
+                var effect = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss2_effectpkg")) as GameObject;
+                effect.transform.parent = Singleton<Battlelogic>.Instance.transform;
+                effect.transform.localScale = new Vector3(330, 330, 0);
+                effect.transform.localPosition = new Vector3(-219, 97, 0);
+                UnityEngine.Object.Destroy(effect, 1.5f);
             }
         }
         // Second hit at 2.0 s.
@@ -104,11 +104,11 @@ public class Skill_boss_shamo_1101 : SkillBase
         {
             return;
         }
-        var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg")) as GameObject;
-        shiawa1.transform.parent = target.GetPointTou();
-        shiawa1.transform.localScale = Vector3.one;
-        shiawa1.transform.localPosition = new Vector3(0, -10, 0);
-        UnityEngine.Object.Destroy(shiawa1, 0.38f);
+        var ball = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("huofashi_ball_effectpkg")) as GameObject;
+        ball.transform.parent = target.GetPointTou();
+        ball.transform.localScale = Vector3.one;
+        ball.transform.localPosition = new Vector3(0, -10, 0);
+        UnityEngine.Object.Destroy(ball, 0.38f);
         Singleton<TimerManager>.Instance.Schedule(0.35f, delegate (Timer timer)
         {
             Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);

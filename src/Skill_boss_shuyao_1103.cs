@@ -40,12 +40,12 @@ public class Skill_boss_shuyao_1103 : SkillBase
                 // An effect that has not loaded yet is left out; the blow still comes.
                 if (Singleton<ResourceManager>.Instance.GetResource("boss_shuyao_effectpkg") == null)
                     break;
-                var shiawa1 = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_shuyao_effectpkg")) as GameObject;
-                shiawa1.transform.parent = Singleton<Battlelogic>.Instance.transform;
-                shiawa1.transform.localScale = new Vector3(300, 300, 0);
+                var hitEffect = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("boss_shuyao_effectpkg")) as GameObject;
+                hitEffect.transform.parent = Singleton<Battlelogic>.Instance.transform;
+                hitEffect.transform.localScale = new Vector3(300, 300, 0);
 
-                shiawa1.transform.position = TargetList[i].ModelTrans.position;
-                UnityEngine.Object.Destroy(shiawa1, 1.4f);
+                hitEffect.transform.position = TargetList[i].ModelTrans.position;
+                UnityEngine.Object.Destroy(hitEffect, 1.4f);
             }
             Singleton<Battlelogic>.Instance.ShakeEffect(0.3f, 20);
 
