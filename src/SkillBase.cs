@@ -176,7 +176,7 @@ public class SkillBase
                     if (heroData.EquipCardUID[i] > 0)
                     {
                         CardData tempcard = Singleton<GameData>.Instance.GetItemData(heroData.EquipCardUID[i]);
-                        if (tempcard.Config.Type == 3)
+                        if (tempcard.Config.Type == (int)ECardType.Equip)
                         {
                             tempzhibei += tempcard.Config.Quality;
                         }
@@ -482,8 +482,8 @@ public class SkillBase
     {
         // Skill_type, Skill_target_list and the Skill_value lists are parallel and must have at
         // least as many entries as index.
-        ESkillType stype = (ESkillType)this.skillConfig.Skill_type[index];
-        ETargetType ttype = (ETargetType)this.skillConfig.Skill_target_list[index];
+        ESkillType stype = this.skillConfig.Skill_type[index];
+        ETargetType ttype = this.skillConfig.Skill_target_list[index];
         int val1 = this.skillConfig.Skill_value1[index];
         int val2 = this.skillConfig.Skill_value2[index];
 		int val3 = this.skillConfig.Skill_value3 [index];
@@ -502,23 +502,23 @@ public class SkillBase
             case ESkillType.ESkillType_Heal:
                 {
                     List<BUnitbase> templist = this.GetTarget(ttype);
-                    int num3 = (int)((float)this.player.Attack * ((float)val1 * 0.01f));
+                    int heal = (int)(this.player.Attack * (val1 * 0.01f));
                     for (int j = 0; j < templist.Count; j++)
                     {
-                        templist[j].IncHp(num3, this.player, true, "HealOne_effectpkg");
+                        templist[j].IncHp(heal, this.player, true, "HealOne_effectpkg");
                     }
                 }
                 break;
             case ESkillType.ESkillType_adbuff:
                 {
                     List<BUnitbase> templist = this.GetTarget(ttype);
-                    for (int num4 = 0; num4 < templist.Count; num4++)
+                    for (int i = 0; i < templist.Count; i++)
                     {
                         // With <= the buff is applied at Skill_target_pct percent, assuming
                         // GetRandomPCT returns 0-99.
                         if (BattleFuncion.GetRandomPCT() <= skillConfig.Skill_target_pct[index])
                         {
-                            templist[num4].buffManager.AddBuff(val1, player);
+                            templist[i].buffManager.AddBuff(val1, player);
                         }
                     }
                 }
@@ -538,7 +538,7 @@ public class SkillBase
             case ESkillType.ESkillType_Healminhpfirend:
                 {
                         BUnitbase tempb = Singleton<Battlelogic>.Instance.GetHeroMinHp(this.player);
-                        int heal = (int)((float)this.player.Attack * ((float)val1 * 0.01f));
+                        int heal = (int)(this.player.Attack * (val1 * 0.01f));
                         tempb.IncHp(heal, this.player, true, "HealOne_effectpkg");
                 }
                 break;
@@ -591,8 +591,8 @@ public class SkillBase
                         {
                             if (Singleton<Battlelogic>.Instance.mapID != 400)
                             {
-                                int num = BattleFuncion.GetRandom((int)templist[0].Level * 2, (int)templist[0].Level * 5);
-                                BattleGoldFlyManager.Instance.AddGold(templist[0].Position, (int)num);
+                                int gold = BattleFuncion.GetRandom(templist[0].Level * 2, templist[0].Level * 5);
+                                BattleGoldFlyManager.Instance.AddGold(templist[0].Position, gold);
                             }
                         }
                     }
