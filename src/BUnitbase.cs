@@ -630,7 +630,7 @@ public class BUnitbase
             }
             for (int i = 0; i < l.Count;i++ )
             {
-                GameObject o = GameObject.Instantiate(buffitem) as GameObject;
+                GameObject o = GameObject.Instantiate(buffitem);
                 o.transform.parent = buffGrid.transform;
                 o.transform.localScale = Vector3.one;
                 o.SetActive(true);
@@ -647,7 +647,7 @@ public class BUnitbase
         string resstr = "appear_effectpkg";
         AssetLoadFinish createfinish = (i1, i2) =>
         {
-            GameObject o = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource(resstr) as GameObject) as GameObject;
+            GameObject o = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource(resstr) as GameObject);
             o.transform.parent = ModelTrans.Find("m/model/point_tou");
             o.transform.localScale = Vector3.one;
             o.transform.localPosition = new Vector3(25.0f, 30.0f, 0);
@@ -719,12 +719,12 @@ public class BUnitbase
 		int add = 0;
 		if(unitType == EUnitType.Hero)
 		{
-			add = Singleton<BattleSkillManager>.Instance.heroAtt[(int)etype];
+			add = Singleton<BattleSkillManager>.Instance.heroAtt[etype];
 		}else
 		{
 			if(unitType==EUnitType.Monster)
 			{
-				add = - Singleton<BattleSkillManager>.Instance.enemyAtt[(int)etype];
+				add = - Singleton<BattleSkillManager>.Instance.enemyAtt[etype];
 			}
 		}
 		// Global bonuses are added for heroes and subtracted for monsters. Other unit types use

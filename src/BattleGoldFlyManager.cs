@@ -32,7 +32,7 @@ public class BattleGoldFlyManager : MonoBehaviour
         int m_num = num;
         for (int i = 0; i < showcount; i++)
         {
-            GameObject m_temp = GameObject.Instantiate(golditem) as GameObject;
+            GameObject m_temp = GameObject.Instantiate(golditem);
             m_temp.transform.parent = parent;
             m_temp.transform.localScale = Vector3.one;
             m_temp.transform.position = startPosition;
@@ -72,7 +72,7 @@ public class BattleGoldFlyManager : MonoBehaviour
         int m_num = num;
         for (int i = 0; i < showcount; i++)
         {
-            GameObject m_temp = GameObject.Instantiate(gutouItem) as GameObject;
+            GameObject m_temp = GameObject.Instantiate(gutouItem);
             m_temp.transform.parent = parent;
             m_temp.transform.localScale = Vector3.one;
             m_temp.transform.position = startPosition;
@@ -111,7 +111,7 @@ public class BattleGoldFlyManager : MonoBehaviour
 
         for (int i = 0; i < num; i++)
         {
-            GameObject m_temp = GameObject.Instantiate(xuepingitem) as GameObject;
+            GameObject m_temp = GameObject.Instantiate(xuepingitem);
             m_temp.transform.parent = parent;
             m_temp.transform.localScale = Vector3.one;
             m_temp.transform.position = startPosition;
@@ -143,7 +143,7 @@ public class BattleGoldFlyManager : MonoBehaviour
 
         for (int i = 0; i < num; i++)
         {
-            GameObject m_temp = GameObject.Instantiate(mopingitem) as GameObject;
+            GameObject m_temp = GameObject.Instantiate(mopingitem);
             m_temp.transform.parent = parent;
             m_temp.transform.localScale = Vector3.one;
             m_temp.transform.position = startPosition;
@@ -171,7 +171,7 @@ public class BattleGoldFlyManager : MonoBehaviour
 
         for (int i = 0; i < num; i++)
         {
-            GameObject m_temp = GameObject.Instantiate(fuhuoshiitem) as GameObject;
+            GameObject m_temp = GameObject.Instantiate(fuhuoshiitem);
             m_temp.transform.parent = parent;
             m_temp.transform.localScale = Vector3.one;
             m_temp.transform.position = startPosition;

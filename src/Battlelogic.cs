@@ -1292,7 +1292,7 @@ public class Battlelogic : Singleton<Battlelogic>
 		Item.SetActive (true);
 		for (int i = 0; i < Singleton<GameData>.Instance.TeamIdList.Length;i++ ) {
 			if (Singleton<GameData>.Instance.TeamIdList [i] > 0) {
-				GameObject newitem = UnityEngine.Object.Instantiate (Item) as GameObject;
+				GameObject newitem = UnityEngine.Object.Instantiate (Item);
 				newitem.transform.parent = Grid;
 				newitem.name = i.ToString();
 				newitem.transform.localScale = Vector3.one;

@@ -68,7 +68,7 @@ public class Enemy : BUnitbase
         {
             this.startPosition = new Vector3(219f, 110f, 0f);
         }
-        GameObject gobj = UnityEngine.Object.Instantiate((Singleton<ResourceManager>.Instance.GetResource(this.modelstr) as GameObject)) as GameObject;
+        GameObject gobj = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource(this.modelstr) as GameObject);
         GameObject go_u = new GameObject("enemy_" + this.PosIndex);
         go_u.transform.parent = Singleton<Battlelogic>.Instance.transform.Find("c/enemypos");
         go_u.transform.localPosition = this.startPosition;
@@ -88,7 +88,7 @@ public class Enemy : BUnitbase
         // The head anchor sits directly under go_u, not under the scaled model, so the prefab's
         // point_tou offset is multiplied by Model_scale by hand. For example, an offset of (0,50)
         // with a scale of 2 gives (0,100).
-        gopou.transform.localPosition = gobj.transform.Find("point_tou").localPosition * (float)this.monsterConfig.Model_scale;
+        gopou.transform.localPosition = gobj.transform.Find("point_tou").localPosition * this.monsterConfig.Model_scale;
         gopou.transform.localScale = Vector3.one;
         this.Point_tou_trans = gopou.transform;
         BoxCollider boxcolliderMain = go_u.AddComponent<BoxCollider>();
@@ -187,10 +187,10 @@ public class Enemy : BUnitbase
             }
 
             // The negative x mirrors the Spine model so that it faces left.
-            gobj.transform.localScale = new Vector3((float)(-this.monsterConfig.Model_scale), (float)this.monsterConfig.Model_scale, 1f);
+            gobj.transform.localScale = new Vector3(-this.monsterConfig.Model_scale, this.monsterConfig.Model_scale, 1f);
             this.BarTrans.Find("eshadow").gameObject.SetActive(true);
             if(this.ID == 1001 || this.ID == 1002){
-                gobj.transform.localScale = new Vector3((float)(-this.monsterConfig.Model_scale), (float)(this.monsterConfig.Model_scale + 50), 1f);
+                gobj.transform.localScale = new Vector3(-this.monsterConfig.Model_scale, this.monsterConfig.Model_scale + 50, 1f);
             }
         }
         
@@ -266,7 +266,7 @@ public class Enemy : BUnitbase
 
             this.baseAtt[(int)EAttID.EAID_HP_MAX] = maxhp;
             this.baseAtt[(int)EAttID.EAID_MP_MAX] = 1000000;
-            this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = (int)(attack);
+            this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = attack;
             this.baseAtt[(int)EAttID.EAID_ATTSPEED_BASE] = 5;
 
             // The map 200 boss starts at the stored current HP rather than full, so damage carries
@@ -289,7 +289,7 @@ public class Enemy : BUnitbase
 
             this.baseAtt[(int)EAttID.EAID_HP_MAX] = m_hp;
             this.baseAtt[(int)EAttID.EAID_MP_MAX] = 1000000;
-            this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = (int)(m_att);
+            this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = m_att;
             this.baseAtt[(int)EAttID.EAID_ATTSPEED_BASE] = 5;
 
             this.HP = this.MaxHp;
@@ -362,7 +362,7 @@ public class Enemy : BUnitbase
 
         this.baseAtt[(int)EAttID.EAID_HP_MAX] = hp;
         this.baseAtt[(int)EAttID.EAID_MP_MAX] = 10000;
-        this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = (int)(attack1);
+        this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = attack1;
         this.baseAtt[(int)EAttID.EAID_ATTSPEED_BASE] = 5;
 
         this.HP = this.MaxHp;

@@ -35,7 +35,7 @@ public class Jiubing : BUnitbase
     private void Instance()
     {
         
-        GameObject gobj = UnityEngine.Object.Instantiate((Singleton<ResourceManager>.Instance.GetResource(this.modelstr) as GameObject)) as GameObject;
+        GameObject gobj = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource(this.modelstr) as GameObject);
         GameObject go_u = new GameObject("jiubing_" + this.PosIndex);
         go_u.transform.parent = Singleton<Battlelogic>.Instance.transform.Find("c");
         go_u.transform.localPosition = this.startPosition;

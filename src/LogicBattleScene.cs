@@ -72,7 +72,7 @@ public class LogicBattleScene : LogicSceneBase
             {
                 this.count = this.MaxCount;
             }
-            fprogress = ((float)count) / ((float)AllCount);
+            fprogress = (float)count / AllCount;
             if (fprogress >= 1.0f)
             {
                 isLoading = false;

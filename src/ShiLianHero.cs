@@ -83,7 +83,7 @@ public class ShiLianHero : BUnitbase
 
 
         //----------------------bar
-        GameObject barobj = (GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource("unitbase_modelpkg") as GameObject)) as GameObject;
+        GameObject barobj = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource("unitbase_modelpkg") as GameObject);
         barobj.transform.parent = Singleton<Battlelogic>.Instance.transform.Find("c/enemypos");
         barobj.transform.localScale = Vector3.one;
         barobj.transform.localPosition = startPosition;
@@ -189,7 +189,7 @@ public class ShiLianHero : BUnitbase
                 {
                     for (int k = 0; k < m_skilconfg.Skill_type.Count; k++)
                     {
-                        ESkillType m_type = (ESkillType)m_skilconfg.Skill_type[k];
+                        ESkillType m_type = m_skilconfg.Skill_type[k];
                         int value1 = m_skilconfg.Skill_value1[k];
                         int value2 = m_skilconfg.Skill_value2[k];
                         int value3 = m_skilconfg.Skill_value3[k];
@@ -215,7 +215,7 @@ public class ShiLianHero : BUnitbase
                                 baseAtt[value1] = baseAtt[value1] + value2;
                                 break;
                             case ESkillType.ESkillType_adbuff:
-                                ETargetType m_target = (ETargetType)m_skilconfg.Skill_target_list[k];
+                                ETargetType m_target = m_skilconfg.Skill_target_list[k];
                                 if (m_target == ETargetType.ETarget_self)
                                 {
                                     if (m_hero == this)
@@ -252,7 +252,7 @@ public class ShiLianHero : BUnitbase
         SkillConfig m_laderskill = Singleton<DataManager>.Instance.GetSkillConfig(m_tacong.Team_skill);
         for (int k = 0; k < m_laderskill.Skill_type.Count; k++)
         {
-            ESkillType m_type = (ESkillType)m_laderskill.Skill_type[k];
+            ESkillType m_type = m_laderskill.Skill_type[k];
             int value1 = m_laderskill.Skill_value1[k];
             int value2 = m_laderskill.Skill_value2[k];
             int value3 = m_laderskill.Skill_value3[k];
@@ -274,7 +274,7 @@ public class ShiLianHero : BUnitbase
                     baseAtt[value1] = baseAtt[value1] + value2;
                     break;
                 case ESkillType.ESkillType_adbuff:
-                    ETargetType m_target = (ETargetType)m_laderskill.Skill_target_list[k];
+                    ETargetType m_target = m_laderskill.Skill_target_list[k];
                     if (m_target == ETargetType.ETarget_self)
                     {
                         if (TeamLaderID == ID)

@@ -94,8 +94,8 @@ public class ShiLianHeroInfoUI : UILogicBase
         // The model loads asynchronously, and heroobj stays null until the callback runs.
         Singleton<ResourceManager>.Instance.CreateResource(model, delegate(int para, object lid)
         {
-            GameObject p = (GameObject)Singleton<ResourceManager>.Instance.GetResource(model) as GameObject;
-            heroobj = (GameObject)(GameObject)GameObject.Instantiate(p);
+            GameObject p = (GameObject)Singleton<ResourceManager>.Instance.GetResource(model);
+            heroobj = GameObject.Instantiate(p);
             heroobj.transform.parent = transform.Find("info/hero/model/heromodel");
             heroobj.transform.localScale = Vector3.one;
             heroobj.transform.localPosition = Vector3.zero;
@@ -158,7 +158,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                 //被动技能
                 for (int j = 0; j < skill.Skill_type.Count; j++)
                 {
-                    ESkillType et = (ESkillType)skill.Skill_type[j];
+                    ESkillType et = skill.Skill_type[j];
                     int t1 = skill.Skill_value1[j];
                     int t2 = skill.Skill_value2[j];
 
@@ -440,7 +440,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                     }
                     else
                     {
-                        go = GameObject.Instantiate(temple) as GameObject;
+                        go = GameObject.Instantiate(temple);
                         go.transform.parent = transform.Find("info/hero/card/" + i.ToString());
                         go.transform.localScale = Vector3.one;
                         go.transform.localPosition = new Vector3(0, 0, 0);

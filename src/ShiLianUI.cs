@@ -61,7 +61,7 @@ public class ShiLianUI : UILogicBase {
             if (Singleton<ShiLianData>.Instance.Herodatas[i] != null)
             {
                 GameObject item = null;
-                item = GameObject.Instantiate(itemPrefab) as GameObject;
+                item = GameObject.Instantiate(itemPrefab);
                 // Each clone sits under the grid child named after its slot index; teamHeroClick
                 // parses that name back into the Herodatas index.
                 item.transform.parent = TeamGrid.Find(i.ToString() + "");

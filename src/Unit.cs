@@ -1105,7 +1105,7 @@ public class Unit : Life
             {
                 if (MonsterIndex > 0)
                 {
-                    TimerManager.Instance.Schedule((float)((float)MonsterIndex)*(float)0.15f, (timer) =>
+                    TimerManager.Instance.Schedule(MonsterIndex * 0.15f, (timer) =>
                     {
                         TimerManager.Instance.Dispose(timer.onTimerTick);
                         m_LoadInstanceCallback(m_LoadInstanceCallbackParam);
