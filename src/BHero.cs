@@ -219,7 +219,7 @@ public class BHero : BUnitbase
                             case ESkillType.ESkillType_AddAtt_fashi:
                                 {
                                     //法师英雄
-                                    if (this.heroConfig.Type == 1)
+                                    if (this.heroConfig.Type == (int)EHeroType.EHeroType_fashi)
                                     {
                                         int a_idx = skillconfig.Skill_value1[k];
                                         int a_Value = skillconfig.Skill_value2[k];
@@ -301,7 +301,7 @@ public class BHero : BUnitbase
                 case ESkillType.ESkillType_AddAtt_fashi:
                     {
                         //法师英雄
-                        if (this.heroConfig.Type == 1)
+                        if (this.heroConfig.Type == (int)EHeroType.EHeroType_fashi)
                         {
                             int a_idx = skillconfiglader.Skill_value1[k];
                             int a_Value = skillconfiglader.Skill_value2[k];
@@ -353,7 +353,7 @@ public class BHero : BUnitbase
                 CardData _card = Singleton<GameData>.Instance.GetItemData(heroData.EquipCardUID[i]);
                 if (_card != null)
                 {
-                    if (_card.Config.Type == 3)
+                    if (_card.Config.Type == (int)ECardType.ECardType_star)
                     {
                         StarNum += _card.Config.Quality;
                     }

@@ -177,7 +177,7 @@ public class BattleSkillManager:Singleton<BattleSkillManager>
             for (int i = 0; i < Singleton<Battlelogic>.Instance.HeroList.Count; i++)
             {
                 Singleton<Battlelogic>.Instance.HeroList[i].TempAddAttack += m_item.battleSkillConfig.Att_value[0] * m_item.Level;
-                Singleton<Battlelogic>.Instance.HeroList[i].AddHeadText(Language.GetLanguage(Language.attName[3]) + "+" + (m_item.battleSkillConfig.Att_value[0] * m_item.Level));
+                Singleton<Battlelogic>.Instance.HeroList[i].AddHeadText(Language.GetLanguage(Language.attName[(int)EAttID.EAID_AddAttack]) + "+" + (m_item.battleSkillConfig.Att_value[0] * m_item.Level));
             }
         }
      

@@ -599,7 +599,7 @@ public class Battlelogic : Singleton<Battlelogic>
 	/// </summary>
 	public void PlaySkillBack(BUnitbase bunit)
 	{
-		if ((int)bunit.unitType == 0) {
+		if (bunit.unitType == EUnitType.Hero) {
 			ChangeState (EBattleState.EBattleState_MyTeam_skill);
 		} else {
 			ChangeState (EBattleState.EBattleState_Enemy_skill);
@@ -1099,7 +1099,7 @@ public class Battlelogic : Singleton<Battlelogic>
     public BUnitbase GetHeroMinHp(BUnitbase player)
     {
         BUnitbase tempresult = null;
-        if ((int)player.unitType == 0)
+        if (player.unitType == EUnitType.Hero)
         {
             for (int i = 0; i < HeroList.Count; i++)
             {
@@ -1178,11 +1178,11 @@ public class Battlelogic : Singleton<Battlelogic>
 		{
 			if (type == ETargetType.ETarget_friend_all)
 			{
-				TList = ((int)player.unitType == 0) ? HeroList : EnemyList;
+				TList = (player.unitType == EUnitType.Hero) ? HeroList : EnemyList;
 			}
 			else
 			{
-				TList = ((int)player.unitType == 0) ? EnemyList : HeroList;
+				TList = (player.unitType == EUnitType.Hero) ? EnemyList : HeroList;
 			}
 			for (int i = 0; i < TList.Count; i++)
 			{
@@ -1205,7 +1205,7 @@ public class Battlelogic : Singleton<Battlelogic>
 		else if (type == ETargetType.ETarget_friend_one)
 		{
 			TList = new List<BUnitbase>();
-			List<BUnitbase> TList1 = ((int)player.unitType == 0) ? HeroList : EnemyList;
+			List<BUnitbase> TList1 = (player.unitType == EUnitType.Hero) ? HeroList : EnemyList;
 			for (int i = 0; i < TList1.Count; i++)
 			{
 				if (!TList1[i].BDie())
@@ -1232,7 +1232,7 @@ public class Battlelogic : Singleton<Battlelogic>
 				}
 			}
 			TList = new List<BUnitbase>();
-			List<BUnitbase> TList1 = ((int)player.unitType == 0) ? EnemyList : HeroList;
+			List<BUnitbase> TList1 = (player.unitType == EUnitType.Hero) ? EnemyList : HeroList;
 			for (int i = 0; i < TList1.Count; i++)
 			{
 				if (!TList1[i].BDie())
@@ -1439,9 +1439,9 @@ public class Battlelogic : Singleton<Battlelogic>
 		if (tmiss > 60) {
 			tmiss = 60;
 		} 
-		attlabel.text = Language.GetLanguage (Language.attName [3]) + ":" + hero.Attack.ToString () + "  "+
-			Language.GetLanguage (Language.attName [5]) + ":" + tcrit.ToString () + "  "+
-			Language.GetLanguage (Language.attName [4]) + ":" + tmiss.ToString ();
+		attlabel.text = Language.GetLanguage (Language.attName [(int)EAttID.EAID_AddAttack]) + ":" + hero.Attack.ToString () + "  "+
+			Language.GetLanguage (Language.attName [(int)EAttID.EAID_Crit]) + ":" + tcrit.ToString () + "  "+
+			Language.GetLanguage (Language.attName [(int)EAttID.EAID_Miss]) + ":" + tmiss.ToString ();
     }
 	public void SetHeroDie(BUnitbase hero){
 		if (mapID == 400) {

@@ -85,7 +85,7 @@ public class BuffManager
             if (carrier.enemyType == EEnemyType.EEnemyType_boss)
             {
                // Boss-type enemies resist buff types 15 and 13 with a 40% chance.
-               if( buffdata.Buff_type == 15 || buffdata.Buff_type == 13)
+               if( buffdata.Buff_type == (int)EBuffType.BuffType_xuanyun || buffdata.Buff_type == (int)EBuffType.BuffType_bingdong)
                {
                 int randomn = BattleFuncion.GetRandomPCT();
                 if (randomn < 40)
@@ -117,10 +117,10 @@ public class BuffManager
         if (this.BHaveBuffType(EBuffType.BuffType_jinzhongzhao))
         {
             // While jinzhongzhao is active, buff types 11, 17, 15 and 13 are refused.
-            if (buffdata.Buff_type == 11
-                || buffdata.Buff_type == 17
-                || buffdata.Buff_type == 15
-                || buffdata.Buff_type == 13)
+            if (buffdata.Buff_type == (int)EBuffType.BuffType_bianyang
+                || buffdata.Buff_type == (int)EBuffType.BuffType_zuzhou
+                || buffdata.Buff_type == (int)EBuffType.BuffType_xuanyun
+                || buffdata.Buff_type == (int)EBuffType.BuffType_bingdong)
             {
                 return null;
             }

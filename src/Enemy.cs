@@ -258,7 +258,7 @@ public class Enemy : BUnitbase
     /// </summary>
     public void InitEnemyAtt()
     {
-        this.baseAtt = new int[35];
+        this.baseAtt = new int[(int)EAttType.EAttType_Normal_MaxNum];
         if (Singleton<Battlelogic>.Instance.mapID == 200)
         {
             int maxhp = Singleton<Battlelogic>.Instance.KongjianBossData.GetBossMaxHP();
@@ -441,8 +441,8 @@ public class Enemy : BUnitbase
                 }
                 else if (_random < 75)
                 {
-                    this.AttackDieUnit.ChangAtt(4, 1);
-                    this.AttackDieUnit.AddHeadText(Language.GetLanguage(Language.attName[4]) + "+1");
+                    this.AttackDieUnit.ChangAtt((int)EAttID.EAID_Miss, 1);
+                    this.AttackDieUnit.AddHeadText(Language.GetLanguage(Language.attName[(int)EAttID.EAID_Miss]) + "+1");
                 }
                 else
                 {

@@ -77,7 +77,7 @@ public class Jiubing : BUnitbase
 
         // Stats are set after baseInstance and ChangeAI. Level 2 gives 300 HP, every other level
         // 100, and only HP and MP are set.
-        this.baseAtt = new int[35];
+        this.baseAtt = new int[(int)EAttType.EAttType_Normal_MaxNum];
         this.baseAtt[(int)EAttID.EAID_HP_MAX] = 100;
         this.baseAtt[(int)EAttID.EAID_MP_MAX] = 10;
         if (this.Level == 2)

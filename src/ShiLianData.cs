@@ -159,7 +159,7 @@ public class ShiLianData : Singleton<ShiLianData> {
 							if (gotsid.Contains (itemtb.Data [l].Subtype) && itemtb.Data [l].Subtype > 0) {
 								continue;
 							}
-							if (itemtb.Data [l].Type == 4) {
+							if (itemtb.Data [l].Type == (int)EQUIPTYPE.SHIELD) {
 								if ((data.EquipCardUID [3] > 0 && data.EquipCardUID [4] > 0) ||
 								    (num < 3 && BattleFuncion.GetRandomPCT () < 50 && gotnum > 0)) {
 									continue;

@@ -135,7 +135,7 @@ public class ShiLianHeroInfoUI : UILogicBase
         // Indexed by attribute ID 1 to 34, with index 0 unused. Totals are built in order: base
         // stats with level growth, passive skills of unlocked levels, training, then equipped
         // cards.
-        int[] att = new int[35];
+        int[] att = new int[(int)EAttType.EAttType_Normal_MaxNum];
         int level = 1;
 
         level = hdata.Level;
@@ -172,7 +172,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                             att[t1] += t2;
                             break;
                         case ESkillType.ESkillType_AddAtt_fashi:
-                            if (heroconfig.Type == 1)
+                            if (heroconfig.Type == (int)EHeroType.EHeroType_fashi)
                             {
                                 att[t1] += t2;
                             }
@@ -202,7 +202,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                 CardData carddata = Singleton<ShiLianData>.Instance.GetCardData(hdata.EquipCardUID[i]);
                 if (carddata != null)
                 {
-                    if (carddata.Config.Type == 3)//突破卡牌
+                    if (carddata.Config.Type == (int)ECardType.ECardType_star)//突破卡牌
                     {
                         gridCount += carddata.Config.Quality;
                     }
@@ -450,7 +450,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                     icon.spriteName = carddata.Config.Icon;
                     // Type 3 cards use 90x127 for subtype 2, 64x90 for lower subtypes and 90x90
                     // otherwise. All other cards use 90x90.
-                    if (carddata.Config.Type == 3)
+                    if (carddata.Config.Type == (int)ECardType.Equip)
                     {
                         if (carddata.Config.Subtype < 3)
                         {
@@ -483,7 +483,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                     UITools.SetCardBg(go.transform.Find("bg").gameObject, carddata.Config);
 
 
-                    if (carddata.Config.Type == 3)
+                    if (carddata.Config.Type == (int)ECardType.Equip)
                     {
                         go.transform.Find("Grid").gameObject.SetActive(true);
                         // Shows one pip per Quality point, up to three.
