@@ -210,8 +210,7 @@ public class BattleSkillManager:Singleton<BattleSkillManager>
                 return;
             }
         }
-        BattleSkillItem m_BattleSkillItem = new BattleSkillItem(id, 1);
-        BattleSkillList.Add(m_BattleSkillItem);
+        BattleSkillList.Add(new BattleSkillItem(id, 1));
     }
     public int GetBattleSkillNum(int id)
     {

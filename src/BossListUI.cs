@@ -119,8 +119,7 @@ public class BossListUI : UILogicBase
 			PopWordUI.Instance.Pop (Language.GetLanguage(Language.cishubuzu), Color.red);
 			return;
 		}
-		BossData data = Singleton<GameData>.Instance.GetBossData (id);
-		Singleton<Battlelogic>.Instance.KongjianBossData = data;
+		Singleton<Battlelogic>.Instance.KongjianBossData = Singleton<GameData>.Instance.GetBossData (id);
 		Singleton<GameData>.Instance.Save ();
 		ChangeDayEffectUI.Instance.Open (1.1f);
 		Singleton<TimerManager>.Instance.Schedule (0.4f, (timer) => {

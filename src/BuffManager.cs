@@ -87,8 +87,7 @@ public class BuffManager
                // Boss-type enemies resist buff types 15 and 13 with a 40% chance.
                if( buffdata.Buff_type == (int)EBuffType.BuffType_xuanyun || buffdata.Buff_type == (int)EBuffType.BuffType_bingdong)
                {
-                int randomn = BattleFuncion.GetRandomPCT();
-                if (randomn < 40)
+                if (BattleFuncion.GetRandomPCT() < 40)
                 {
                     return null;
                 }

@@ -268,7 +268,7 @@ public class SelectSkillUI : UILogicBase
         ts.ResetToBeginning();
         ts.PlayForward();
 
-        Timer timer0 = Singleton<TimerManager>.Instance.Schedule(0.2F, delegate(Timer timer)
+        Singleton<TimerManager>.Instance.Schedule(0.2F, delegate(Timer timer)
         {
             Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);
             CloseUI();

@@ -389,7 +389,7 @@ public class ShiLianHeroInfoUI : UILogicBase
         ts.PlayForward();
 
         // Hides the popup after the 0.2 s shrink. The step is skipped if mono is null by then.
-        Timer timer0 = Singleton<TimerManager>.Instance.Schedule(0.2F,
+        Singleton<TimerManager>.Instance.Schedule(0.2F,
         delegate(Timer timer)
         {
             Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);
