@@ -35,22 +35,22 @@ public class BattlePauseUI : UILogicBase
 	private void initSelectSkill()
 	{
 		// GameObject.Find searches the whole scene, not just this panel, for the row template.
-		GameObject gameObject = GameObject.Find("info/item");
-		Transform transform = this.transform.Find("info/ScrollView/Grid");
+		GameObject itemGO = GameObject.Find("info/item");
+		Transform grid = this.transform.Find("info/ScrollView/Grid");
 		for (int i = 0; i < Singleton<BattleSkillManager>.Instance.BattleSkillList.Count; i++)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(gameObject);
-			gameObject2.transform.parent = transform;
-			gameObject2.transform.localScale = Vector3.one;
-			gameObject2.transform.Find("name").gameObject.GetComponent<UILabel>().text = Singleton<BattleSkillManager>.Instance.BattleSkillList[i].battleSkillConfig.Name;
-			gameObject2.transform.Find("lv").gameObject.GetComponent<UILabel>().text = "Lv " + Singleton<BattleSkillManager>.Instance.BattleSkillList[i].Level;
+			GameObject newItem = UnityEngine.Object.Instantiate<GameObject>(itemGO);
+			newItem.transform.parent = grid;
+			newItem.transform.localScale = Vector3.one;
+			newItem.transform.Find("name").gameObject.GetComponent<UILabel>().text = Singleton<BattleSkillManager>.Instance.BattleSkillList[i].battleSkillConfig.Name;
+			newItem.transform.Find("lv").gameObject.GetComponent<UILabel>().text = "Lv " + Singleton<BattleSkillManager>.Instance.BattleSkillList[i].Level;
 			// The row's name holds its BattleSkillList index, which skillclick reads back. Rows go
 			// stale if the list changes while paused.
-			gameObject2.name = i.ToString();
-			this.mono.AddClick(gameObject2, new VoidDelegate(this.skillclick));
+			newItem.name = i.ToString();
+			this.mono.AddClick(newItem, new VoidDelegate(this.skillclick));
 		}
 		// The template is hidden only after cloning, so the clones stay active.
-		gameObject.SetActive(false);
+		itemGO.SetActive(false);
 	}
 
 	private void skillclick(GameObject go)

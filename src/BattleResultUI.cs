@@ -42,9 +42,9 @@ public class BattleResultUI : UILogicBase
                 }
                 else if (data.ID == 95)
                 {
-                    int goldnum = Singleton<Battlelogic>.Instance.GetGutouNum();
-                    goldnum = (int)(goldnum * 0.3f);
-                    Singleton<Battlelogic>.Instance.AddGutouNum(goldnum);
+                    int gutounum = Singleton<Battlelogic>.Instance.GetGutouNum();
+                    gutounum = (int)(gutounum * 0.3f);
+                    Singleton<Battlelogic>.Instance.AddGutouNum(gutounum);
                 }
             }
         }
@@ -300,10 +300,10 @@ public class BattleResultUI : UILogicBase
             transform.Find("info/kongjian/level").gameObject.GetComponent<UILabel>().text = "Lv." + bossData.GetLevel();
             MonsterConfig monsterConfig = Singleton<DataManager>.Instance.GetMonsterConfig(bossData.ID);
             transform.Find("info/kongjian/name").gameObject.GetComponent<UILabel>().text = monsterConfig.Name;
-            // Despite its name, maxhp holds the boss HP before this fight. The bar is 370 px wide
-            // at full HP. For example, 800 of 1000 HP gives lastv a width of 296.
-            int maxhp = bossData.getBossCurrentHP();
-            transform.Find("info/kongjian/funcbar/lastv").gameObject.GetComponent<UISprite>().width = (int)(370f * (maxhp * 1f / bossData.GetBossMaxHP()));
+            // lasthp holds the boss HP before this fight. The bar is 370 px wide at full HP. For
+            // example, 800 of 1000 HP gives lastv a width of 296.
+            int lasthp = bossData.getBossCurrentHP();
+            transform.Find("info/kongjian/funcbar/lastv").gameObject.GetComponent<UISprite>().width = (int)(370f * (lasthp * 1f / bossData.GetBossMaxHP()));
             int currenthp = Singleton<Battlelogic>.Instance.GetKongjianBossLeftHP();
             // Clamping at 0 keeps the bar width non-negative and caps damage at the HP the boss
             // had left.
@@ -314,7 +314,7 @@ public class BattleResultUI : UILogicBase
             transform.Find("info/kongjian/funcbar/Foreground").gameObject.GetComponent<UISprite>().width = (int)(370f * (currenthp * 1f / bossData.GetBossMaxHP()));
             bossData.SetHP(currenthp);
             // Damage is HP before minus HP after. For example, going from 800 to 300 shows 500.
-            int damage = maxhp - currenthp;
+            int damage = lasthp - currenthp;
             transform.Find("info/kongjian/damage").gameObject.GetComponent<UILabel>().text = "0";
             Singleton<TimerManager>.Instance.Schedule(0.5f, (timer) =>
             {
@@ -376,16 +376,16 @@ public class BattleResultUI : UILogicBase
                 if (diamond > 0)
                 {
                     //生成钻石item
-                    GameObject newItem2 = GameObject.Instantiate(itemGO);
-                    newItem2.transform.parent = gridTransform;
-                    newItem2.transform.localScale = UnityEngine.Vector3.one;
-                    newItem2.transform.Find("Sprite").gameObject.SetActive(false);
-                    newItem2.transform.Find("diamond").gameObject.SetActive(true);
-                    newItem2.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x" + diamond;
+                    GameObject diamondItem = GameObject.Instantiate(itemGO);
+                    diamondItem.transform.parent = gridTransform;
+                    diamondItem.transform.localScale = UnityEngine.Vector3.one;
+                    diamondItem.transform.Find("Sprite").gameObject.SetActive(false);
+                    diamondItem.transform.Find("diamond").gameObject.SetActive(true);
+                    diamondItem.transform.Find("Label").gameObject.GetComponent<UILabel>().text = "x" + diamond;
                     //发奖励
                     Singleton<GameData>.Instance.AddDiamond(diamond);
                     //等待1.6秒显示
-                    newItem2.AddComponent<ShowWaitTime>().WaitTime = 1.6f;
+                    diamondItem.AddComponent<ShowWaitTime>().WaitTime = 1.6f;
                 }
             }
             itemGO.SetActive(false);

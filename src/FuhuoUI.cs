@@ -127,11 +127,11 @@ public class FuhuoUI : UILogicBase
         // Pausing first stops Update during the 0.15 s shrink, so an expiring countdown cannot
         // open the result screen after a revive.
         pause = true;
-        TweenScale pos = transform.Find("info").gameObject.GetComponent<TweenScale>();
-        pos.from = Vector3.one;
-        pos.to = Vector3.zero;
-        pos.ResetToBeginning();
-        pos.PlayForward();
+        TweenScale ts = transform.Find("info").gameObject.GetComponent<TweenScale>();
+        ts.from = Vector3.one;
+        ts.to = Vector3.zero;
+        ts.ResetToBeginning();
+        ts.PlayForward();
         Singleton<TimerManager>.Instance.Schedule(0.15f, (timer) =>
         {
             Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);

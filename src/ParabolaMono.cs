@@ -24,16 +24,16 @@ public class ParabolaMono : MonoBehaviour
     {
         Back = back;
         Target = target;
-        GameObject go = new GameObject();
-        go.transform.parent = Singleton<Battlelogic>.Instance.transform;
-        go.transform.localScale = Vector3.one;
-        go.transform.position = player.GetPointShoot().position;
-        pointA = go.transform;
-        GameObject go2 = new GameObject();
-        go2.transform.parent = Singleton<Battlelogic>.Instance.transform;
-        go2.transform.localScale = Vector3.one;
-        go2.transform.position = target.GetPointTou().position;
-        pointB = go2.transform;
+        GameObject goA = new GameObject();
+        goA.transform.parent = Singleton<Battlelogic>.Instance.transform;
+        goA.transform.localScale = Vector3.one;
+        goA.transform.position = player.GetPointShoot().position;
+        pointA = goA.transform;
+        GameObject goB = new GameObject();
+        goB.transform.parent = Singleton<Battlelogic>.Instance.transform;
+        goB.transform.localScale = Vector3.one;
+        goB.transform.position = target.GetPointTou().position;
+        pointB = goB.transform;
 
         Init();
     }
@@ -45,11 +45,11 @@ public class ParabolaMono : MonoBehaviour
         transform.localPosition = pointA.localPosition;
 		// The arc height is at least 150, or the vertical gap when that is larger; g and the
 		// starting vertical speed are chosen to reach pointB at the end of the flight.
-		float ting2 = 150f;
+		float height = 150f;
 		if (Mathf.Abs (pointB.localPosition.y - pointA.localPosition.y) > 150f) {
-			ting2 = Mathf.Abs (pointB.localPosition.y - pointA.localPosition.y);
+			height = Mathf.Abs (pointB.localPosition.y - pointA.localPosition.y);
 		}
-		g = -2 *ting2 / time;
+		g = -2 *height / time;
         speed = new Vector3((pointB.localPosition.x - pointA.localPosition.x) / time, (pointB.localPosition.y - pointA.localPosition.y) / time - 0.5f * g * time, 0);
         Gravity = Vector3.zero;
     }

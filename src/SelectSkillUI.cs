@@ -81,14 +81,14 @@ public class SelectSkillUI : UILogicBase
         {
             for (int i = 0; i < table.Data.Count; i++)
             {
-                BattleSkillConfig a = table.Data[i];
-                if (a.Limitstage == 200)
+                BattleSkillConfig skillconfig = table.Data[i];
+                if (skillconfig.Limitstage == 200)
                 {
                     // A Maxnum above 0 caps how often a skill can be learned. A Maxnum of 0 or
                     // less means no cap.
-                    if (a.Maxnum > 0)
+                    if (skillconfig.Maxnum > 0)
                     {
-                        if (Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(a.Id) < a.Maxnum)
+                        if (Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(skillconfig.Id) < skillconfig.Maxnum)
                         {
                             configList.Add(table.Data[i]);
                         }
@@ -129,17 +129,17 @@ public class SelectSkillUI : UILogicBase
             lastshowtype = showtype;
             for (int i = 0; i < table.Data.Count; i++)
             {
-                BattleSkillConfig a = table.Data[i];
-                if (a.Show_type == showtype)
+                BattleSkillConfig skillconfig = table.Data[i];
+                if (skillconfig.Show_type == showtype)
                 {
                     // An Openstage or Limitstage of 0 or less puts no restriction on the map.
-                    if(a.Openstage<=0 || a.Openstage <= Singleton<Battlelogic>.Instance.mapID)
+                    if(skillconfig.Openstage<=0 || skillconfig.Openstage <= Singleton<Battlelogic>.Instance.mapID)
                     {
-                        if(a.Limitstage<=0 || a.Limitstage == Singleton<Battlelogic>.Instance.mapID)
+                        if(skillconfig.Limitstage<=0 || skillconfig.Limitstage == Singleton<Battlelogic>.Instance.mapID)
                         {
-                            if (a.Maxnum > 0)
+                            if (skillconfig.Maxnum > 0)
                             {
-                                if (Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(a.Id) < a.Maxnum)
+                                if (Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(skillconfig.Id) < skillconfig.Maxnum)
                                 {
                                     configList.Add(table.Data[i]);
                                 }
@@ -159,14 +159,14 @@ public class SelectSkillUI : UILogicBase
                 showtype = 1;
                 for (int i = 0; i < table.Data.Count; i++)
                 {
-                    BattleSkillConfig a = table.Data[i];
-                    if (a.Show_type == showtype)
+                    BattleSkillConfig skillconfig = table.Data[i];
+                    if (skillconfig.Show_type == showtype)
                     {
-                        if(a.Openstage<=0 || a.Openstage <= Singleton<Battlelogic>.Instance.mapID)
+                        if(skillconfig.Openstage<=0 || skillconfig.Openstage <= Singleton<Battlelogic>.Instance.mapID)
                         {
-                            if (a.Maxnum > 0)
+                            if (skillconfig.Maxnum > 0)
                             {
-                                if (Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(a.Id) < a.Maxnum)
+                                if (Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(skillconfig.Id) < skillconfig.Maxnum)
                                 {
                                     configList.Add(table.Data[i]);
                                 }
@@ -221,10 +221,10 @@ public class SelectSkillUI : UILogicBase
             }
             // The icon is picked at random and does not depend on the skill.
             mono.SetUITexture(transform.Find("info/Grid/" + i.ToString() + "/Texture").gameObject.GetComponent<UITexture>(), "a_" + BattleFuncion.GetRandom(1, 99).ToString() + "_iconpkg");
-            int num = Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(sid[i]);
-            if (num > 0)
+            int learnednum = Singleton<BattleSkillManager>.Instance.GetBattleSkillNum(sid[i]);
+            if (learnednum > 0)
             {
-                transform.Find("info/Grid/" + i.ToString() + "/num").gameObject.GetComponent<UILabel>().text = Language.GetLanguage(Language.yixue) + ":" + num.ToString();
+                transform.Find("info/Grid/" + i.ToString() + "/num").gameObject.GetComponent<UILabel>().text = Language.GetLanguage(Language.yixue) + ":" + learnednum.ToString();
             }
             else
             {
@@ -251,8 +251,8 @@ public class SelectSkillUI : UILogicBase
         Singleton<Battlelogic>.Instance.SelectSkillBack();
         AudioTools.PlaySound("ui_dianji_soundpkg", 1, 1);
 
-        BattleSkillConfig table = Singleton<DataManager>.Instance.GetBattleSkillConfig(sid[index]);
-        PopWordUI.Instance.Pop(Language.GetLanguage(Language.xuanzejineng)+": [00ff00]"+ table.Name);
+        BattleSkillConfig config = Singleton<DataManager>.Instance.GetBattleSkillConfig(sid[index]);
+        PopWordUI.Instance.Pop(Language.GetLanguage(Language.xuanzejineng)+": [00ff00]"+ config.Name);
         close();
     }
 

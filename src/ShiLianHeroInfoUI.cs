@@ -159,22 +159,22 @@ public class ShiLianHeroInfoUI : UILogicBase
                 for (int j = 0; j < skill.Skill_type.Count; j++)
                 {
                     ESkillType et = skill.Skill_type[j];
-                    int t1 = skill.Skill_value1[j];
-                    int t2 = skill.Skill_value2[j];
+                    int attid = skill.Skill_value1[j];
+                    int attvalue = skill.Skill_value2[j];
 
                     switch (et)
                     {
                         case ESkillType.ESkillType_AddAtt_Self:
-                            att[t1] += t2;
+                            att[attid] += attvalue;
                             break;
                         // Team-wide bonuses also count toward this hero's own totals.
                         case ESkillType.ESkillType_AddAtt_ALL:
-                            att[t1] += t2;
+                            att[attid] += attvalue;
                             break;
                         case ESkillType.ESkillType_AddAtt_fashi:
                             if (heroconfig.Type == (int)EHeroType.EHeroType_fashi)
                             {
-                                att[t1] += t2;
+                                att[attid] += attvalue;
                             }
                             break;
                     }
