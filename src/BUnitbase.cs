@@ -238,10 +238,10 @@ public class BUnitbase
             }
             if(damage.AttackUnit.unitType == EUnitType.Hero )
             {
-                BattleSkillItem b = Singleton<BattleSkillManager>.Instance.GetBattleSkillItem(EBattleSkillType.EBST_crit_addhp);
-                if (b != null)
+                BattleSkillItem skillitem = Singleton<BattleSkillManager>.Instance.GetBattleSkillItem(EBattleSkillType.EBST_crit_addhp);
+                if (skillitem != null)
                 {
-                    damage.AttackUnit.IncHp(b.battleSkillConfig.Att_value[0] * b.Level);
+                    damage.AttackUnit.IncHp(skillitem.battleSkillConfig.Att_value[0] * skillitem.Level);
                 }
             }
 			if(damage.skill != null && damage.skill.bnormalskill && damage.AttackUnit.buffManager.BHaveBuffType(EBuffType.BuffType_normalskill_crit_cd_1))
@@ -612,17 +612,17 @@ public class BUnitbase
                 Transform t = buffGrid.transform.GetChild(i);
                 // Convert.ToInt32 throws if a child of the grid has a name that is not numeric.
                 int id = Convert.ToInt32(t.name);
-                bool bri = false;
+                bool bfound = false;
                 for (int j = 0; j < l.Count;j++ )
                 {
                     if(l[j].BuffID ==id)
                     {
-                        bri = true;
+                        bfound = true;
                         l.RemoveAt(j);
                         break;
                     }
                 }
-                if(!bri)
+                if(!bfound)
                 {
                     GameObject.DestroyImmediate(t.gameObject);
                     i--;
@@ -686,23 +686,23 @@ public class BUnitbase
 			// base 100 at +15% gives (int)115.5 = 115, and the flat additions are then added as
 			// they are.
 			int attack = (int)(baseAtt[(int)EAttID.EAID_AddAttack]  * (1.0f + GetAtt(EAttID.EAID_AddAttack_pct) * 0.01f) + 0.5f)  + addAtt[(int)EAttID.EAID_AddAttack] + GetAtt(EAttID.EAID_AddAttack_num);
-			int a = 0;
+			int add = 0;
 			if(unitType == EUnitType.Hero)
 			{
-				a = Singleton<BattleSkillManager>.Instance.heroAtt[(int)EAttID.EAID_AddAttack];
+				add = Singleton<BattleSkillManager>.Instance.heroAtt[(int)EAttID.EAID_AddAttack];
 				// Heroes add a third of the percentage applied to the flat parts. For example,
 				// flat parts totalling 90 at +20% give (int)18 / 3 = 6.
-				int b = (int)((addAtt[(int)EAttID.EAID_AddAttack]+GetAtt(EAttID.EAID_AddAttack_num)+TempAddAttack+a) * (GetAtt(EAttID.EAID_AddAttack_pct)*0.01f))/3;
-				a += b;
+				int pctadd = (int)((addAtt[(int)EAttID.EAID_AddAttack]+GetAtt(EAttID.EAID_AddAttack_num)+TempAddAttack+add) * (GetAtt(EAttID.EAID_AddAttack_pct)*0.01f))/3;
+				add += pctadd;
 			}else
 			{
 				if(unitType==EUnitType.Monster)
 				{
 					// The global enemy value is subtracted from monsters, as it is in GetAtt.
-					a = -Singleton<BattleSkillManager>.Instance.enemyAtt[(int)EAttID.EAID_AddAttack];
+					add = -Singleton<BattleSkillManager>.Instance.enemyAtt[(int)EAttID.EAID_AddAttack];
 				}
 			}
-			return attack + (TempAddAttack + a);
+			return attack + (TempAddAttack + add);
 		}
 	}
 	public int Miss{

@@ -485,18 +485,18 @@ public class Battlelogic : Singleton<Battlelogic>
 			case EBattleState.EBattleState_MyTeam_normalskill:
 				transform.Find ("c/info/tip").localPosition = new Vector3(-217f,515f,0f);
 				transform.Find ("c/info/tip/Label").gameObject.GetComponent<UILabel>().text = Language.GetLanguage (Language.wofang);
-				bool bhave1 = false;
+				bool bheroattack = false;
 				for (int i = 0; i < HeroList.Count; i++) {
 					if (!HeroList [i].BDie ()) {
 						SkillBase skillbase = HeroList [i].skillManager.GetCanUseSkill ();
 						if (skillbase != null && skillbase.bnormalskill) {
 							HeroList [i].bAction = true;
 							HeroList [i].PlayAction (skillbase);
-							bhave1 = true;
+							bheroattack = true;
 						}
 					}
 				}
-				if (!bhave1) {
+				if (!bheroattack) {
 					stateTime = 0.2f;
 				} else {
 					stateTime = 1.5f;
@@ -789,22 +789,22 @@ public class Battlelogic : Singleton<Battlelogic>
 	/// the result is 1.
 	/// </summary>
 	int ChectResult(){
-		bool bhave = false;
+		bool benemyalive = false;
 		for (int i = 0; i < EnemyList.Count; i++) {
 			if (!EnemyList [i].BDie ()) {
-				bhave = true;
+				benemyalive = true;
 			}
 		}
-		if (!bhave) {
+		if (!benemyalive) {
 			return 1;
 		}
-		bool bhave1 = false;
+		bool bheroalive = false;
 		for (int i = 0; i < HeroList.Count; i++) {
 			if (!HeroList [i].BDie ()) {
-				bhave1 = true;
+				bheroalive = true;
 			}
 		}
-		if (!bhave1) {
+		if (!bheroalive) {
 			return 2;
 		}
 		return 0;
@@ -1205,12 +1205,12 @@ public class Battlelogic : Singleton<Battlelogic>
 		else if (type == ETargetType.ETarget_friend_one)
 		{
 			TList = new List<BUnitbase>();
-			List<BUnitbase> TList1 = (player.unitType == EUnitType.Hero) ? HeroList : EnemyList;
-			for (int i = 0; i < TList1.Count; i++)
+			List<BUnitbase> sideList = (player.unitType == EUnitType.Hero) ? HeroList : EnemyList;
+			for (int i = 0; i < sideList.Count; i++)
 			{
-				if (!TList1[i].BDie())
+				if (!sideList[i].BDie())
 				{
-					TList.Add(TList1[i]);
+					TList.Add(sideList[i]);
 				}
 			}
 			if (TList.Count > 0)
@@ -1232,12 +1232,12 @@ public class Battlelogic : Singleton<Battlelogic>
 				}
 			}
 			TList = new List<BUnitbase>();
-			List<BUnitbase> TList1 = (player.unitType == EUnitType.Hero) ? EnemyList : HeroList;
-			for (int i = 0; i < TList1.Count; i++)
+			List<BUnitbase> sideList = (player.unitType == EUnitType.Hero) ? EnemyList : HeroList;
+			for (int i = 0; i < sideList.Count; i++)
 			{
-				if (!TList1[i].BDie())
+				if (!sideList[i].BDie())
 				{
-					TList.Add(TList1[i]);
+					TList.Add(sideList[i]);
 				}
 			}
             // A living marked enemy always takes the hit. A dead one is cleared, so it is not
@@ -1261,17 +1261,17 @@ public class Battlelogic : Singleton<Battlelogic>
 			// there is alive. Otherwise the target is any living unit.
 			if (BattleFuncion.GetRandomPCT() < 55)
 			{
-				List<BUnitbase> TList2 = new List<BUnitbase>();
+				List<BUnitbase> frontList = new List<BUnitbase>();
 				for (int i = 0; i < TList.Count; i++)
 				{
 					if (TList[i].PosIndex < 3)
 					{
-						TList2.Add(TList[i]);
+						frontList.Add(TList[i]);
 					}
 				}
-				if (TList2.Count > 0)
+				if (frontList.Count > 0)
 				{
-					tempresult.Add(TList2[BattleFuncion.GetRandom(0, TList2.Count - 1)]);
+					tempresult.Add(frontList[BattleFuncion.GetRandom(0, frontList.Count - 1)]);
 					return tempresult;
 				}
 			}

@@ -60,13 +60,13 @@ public class Buff : BuffBase
 				// With no recorded source the carrier's own attack is used instead.
 				tempatt = carrier.Attack;				
 			}
-			int num = tempatt / 2;
-			if (num < 1)
+			int damage = tempatt / 2;
+			if (damage < 1)
 			{
-				num = 1;
+				damage = 1;
 			}
 			DamageResult result = new DamageResult();
-			result.Damage = num;
+			result.Damage = damage;
 			result.Type = EDamageType.Buff;
 			carrier.DecHp(result,false);
 		}

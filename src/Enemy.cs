@@ -306,12 +306,12 @@ public class Enemy : BUnitbase
         }
         int hp = 25 + mul * this.Level;
         // This bonus grows at levels 10, 20 and 30. For example, level 30 gives 3 + 1 + 2 = 6.
-        int _l = this.Level / 10 + this.Level / 20 + this.Level / 30 * 2;
+        int attackadd = this.Level / 10 + this.Level / 20 + this.Level / 30 * 2;
         if (Singleton<Battlelogic>.Instance.mapID == 1)
         {
-            _l = 0;
+            attackadd = 0;
         }
-        int attack1 = 2 + 2 * this.Level + _l;
+        int attack1 = 2 + 2 * this.Level + attackadd;
         // Positions 0 to 2 get 20% more HP, truncated. PosIndex must already be set when this
         // runs.
         if (this.PosIndex < 3)
@@ -476,14 +476,14 @@ public class Enemy : BUnitbase
                 BattleGoldFlyManager.Instance.AddGold(this.ModelTrans.position, 5 + Level, 0);
             }
         }
-        int awardn_1 = 0;
+        int goldadd = 0;
         if (Singleton<Battlelogic>.Instance.mapID == 300)
         {
-            awardn_1 = 100 + Singleton<Battlelogic>.Instance.ShilaimuData.GetLevel() * 2;
+            goldadd = 100 + Singleton<Battlelogic>.Instance.ShilaimuData.GetLevel() * 2;
         }
         // Gold is random within a range that grows with level. For example, level 10 off map 300
         // gives a range from 9 to 16, plus 200 + 2 × ShilaimuLevel on map 300.
-        BattleGoldFlyManager.Instance.AddGold(this.ModelTrans.position, BattleFuncion.GetRandom((10 + awardn_1 + this.Level / 2) / 2 + 2, 10 + awardn_1 + this.Level * 2 / 3), 0);
+        BattleGoldFlyManager.Instance.AddGold(this.ModelTrans.position, BattleFuncion.GetRandom((10 + goldadd + this.Level / 2) / 2 + 2, 10 + goldadd + this.Level * 2 / 3), 0);
         BattleGoldFlyManager.Instance.AddGutou(this.ModelTrans.position, BattleFuncion.GetRandom((3 + this.Level / 2) / 2 + 1, 3 + this.Level / 2), 0);
         if (this.enemyType == EEnemyType.EEnemyType_elit)
         {

@@ -93,38 +93,38 @@ public class ShiLianData : Singleton<ShiLianData> {
 			data.bshilian = true;
 			Herodatas [i] = data;
 
-			HeroConfig config1 = null;
+			HeroConfig heroconfig = null;
 			if (i < 3) 
 			{
 				// The draw range is treated as inclusive of both ends, hence Count - 1.
 				int r = BattleFuncion.GetRandom (0, tanks.Count - 1);
-				config1 = tanks [r];
+				heroconfig = tanks [r];
 				tanks.RemoveAt (r);
 			}
 			else
 			{
 				int r= BattleFuncion.GetRandom (0, fdps.Count - 1);
-				config1 = fdps [r];
+				heroconfig = fdps [r];
 				fdps.RemoveAt (r);
 			}
 
 
-			data.ID = config1.Id;
+			data.ID = heroconfig.Id;
 
-			data.heroConfig = config1;
+			data.heroConfig = heroconfig;
 
 			//level 
 			data.Level = BattleFuncion.GetRandom (config.Hero_level_min, config.Hero_level_max);
 
 
 			//equip 
-			int num = BattleFuncion.GetRandom (config.Equip_num_min, config.Equip_num_max);
+			int equipnum = BattleFuncion.GetRandom (config.Equip_num_min, config.Equip_num_max);
 
 			ItemConfigTable itemtb = Singleton<DataManager>.Instance.GetItemTable ();
 			// If any equipment draw throws, the error is logged and that hero keeps whatever gear
 			// was already assigned.
 			try {
-				for (int n = 0; n < num; n++) {
+				for (int n = 0; n < equipnum; n++) {
 					//term item
 					List<int> gotids = new List<int> ();//已经获取到的配置表id
 					List<int> gotsid = new List<int> ();//玩家已有的武器副类型
@@ -161,7 +161,7 @@ public class ShiLianData : Singleton<ShiLianData> {
 							}
 							if (itemtb.Data [l].Type == (int)EQUIPTYPE.SHIELD) {
 								if ((data.EquipCardUID [3] > 0 && data.EquipCardUID [4] > 0) ||
-								    (num < 3 && BattleFuncion.GetRandomPCT () < 50 && gotnum > 0)) {
+								    (equipnum < 3 && BattleFuncion.GetRandomPCT () < 50 && gotnum > 0)) {
 									continue;
 								}
 							}
@@ -171,7 +171,7 @@ public class ShiLianData : Singleton<ShiLianData> {
 								// the first of several weapons must be of the attack subtype.
 								if (itemtb.Data [l].Quality != itemstar ||
 								   (data.EquipCardUID [0] > 0 && data.EquipCardUID [1] > 0 && data.EquipCardUID [2] > 0)
-								   ||(gotnum ==0 && num>1 && itemtb.Data [l].Subtype!=(int)HEROTYPE.ATTACK))
+								   ||(gotnum ==0 && equipnum>1 && itemtb.Data [l].Subtype!=(int)HEROTYPE.ATTACK))
 									continue;
 								bool bsave = true;
 								// A weapon is kept when it has no positive profession limit or
@@ -180,7 +180,7 @@ public class ShiLianData : Singleton<ShiLianData> {
 									if (itemtb.Data [l].Professionlimit [g] > 0) {
 										bsave = false;
 									} 
-									if (config1.Type == itemtb.Data [l].Professionlimit [g]) {
+									if (heroconfig.Type == itemtb.Data [l].Professionlimit [g]) {
 										bsave = true;
 										break;
 									}

@@ -248,8 +248,8 @@ public class ShiLianHero : BUnitbase
         //----------------------------队长技能
         int TeamLaderID = Singleton<ShiLianData>.Instance.TeamLaderId;
         // A leader ID with no config throws here, so the trial data has to hold a valid leader.
-        HeroConfig m_tacong = Singleton<DataManager>.Instance.GetHeroData(TeamLaderID);
-        SkillConfig m_laderskill = Singleton<DataManager>.Instance.GetSkillConfig(m_tacong.Team_skill);
+        HeroConfig m_leaderconfig = Singleton<DataManager>.Instance.GetHeroData(TeamLaderID);
+        SkillConfig m_laderskill = Singleton<DataManager>.Instance.GetSkillConfig(m_leaderconfig.Team_skill);
         for (int k = 0; k < m_laderskill.Skill_type.Count; k++)
         {
             ESkillType m_type = m_laderskill.Skill_type[k];

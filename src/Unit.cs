@@ -122,15 +122,15 @@ public class Unit : Life
         }
 
         Vector3 end = m_vMovePath[0];
-        // cee points from the waypoint to the unit, so a positive x means the waypoint lies to the
+        // offset points from the waypoint to the unit, so a positive x means the waypoint lies to the
         // left. A zero x keeps the current facing, so a purely vertical step never flips the unit.
-        Vector3 cee = this.Position - end;
+        Vector3 offset = this.Position - end;
 
-        if (cee.x > 0)
+        if (offset.x > 0)
         {
             SetLeft();
         }
-        else if (cee.x < 0)
+        else if (offset.x < 0)
         {
             SetRight();
         }
