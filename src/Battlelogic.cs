@@ -846,20 +846,20 @@ public class Battlelogic : Singleton<Battlelogic>
 		// 25 gives 25 / 10 % 3 + 1 = 3.
 		int mapid = currentStage / 10 % 3 + 1;
 		SceneConfig tempsceneconfig = Singleton<DataManager>.Instance.GetSceneConfig(mapid);
-		int randomid1 = 0;
-		int randomid2 = 0;
+		int frontid = 0;
+		int backid = 0;
 
-		randomid1 = BattleFuncion.GetRandom(tempsceneconfig.Monster_pro_id[0], tempsceneconfig.Monster_pro_id[1]);
-		randomid2 = BattleFuncion.GetRandom(tempsceneconfig.Monster_back_id[0], tempsceneconfig.Monster_back_id[1]);
+		frontid = BattleFuncion.GetRandom(tempsceneconfig.Monster_pro_id[0], tempsceneconfig.Monster_pro_id[1]);
+		backid = BattleFuncion.GetRandom(tempsceneconfig.Monster_back_id[0], tempsceneconfig.Monster_back_id[1]);
 		// Slots 0 to 2 (front) share one monster id and slots 3 to 5 share another. On every 3rd
 		// stage, slot 4 gets a special monster.
 		for (int i = 0; i < 6; i++)
 		{
 			Vector3 createpos = transform.Find("c/info/posr").localPosition + transform.Find("c/info/posr/" + i.ToString()).localPosition;
-			int monsterid = randomid1;
+			int monsterid = frontid;
 			if (i > 2)
 			{
-				monsterid = randomid2;
+				monsterid = backid;
 			}
 			if (i == 4 && currentStage % 3 == 0)
 			{
@@ -919,25 +919,25 @@ public class Battlelogic : Singleton<Battlelogic>
         else
         {
 
-            int randomid1 = 0;
-            int randomid2 = 0;
+            int frontid = 0;
+            int backid = 0;
             if (currentStage == 1)
             {
-                randomid1 = sceneConfig.Monster_pro_id[0];
-                randomid2 = sceneConfig.Monster_back_id[0];
+                frontid = sceneConfig.Monster_pro_id[0];
+                backid = sceneConfig.Monster_back_id[0];
             }
             else
             {
-                randomid1 = BattleFuncion.GetRandom(sceneConfig.Monster_pro_id[0], sceneConfig.Monster_pro_id[1]);
-                randomid2 = BattleFuncion.GetRandom(sceneConfig.Monster_back_id[0], sceneConfig.Monster_back_id[1]);
+                frontid = BattleFuncion.GetRandom(sceneConfig.Monster_pro_id[0], sceneConfig.Monster_pro_id[1]);
+                backid = BattleFuncion.GetRandom(sceneConfig.Monster_back_id[0], sceneConfig.Monster_back_id[1]);
             }
             for (int i = 0; i < 6; i++)
             {
                 Vector3 createpos = transform.Find("c/info/posr").localPosition + transform.Find("c/info/posr/" + i.ToString()).localPosition;
-                int monsterid = randomid1;
+                int monsterid = frontid;
                 if (i > 2)
                 {
-                    monsterid = randomid2;
+                    monsterid = backid;
                 }
                 if (i == 4 && currentStage % 3 == 0)
                 {
@@ -946,7 +946,7 @@ public class Battlelogic : Singleton<Battlelogic>
                     monsterid = GetEliteID();
                     if (monsterid == 0)
                     {
-                        monsterid = randomid2;
+                        monsterid = backid;
                     }
                 }
 
