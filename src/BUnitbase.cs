@@ -238,10 +238,10 @@ public class BUnitbase
             }
             if(damage.AttackUnit.unitType == EUnitType.Hero )
             {
-                BattleSkillItem b = Singleton<BattleSkillManager>.Instance.GetBattleSkillItem(EBattleSkillType.EBST_crit_addhp);
-                if (b != null)
+                BattleSkillItem skillitem = Singleton<BattleSkillManager>.Instance.GetBattleSkillItem(EBattleSkillType.EBST_crit_addhp);
+                if (skillitem != null)
                 {
-                    damage.AttackUnit.IncHp(b.battleSkillConfig.Att_value[0] * b.Level);
+                    damage.AttackUnit.IncHp(skillitem.battleSkillConfig.Att_value[0] * skillitem.Level);
                 }
             }
 			if(damage.skill != null && damage.skill.bnormalskill && damage.AttackUnit.buffManager.BHaveBuffType(EBuffType.BuffType_normalskill_crit_cd_1))
@@ -612,17 +612,17 @@ public class BUnitbase
                 Transform t = buffGrid.transform.GetChild(i);
                 // Convert.ToInt32 throws if a child of the grid has a name that is not numeric.
                 int id = Convert.ToInt32(t.name);
-                bool bri = false;
+                bool bfound = false;
                 for (int j = 0; j < l.Count;j++ )
                 {
                     if(l[j].BuffID ==id)
                     {
-                        bri = true;
+                        bfound = true;
                         l.RemoveAt(j);
                         break;
                     }
                 }
-                if(!bri)
+                if(!bfound)
                 {
                     GameObject.DestroyImmediate(t.gameObject);
                     i--;
@@ -630,7 +630,7 @@ public class BUnitbase
             }
             for (int i = 0; i < l.Count;i++ )
             {
-                GameObject o = GameObject.Instantiate(buffitem) as GameObject;
+                GameObject o = GameObject.Instantiate(buffitem);
                 o.transform.parent = buffGrid.transform;
                 o.transform.localScale = Vector3.one;
                 o.SetActive(true);
@@ -647,7 +647,7 @@ public class BUnitbase
         string resstr = "appear_effectpkg";
         AssetLoadFinish createfinish = (i1, i2) =>
         {
-            GameObject o = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource(resstr) as GameObject) as GameObject;
+            GameObject o = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource(resstr) as GameObject);
             o.transform.parent = ModelTrans.Find("m/model/point_tou");
             o.transform.localScale = Vector3.one;
             o.transform.localPosition = new Vector3(25.0f, 30.0f, 0);
@@ -686,23 +686,23 @@ public class BUnitbase
 			// base 100 at +15% gives (int)115.5 = 115, and the flat additions are then added as
 			// they are.
 			int attack = (int)(baseAtt[(int)EAttID.EAID_AddAttack]  * (1.0f + GetAtt(EAttID.EAID_AddAttack_pct) * 0.01f) + 0.5f)  + addAtt[(int)EAttID.EAID_AddAttack] + GetAtt(EAttID.EAID_AddAttack_num);
-			int a = 0;
+			int add = 0;
 			if(unitType == EUnitType.Hero)
 			{
-				a = Singleton<BattleSkillManager>.Instance.heroAtt[(int)EAttID.EAID_AddAttack];
+				add = Singleton<BattleSkillManager>.Instance.heroAtt[(int)EAttID.EAID_AddAttack];
 				// Heroes add a third of the percentage applied to the flat parts. For example,
 				// flat parts totalling 90 at +20% give (int)18 / 3 = 6.
-				int b = (int)((addAtt[(int)EAttID.EAID_AddAttack]+GetAtt(EAttID.EAID_AddAttack_num)+TempAddAttack+a) * (GetAtt(EAttID.EAID_AddAttack_pct)*0.01f))/3;
-				a += b;
+				int pctadd = (int)((addAtt[(int)EAttID.EAID_AddAttack]+GetAtt(EAttID.EAID_AddAttack_num)+TempAddAttack+add) * (GetAtt(EAttID.EAID_AddAttack_pct)*0.01f))/3;
+				add += pctadd;
 			}else
 			{
 				if(unitType==EUnitType.Monster)
 				{
 					// The global enemy value is subtracted from monsters, as it is in GetAtt.
-					a = -Singleton<BattleSkillManager>.Instance.enemyAtt[(int)EAttID.EAID_AddAttack];
+					add = -Singleton<BattleSkillManager>.Instance.enemyAtt[(int)EAttID.EAID_AddAttack];
 				}
 			}
-			return attack + (TempAddAttack + a);
+			return attack + (TempAddAttack + add);
 		}
 	}
 	public int Miss{
@@ -719,12 +719,12 @@ public class BUnitbase
 		int add = 0;
 		if(unitType == EUnitType.Hero)
 		{
-			add = Singleton<BattleSkillManager>.Instance.heroAtt[(int)etype];
+			add = Singleton<BattleSkillManager>.Instance.heroAtt[etype];
 		}else
 		{
 			if(unitType==EUnitType.Monster)
 			{
-				add = - Singleton<BattleSkillManager>.Instance.enemyAtt[(int)etype];
+				add = - Singleton<BattleSkillManager>.Instance.enemyAtt[etype];
 			}
 		}
 		// Global bonuses are added for heroes and subtracted for monsters. Other unit types use

@@ -485,18 +485,18 @@ public class Battlelogic : Singleton<Battlelogic>
 			case EBattleState.EBattleState_MyTeam_normalskill:
 				transform.Find ("c/info/tip").localPosition = new Vector3(-217f,515f,0f);
 				transform.Find ("c/info/tip/Label").gameObject.GetComponent<UILabel>().text = Language.GetLanguage (Language.wofang);
-				bool bhave1 = false;
+				bool bheroattack = false;
 				for (int i = 0; i < HeroList.Count; i++) {
 					if (!HeroList [i].BDie ()) {
 						SkillBase skillbase = HeroList [i].skillManager.GetCanUseSkill ();
 						if (skillbase != null && skillbase.bnormalskill) {
 							HeroList [i].bAction = true;
 							HeroList [i].PlayAction (skillbase);
-							bhave1 = true;
+							bheroattack = true;
 						}
 					}
 				}
-				if (!bhave1) {
+				if (!bheroattack) {
 					stateTime = 0.2f;
 				} else {
 					stateTime = 1.5f;
@@ -599,7 +599,7 @@ public class Battlelogic : Singleton<Battlelogic>
 	/// </summary>
 	public void PlaySkillBack(BUnitbase bunit)
 	{
-		if ((int)bunit.unitType == 0) {
+		if (bunit.unitType == EUnitType.Hero) {
 			ChangeState (EBattleState.EBattleState_MyTeam_skill);
 		} else {
 			ChangeState (EBattleState.EBattleState_Enemy_skill);
@@ -789,22 +789,22 @@ public class Battlelogic : Singleton<Battlelogic>
 	/// the result is 1.
 	/// </summary>
 	int ChectResult(){
-		bool bhave = false;
+		bool benemyalive = false;
 		for (int i = 0; i < EnemyList.Count; i++) {
 			if (!EnemyList [i].BDie ()) {
-				bhave = true;
+				benemyalive = true;
 			}
 		}
-		if (!bhave) {
+		if (!benemyalive) {
 			return 1;
 		}
-		bool bhave1 = false;
+		bool bheroalive = false;
 		for (int i = 0; i < HeroList.Count; i++) {
 			if (!HeroList [i].BDie ()) {
-				bhave1 = true;
+				bheroalive = true;
 			}
 		}
-		if (!bhave1) {
+		if (!bheroalive) {
 			return 2;
 		}
 		return 0;
@@ -846,20 +846,20 @@ public class Battlelogic : Singleton<Battlelogic>
 		// 25 gives 25 / 10 % 3 + 1 = 3.
 		int mapid = currentStage / 10 % 3 + 1;
 		SceneConfig tempsceneconfig = Singleton<DataManager>.Instance.GetSceneConfig(mapid);
-		int randomid1 = 0;
-		int randomid2 = 0;
+		int frontid = 0;
+		int backid = 0;
 
-		randomid1 = BattleFuncion.GetRandom(tempsceneconfig.Monster_pro_id[0], tempsceneconfig.Monster_pro_id[1]);
-		randomid2 = BattleFuncion.GetRandom(tempsceneconfig.Monster_back_id[0], tempsceneconfig.Monster_back_id[1]);
+		frontid = BattleFuncion.GetRandom(tempsceneconfig.Monster_pro_id[0], tempsceneconfig.Monster_pro_id[1]);
+		backid = BattleFuncion.GetRandom(tempsceneconfig.Monster_back_id[0], tempsceneconfig.Monster_back_id[1]);
 		// Slots 0 to 2 (front) share one monster id and slots 3 to 5 share another. On every 3rd
 		// stage, slot 4 gets a special monster.
 		for (int i = 0; i < 6; i++)
 		{
 			Vector3 createpos = transform.Find("c/info/posr").localPosition + transform.Find("c/info/posr/" + i.ToString()).localPosition;
-			int monsterid = randomid1;
+			int monsterid = frontid;
 			if (i > 2)
 			{
-				monsterid = randomid2;
+				monsterid = backid;
 			}
 			if (i == 4 && currentStage % 3 == 0)
 			{
@@ -919,25 +919,25 @@ public class Battlelogic : Singleton<Battlelogic>
         else
         {
 
-            int randomid1 = 0;
-            int randomid2 = 0;
+            int frontid = 0;
+            int backid = 0;
             if (currentStage == 1)
             {
-                randomid1 = sceneConfig.Monster_pro_id[0];
-                randomid2 = sceneConfig.Monster_back_id[0];
+                frontid = sceneConfig.Monster_pro_id[0];
+                backid = sceneConfig.Monster_back_id[0];
             }
             else
             {
-                randomid1 = BattleFuncion.GetRandom(sceneConfig.Monster_pro_id[0], sceneConfig.Monster_pro_id[1]);
-                randomid2 = BattleFuncion.GetRandom(sceneConfig.Monster_back_id[0], sceneConfig.Monster_back_id[1]);
+                frontid = BattleFuncion.GetRandom(sceneConfig.Monster_pro_id[0], sceneConfig.Monster_pro_id[1]);
+                backid = BattleFuncion.GetRandom(sceneConfig.Monster_back_id[0], sceneConfig.Monster_back_id[1]);
             }
             for (int i = 0; i < 6; i++)
             {
                 Vector3 createpos = transform.Find("c/info/posr").localPosition + transform.Find("c/info/posr/" + i.ToString()).localPosition;
-                int monsterid = randomid1;
+                int monsterid = frontid;
                 if (i > 2)
                 {
-                    monsterid = randomid2;
+                    monsterid = backid;
                 }
                 if (i == 4 && currentStage % 3 == 0)
                 {
@@ -946,7 +946,7 @@ public class Battlelogic : Singleton<Battlelogic>
                     monsterid = GetEliteID();
                     if (monsterid == 0)
                     {
-                        monsterid = randomid2;
+                        monsterid = backid;
                     }
                 }
 
@@ -1099,7 +1099,7 @@ public class Battlelogic : Singleton<Battlelogic>
     public BUnitbase GetHeroMinHp(BUnitbase player)
     {
         BUnitbase tempresult = null;
-        if ((int)player.unitType == 0)
+        if (player.unitType == EUnitType.Hero)
         {
             for (int i = 0; i < HeroList.Count; i++)
             {
@@ -1178,11 +1178,11 @@ public class Battlelogic : Singleton<Battlelogic>
 		{
 			if (type == ETargetType.ETarget_friend_all)
 			{
-				TList = ((int)player.unitType == 0) ? HeroList : EnemyList;
+				TList = (player.unitType == EUnitType.Hero) ? HeroList : EnemyList;
 			}
 			else
 			{
-				TList = ((int)player.unitType == 0) ? EnemyList : HeroList;
+				TList = (player.unitType == EUnitType.Hero) ? EnemyList : HeroList;
 			}
 			for (int i = 0; i < TList.Count; i++)
 			{
@@ -1205,12 +1205,12 @@ public class Battlelogic : Singleton<Battlelogic>
 		else if (type == ETargetType.ETarget_friend_one)
 		{
 			TList = new List<BUnitbase>();
-			List<BUnitbase> TList1 = ((int)player.unitType == 0) ? HeroList : EnemyList;
-			for (int i = 0; i < TList1.Count; i++)
+			List<BUnitbase> sideList = (player.unitType == EUnitType.Hero) ? HeroList : EnemyList;
+			for (int i = 0; i < sideList.Count; i++)
 			{
-				if (!TList1[i].BDie())
+				if (!sideList[i].BDie())
 				{
-					TList.Add(TList1[i]);
+					TList.Add(sideList[i]);
 				}
 			}
 			if (TList.Count > 0)
@@ -1232,12 +1232,12 @@ public class Battlelogic : Singleton<Battlelogic>
 				}
 			}
 			TList = new List<BUnitbase>();
-			List<BUnitbase> TList1 = ((int)player.unitType == 0) ? EnemyList : HeroList;
-			for (int i = 0; i < TList1.Count; i++)
+			List<BUnitbase> sideList = (player.unitType == EUnitType.Hero) ? EnemyList : HeroList;
+			for (int i = 0; i < sideList.Count; i++)
 			{
-				if (!TList1[i].BDie())
+				if (!sideList[i].BDie())
 				{
-					TList.Add(TList1[i]);
+					TList.Add(sideList[i]);
 				}
 			}
             // A living marked enemy always takes the hit. A dead one is cleared, so it is not
@@ -1261,17 +1261,17 @@ public class Battlelogic : Singleton<Battlelogic>
 			// there is alive. Otherwise the target is any living unit.
 			if (BattleFuncion.GetRandomPCT() < 55)
 			{
-				List<BUnitbase> TList2 = new List<BUnitbase>();
+				List<BUnitbase> frontList = new List<BUnitbase>();
 				for (int i = 0; i < TList.Count; i++)
 				{
 					if (TList[i].PosIndex < 3)
 					{
-						TList2.Add(TList[i]);
+						frontList.Add(TList[i]);
 					}
 				}
-				if (TList2.Count > 0)
+				if (frontList.Count > 0)
 				{
-					tempresult.Add(TList2[BattleFuncion.GetRandom(0, TList2.Count - 1)]);
+					tempresult.Add(frontList[BattleFuncion.GetRandom(0, frontList.Count - 1)]);
 					return tempresult;
 				}
 			}
@@ -1292,7 +1292,7 @@ public class Battlelogic : Singleton<Battlelogic>
 		Item.SetActive (true);
 		for (int i = 0; i < Singleton<GameData>.Instance.TeamIdList.Length;i++ ) {
 			if (Singleton<GameData>.Instance.TeamIdList [i] > 0) {
-				GameObject newitem = UnityEngine.Object.Instantiate (Item) as GameObject;
+				GameObject newitem = UnityEngine.Object.Instantiate (Item);
 				newitem.transform.parent = Grid;
 				newitem.name = i.ToString();
 				newitem.transform.localScale = Vector3.one;
@@ -1439,9 +1439,9 @@ public class Battlelogic : Singleton<Battlelogic>
 		if (tmiss > 60) {
 			tmiss = 60;
 		} 
-		attlabel.text = Language.GetLanguage (Language.attName [3]) + ":" + hero.Attack.ToString () + "  "+
-			Language.GetLanguage (Language.attName [5]) + ":" + tcrit.ToString () + "  "+
-			Language.GetLanguage (Language.attName [4]) + ":" + tmiss.ToString ();
+		attlabel.text = Language.GetLanguage (Language.attName [(int)EAttID.EAID_AddAttack]) + ":" + hero.Attack.ToString () + "  "+
+			Language.GetLanguage (Language.attName [(int)EAttID.EAID_Crit]) + ":" + tcrit.ToString () + "  "+
+			Language.GetLanguage (Language.attName [(int)EAttID.EAID_Miss]) + ":" + tmiss.ToString ();
     }
 	public void SetHeroDie(BUnitbase hero){
 		if (mapID == 400) {

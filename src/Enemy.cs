@@ -68,7 +68,7 @@ public class Enemy : BUnitbase
         {
             this.startPosition = new Vector3(219f, 110f, 0f);
         }
-        GameObject gobj = UnityEngine.Object.Instantiate((Singleton<ResourceManager>.Instance.GetResource(this.modelstr) as GameObject)) as GameObject;
+        GameObject gobj = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource(this.modelstr) as GameObject);
         GameObject go_u = new GameObject("enemy_" + this.PosIndex);
         go_u.transform.parent = Singleton<Battlelogic>.Instance.transform.Find("c/enemypos");
         go_u.transform.localPosition = this.startPosition;
@@ -88,7 +88,7 @@ public class Enemy : BUnitbase
         // The head anchor sits directly under go_u, not under the scaled model, so the prefab's
         // point_tou offset is multiplied by Model_scale by hand. For example, an offset of (0,50)
         // with a scale of 2 gives (0,100).
-        gopou.transform.localPosition = gobj.transform.Find("point_tou").localPosition * (float)this.monsterConfig.Model_scale;
+        gopou.transform.localPosition = gobj.transform.Find("point_tou").localPosition * this.monsterConfig.Model_scale;
         gopou.transform.localScale = Vector3.one;
         this.Point_tou_trans = gopou.transform;
         BoxCollider boxcolliderMain = go_u.AddComponent<BoxCollider>();
@@ -187,10 +187,10 @@ public class Enemy : BUnitbase
             }
 
             // The negative x mirrors the Spine model so that it faces left.
-            gobj.transform.localScale = new Vector3((float)(-this.monsterConfig.Model_scale), (float)this.monsterConfig.Model_scale, 1f);
+            gobj.transform.localScale = new Vector3(-this.monsterConfig.Model_scale, this.monsterConfig.Model_scale, 1f);
             this.BarTrans.Find("eshadow").gameObject.SetActive(true);
             if(this.ID == 1001 || this.ID == 1002){
-                gobj.transform.localScale = new Vector3((float)(-this.monsterConfig.Model_scale), (float)(this.monsterConfig.Model_scale + 50), 1f);
+                gobj.transform.localScale = new Vector3(-this.monsterConfig.Model_scale, this.monsterConfig.Model_scale + 50, 1f);
             }
         }
         
@@ -258,7 +258,7 @@ public class Enemy : BUnitbase
     /// </summary>
     public void InitEnemyAtt()
     {
-        this.baseAtt = new int[35];
+        this.baseAtt = new int[(int)EAttType.EAttType_Normal_MaxNum];
         if (Singleton<Battlelogic>.Instance.mapID == 200)
         {
             int maxhp = Singleton<Battlelogic>.Instance.KongjianBossData.GetBossMaxHP();
@@ -266,7 +266,7 @@ public class Enemy : BUnitbase
 
             this.baseAtt[(int)EAttID.EAID_HP_MAX] = maxhp;
             this.baseAtt[(int)EAttID.EAID_MP_MAX] = 1000000;
-            this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = (int)(attack);
+            this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = attack;
             this.baseAtt[(int)EAttID.EAID_ATTSPEED_BASE] = 5;
 
             // The map 200 boss starts at the stored current HP rather than full, so damage carries
@@ -289,7 +289,7 @@ public class Enemy : BUnitbase
 
             this.baseAtt[(int)EAttID.EAID_HP_MAX] = m_hp;
             this.baseAtt[(int)EAttID.EAID_MP_MAX] = 1000000;
-            this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = (int)(m_att);
+            this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = m_att;
             this.baseAtt[(int)EAttID.EAID_ATTSPEED_BASE] = 5;
 
             this.HP = this.MaxHp;
@@ -306,12 +306,12 @@ public class Enemy : BUnitbase
         }
         int hp = 25 + mul * this.Level;
         // This bonus grows at levels 10, 20 and 30. For example, level 30 gives 3 + 1 + 2 = 6.
-        int _l = this.Level / 10 + this.Level / 20 + this.Level / 30 * 2;
+        int attackadd = this.Level / 10 + this.Level / 20 + this.Level / 30 * 2;
         if (Singleton<Battlelogic>.Instance.mapID == 1)
         {
-            _l = 0;
+            attackadd = 0;
         }
-        int attack1 = 2 + 2 * this.Level + _l;
+        int attack1 = 2 + 2 * this.Level + attackadd;
         // Positions 0 to 2 get 20% more HP, truncated. PosIndex must already be set when this
         // runs.
         if (this.PosIndex < 3)
@@ -362,7 +362,7 @@ public class Enemy : BUnitbase
 
         this.baseAtt[(int)EAttID.EAID_HP_MAX] = hp;
         this.baseAtt[(int)EAttID.EAID_MP_MAX] = 10000;
-        this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = (int)(attack1);
+        this.baseAtt[(int)EAttID.EAID_ATTDAMAGE_BASE] = attack1;
         this.baseAtt[(int)EAttID.EAID_ATTSPEED_BASE] = 5;
 
         this.HP = this.MaxHp;
@@ -441,8 +441,8 @@ public class Enemy : BUnitbase
                 }
                 else if (_random < 75)
                 {
-                    this.AttackDieUnit.ChangAtt(4, 1);
-                    this.AttackDieUnit.AddHeadText(Language.GetLanguage(Language.attName[4]) + "+1");
+                    this.AttackDieUnit.ChangAtt((int)EAttID.EAID_Miss, 1);
+                    this.AttackDieUnit.AddHeadText(Language.GetLanguage(Language.attName[(int)EAttID.EAID_Miss]) + "+1");
                 }
                 else
                 {
@@ -476,14 +476,14 @@ public class Enemy : BUnitbase
                 BattleGoldFlyManager.Instance.AddGold(this.ModelTrans.position, 5 + Level, 0);
             }
         }
-        int awardn_1 = 0;
+        int goldadd = 0;
         if (Singleton<Battlelogic>.Instance.mapID == 300)
         {
-            awardn_1 = 100 + Singleton<Battlelogic>.Instance.ShilaimuData.GetLevel() * 2;
+            goldadd = 100 + Singleton<Battlelogic>.Instance.ShilaimuData.GetLevel() * 2;
         }
         // Gold is random within a range that grows with level. For example, level 10 off map 300
         // gives a range from 9 to 16, plus 200 + 2 × ShilaimuLevel on map 300.
-        BattleGoldFlyManager.Instance.AddGold(this.ModelTrans.position, BattleFuncion.GetRandom((10 + awardn_1 + this.Level / 2) / 2 + 2, 10 + awardn_1 + this.Level * 2 / 3), 0);
+        BattleGoldFlyManager.Instance.AddGold(this.ModelTrans.position, BattleFuncion.GetRandom((10 + goldadd + this.Level / 2) / 2 + 2, 10 + goldadd + this.Level * 2 / 3), 0);
         BattleGoldFlyManager.Instance.AddGutou(this.ModelTrans.position, BattleFuncion.GetRandom((3 + this.Level / 2) / 2 + 1, 3 + this.Level / 2), 0);
         if (this.enemyType == EEnemyType.EEnemyType_elit)
         {

@@ -35,7 +35,7 @@ public class Jiubing : BUnitbase
     private void Instance()
     {
         
-        GameObject gobj = UnityEngine.Object.Instantiate((Singleton<ResourceManager>.Instance.GetResource(this.modelstr) as GameObject)) as GameObject;
+        GameObject gobj = UnityEngine.Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource(this.modelstr) as GameObject);
         GameObject go_u = new GameObject("jiubing_" + this.PosIndex);
         go_u.transform.parent = Singleton<Battlelogic>.Instance.transform.Find("c");
         go_u.transform.localPosition = this.startPosition;
@@ -77,7 +77,7 @@ public class Jiubing : BUnitbase
 
         // Stats are set after baseInstance and ChangeAI. Level 2 gives 300 HP, every other level
         // 100, and only HP and MP are set.
-        this.baseAtt = new int[35];
+        this.baseAtt = new int[(int)EAttType.EAttType_Normal_MaxNum];
         this.baseAtt[(int)EAttID.EAID_HP_MAX] = 100;
         this.baseAtt[(int)EAttID.EAID_MP_MAX] = 10;
         if (this.Level == 2)

@@ -94,8 +94,8 @@ public class ShiLianHeroInfoUI : UILogicBase
         // The model loads asynchronously, and heroobj stays null until the callback runs.
         Singleton<ResourceManager>.Instance.CreateResource(model, delegate(int para, object lid)
         {
-            GameObject p = (GameObject)Singleton<ResourceManager>.Instance.GetResource(model) as GameObject;
-            heroobj = (GameObject)(GameObject)GameObject.Instantiate(p);
+            GameObject p = (GameObject)Singleton<ResourceManager>.Instance.GetResource(model);
+            heroobj = GameObject.Instantiate(p);
             heroobj.transform.parent = transform.Find("info/hero/model/heromodel");
             heroobj.transform.localScale = Vector3.one;
             heroobj.transform.localPosition = Vector3.zero;
@@ -135,7 +135,7 @@ public class ShiLianHeroInfoUI : UILogicBase
         // Indexed by attribute ID 1 to 34, with index 0 unused. Totals are built in order: base
         // stats with level growth, passive skills of unlocked levels, training, then equipped
         // cards.
-        int[] att = new int[35];
+        int[] att = new int[(int)EAttType.EAttType_Normal_MaxNum];
         int level = 1;
 
         level = hdata.Level;
@@ -158,23 +158,23 @@ public class ShiLianHeroInfoUI : UILogicBase
                 //被动技能
                 for (int j = 0; j < skill.Skill_type.Count; j++)
                 {
-                    ESkillType et = (ESkillType)skill.Skill_type[j];
-                    int t1 = skill.Skill_value1[j];
-                    int t2 = skill.Skill_value2[j];
+                    ESkillType et = skill.Skill_type[j];
+                    int attid = skill.Skill_value1[j];
+                    int attvalue = skill.Skill_value2[j];
 
                     switch (et)
                     {
                         case ESkillType.ESkillType_AddAtt_Self:
-                            att[t1] += t2;
+                            att[attid] += attvalue;
                             break;
                         // Team-wide bonuses also count toward this hero's own totals.
                         case ESkillType.ESkillType_AddAtt_ALL:
-                            att[t1] += t2;
+                            att[attid] += attvalue;
                             break;
                         case ESkillType.ESkillType_AddAtt_fashi:
-                            if (heroconfig.Type == 1)
+                            if (heroconfig.Type == (int)EHeroType.EHeroType_fashi)
                             {
-                                att[t1] += t2;
+                                att[attid] += attvalue;
                             }
                             break;
                     }
@@ -202,7 +202,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                 CardData carddata = Singleton<ShiLianData>.Instance.GetCardData(hdata.EquipCardUID[i]);
                 if (carddata != null)
                 {
-                    if (carddata.Config.Type == 3)//突破卡牌
+                    if (carddata.Config.Type == (int)ECardType.ECardType_star)//突破卡牌
                     {
                         gridCount += carddata.Config.Quality;
                     }
@@ -389,7 +389,7 @@ public class ShiLianHeroInfoUI : UILogicBase
         ts.PlayForward();
 
         // Hides the popup after the 0.2 s shrink. The step is skipped if mono is null by then.
-        Timer timer0 = Singleton<TimerManager>.Instance.Schedule(0.2F,
+        Singleton<TimerManager>.Instance.Schedule(0.2F,
         delegate(Timer timer)
         {
             Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);
@@ -440,7 +440,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                     }
                     else
                     {
-                        go = GameObject.Instantiate(temple) as GameObject;
+                        go = GameObject.Instantiate(temple);
                         go.transform.parent = transform.Find("info/hero/card/" + i.ToString());
                         go.transform.localScale = Vector3.one;
                         go.transform.localPosition = new Vector3(0, 0, 0);
@@ -450,7 +450,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                     icon.spriteName = carddata.Config.Icon;
                     // Type 3 cards use 90x127 for subtype 2, 64x90 for lower subtypes and 90x90
                     // otherwise. All other cards use 90x90.
-                    if (carddata.Config.Type == 3)
+                    if (carddata.Config.Type == (int)ECardType.Equip)
                     {
                         if (carddata.Config.Subtype < 3)
                         {
@@ -483,7 +483,7 @@ public class ShiLianHeroInfoUI : UILogicBase
                     UITools.SetCardBg(go.transform.Find("bg").gameObject, carddata.Config);
 
 
-                    if (carddata.Config.Type == 3)
+                    if (carddata.Config.Type == (int)ECardType.Equip)
                     {
                         go.transform.Find("Grid").gameObject.SetActive(true);
                         // Shows one pip per Quality point, up to three.
