@@ -292,7 +292,7 @@ public class CardInfoUI : UILogicBase
 						// The effect is parented to the card so it scales with it, and it removes
 						// itself after 5 seconds.
 						Singleton<ResourceManager>.Instance.CreateResource(effectstr1, (int resid, object p) => {
-							GameObject prefab = GameObject.Instantiate((UnityEngine.Object)(Singleton<ResourceManager>.Instance.GetResource(effectstr1) as GameObject)) as GameObject;
+							GameObject prefab = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource(effectstr1) as GameObject);
 							prefab.transform.parent = transform.Find ("info/card");
 							prefab.transform.localScale = new Vector3(200f,200f,200f);
 							prefab.transform.localPosition = Vector3.one;

@@ -41,7 +41,7 @@ public class CardUI : UILogicBase {
         cardlist.Sort(sortList);
         for (int i = 0; i < cardlist.Count; i++)
         {
-            GameObject item = (GameObject)UnityEngine.Object.Instantiate(temp);
+            GameObject item = UnityEngine.Object.Instantiate(temp);
             item.transform.parent = Grid;
             item.transform.localScale = Vector3.one;
             ItemConfig tempconfig = Singleton<DataManager>.Instance.GetItemConfig(cardlist[i].ID);

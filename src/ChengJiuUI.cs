@@ -42,7 +42,7 @@ public class ChengJiuUI : UILogicBase
         temp.SetActive(true);
         for (int i = 0; i < cardlist.Count; i++)
         {
-            GameObject item = (GameObject)UnityEngine.Object.Instantiate(temp);
+            GameObject item = UnityEngine.Object.Instantiate(temp);
             item.transform.parent = Grid;
             item.transform.localScale = Vector3.one;
             // The item is named by achievement id; itemClick parses the parent's name back into

@@ -41,7 +41,7 @@ public class DebugManager : MonoBehaviour
 
         foreach (var pos in posList)
         {
-            GameObject go = Instantiate(m_posObj) as GameObject;
+            GameObject go = Instantiate(m_posObj);
             go.SetActive(true);
             go.transform.localPosition = pos;
             go.transform.localScale = new Vector3(0.1f, 0.8f, 0.1f);

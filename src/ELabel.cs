@@ -430,22 +430,22 @@ public class ELabel : MonoBehaviour {
     {
         for ( int i = 0; i < muppercase.Length; i++ )
         {
-            if (ch == (char)muppercase[i])
+            if (ch == muppercase[i])
                 return muppersize[i];
         }
         for (int i = 0; i < mlowcase.Length; i++)
         {
-            if (ch == (char)mlowcase[i])
+            if (ch == mlowcase[i])
                 return mlowsize[i];
         }
         for (int i = 0; i < mnumber.Length; i++)
         {
-            if (ch == (char)mnumber[i])
+            if (ch == mnumber[i])
                 return mnumbersize[i];
         }
         for (int i = 0; i < mspeicalstr.Length; i++)
         {
-            if (ch == (char)mspeicalstr[i])
+            if (ch == mspeicalstr[i])
                 return mspecialsize[i];
         }
 

@@ -73,7 +73,7 @@ public class HeroCardInfoUI : UILogicBase
         string modelname = heroconfig.Model;
         ResourceManager.Instance.CreateResource(modelname, (para ,lid  )=> 
         {
-            GameObject go = (GameObject)Object.Instantiate((UnityEngine.GameObject)ResourceManager.Instance.GetResource(modelname));
+            GameObject go = Object.Instantiate((UnityEngine.GameObject)ResourceManager.Instance.GetResource(modelname));
           
 
 
@@ -156,7 +156,7 @@ public class HeroCardInfoUI : UILogicBase
     void openEffect()
     {
         TweenAlpha ta = gameObject.GetComponent<TweenAlpha>();
-        ta.from = (float)0f;
+        ta.from = 0f;
         ta.to = 1f;
         // Tweens are reset before playing so every opening replays from the start.
         ta.ResetToBeginning();

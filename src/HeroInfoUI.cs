@@ -138,7 +138,7 @@ public class HeroInfoUI : UILogicBase {
         // UpdateEquipCard checks for that before refreshing the model.
         Singleton<ResourceManager>.Instance.CreateResource(resId, (para, lid) => {
             var prefab = Singleton<ResourceManager>.Instance.GetResource(resId) as GameObject;
-            heroobj = UnityEngine.Object.Instantiate(prefab) as GameObject;
+            heroobj = UnityEngine.Object.Instantiate(prefab);
             heroobj.transform.parent = transform.Find("info/hero/model/heromodel");
             heroobj.transform.localScale = Vector3.one;
             heroobj.transform.localPosition = Vector3.zero;
@@ -479,7 +479,7 @@ public class HeroInfoUI : UILogicBase {
                         ungo = transform.Find("info/hero/card/" + i.ToString() + "/card").gameObject;
                     }
                     else {
-                        ungo = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                        ungo = UnityEngine.Object.Instantiate(prefab);
                         ungo.transform.parent = transform.Find("info/hero/card/" + i.ToString());
                         ungo.transform.localScale = Vector3.one;
                         ungo.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
@@ -624,19 +624,19 @@ public class HeroInfoUI : UILogicBase {
             var effectstr1 = "StarExplosionGreen_effectpkg";
             Singleton<ResourceManager>.Instance.CreateResource(effectstr1, (o, p) => {
                 var prefab = Singleton<ResourceManager>.Instance.GetResource(effectstr1) as GameObject;
-                GameObject alleffect = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                GameObject alleffect = UnityEngine.Object.Instantiate(prefab);
                 alleffect.transform.parent = transform.parent;
                 alleffect.transform.localScale = new Vector3(200.0f, 200.0f, 200.0f);
                 alleffect.transform.localPosition = new Vector3(119.0f, 444.0f, 0.0f);
                 UnityEngine.Object.Destroy(alleffect, 5.0f);
 
-                GameObject alleffect2 = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                GameObject alleffect2 = UnityEngine.Object.Instantiate(prefab);
                 alleffect2.transform.parent = transform.parent;
                 alleffect2.transform.localScale = new Vector3(200.0f, 200.0f, 200.0f);
                 alleffect2.transform.localPosition = new Vector3(-183.0f,357.0f, 0.0f);
                 UnityEngine.Object.Destroy(alleffect2, 5.0f);
 
-                GameObject alleffect3 = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                GameObject alleffect3 = UnityEngine.Object.Instantiate(prefab);
                 // The third effect sits on the skill slot just unlocked, index Level - 1.
                 alleffect3.transform.parent = transform.Find("info/skill/skill/"+ (hdata.Level-1).ToString());
                 alleffect3.transform.localScale = new Vector3(200.0f, 200.0f, 200.0f);

@@ -40,7 +40,7 @@ public class HeroListUI : UILogicBase
         Transform grid = transform.Find("info/ScrollView/Grid");
         for (int i = 1; i <= GameData.AllHeroNum; i++)
         {
-            GameObject go = GameObject.Instantiate(item) as GameObject;
+            GameObject go = GameObject.Instantiate(item);
             go.transform.parent = grid;
             initItem(go, Singleton<GameData>.Instance.BHaveHero(i), i);
         }

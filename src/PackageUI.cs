@@ -106,7 +106,7 @@ public class PackageUI : UILogicBase
 			GameObject go = transform.Find("info/carditem").gameObject;
 			Transform parent = transform.Find("info/ScrollView/info");
 			while(num - objpool.Count>0){
-				GameObject newgo = UnityEngine.Object.Instantiate(go) as GameObject;
+				GameObject newgo = UnityEngine.Object.Instantiate(go);
 				newgo.transform.parent = parent;
 				newgo.transform.localScale = Vector3.one;
 				newgo.SetActive(false);

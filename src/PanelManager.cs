@@ -79,7 +79,7 @@ public class PanelManager : Singleton<PanelManager>
         }
         // The copy stays inactive until it is named, so UIMonoBehaviourBase.Awake finds its logic.
         template.SetActive(false);
-        GameObject panel = Object.Instantiate(template) as GameObject;
+        GameObject panel = Object.Instantiate(template);
         panel.name = panelName;
         panel.transform.parent = parent;
         panel.transform.localPosition = Vector3.zero;

@@ -48,7 +48,7 @@ public class PopWordUI : UILogicBase
             return;
         }
         GameObject item = transform.Find("item").gameObject;
-        GameObject go = GameObject.Instantiate(item) as GameObject;
+        GameObject go = GameObject.Instantiate(item);
         go.transform.parent = transform;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = item.transform.localPosition;

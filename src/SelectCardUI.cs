@@ -112,7 +112,7 @@ public class SelectCardUI : UILogicBase
 				if(lv.Config.Type!=5)
 					continue;
 			}
-			GameObject imgo = UnityEngine.GameObject.Instantiate(go) as GameObject;
+			GameObject imgo = UnityEngine.GameObject.Instantiate(go);
 			imgo.transform.parent = grid;
 			imgo.transform.localScale = Vector3.one;
 			UISprite icon = imgo.transform.Find("Sprite").gameObject.GetComponent<UISprite>();

@@ -67,8 +67,8 @@ public class SelectHeroUI : UILogicBase
                 // and hdata, so each model lands in its own row.
                 Singleton<ResourceManager>.Instance.CreateResource(model, delegate(int para, object lid)
                 {
-                    GameObject p = (GameObject)Singleton<ResourceManager>.Instance.GetResource(model) as GameObject;
-                    GameObject heroobj = (GameObject)(GameObject)GameObject.Instantiate(p);
+                    GameObject p = (GameObject)Singleton<ResourceManager>.Instance.GetResource(model);
+                    GameObject heroobj = GameObject.Instantiate(p);
                     heroobj.transform.parent = go.transform.Find("model");
                     heroobj.transform.localScale = Vector3.one;
                     heroobj.transform.localPosition = Vector3.zero;

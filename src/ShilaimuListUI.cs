@@ -44,7 +44,7 @@ public class ShilaimuListUI : UILogicBase {
         {
             BossData bdata = Singleton<GameData>.Instance.GetShilaimuData(i);
 
-            GameObject item = GameObject.Instantiate(itemPrefab) as GameObject;
+            GameObject item = GameObject.Instantiate(itemPrefab);
             item.transform.parent = grid;
             item.transform.localScale = Vector3.one;
             // The item is named by its stage index; battle reads it back from the button's

@@ -69,7 +69,7 @@ public class ShopUI : UILogicBase {
             iNum[i] = 1;
             iPrice[i] = 30;
 
-            GameObject item = GameObject.Instantiate(itemPrefab) as GameObject;
+            GameObject item = GameObject.Instantiate(itemPrefab);
             item.transform.parent = grid;
             item.transform.localScale = Vector3.one;
             item.name = i.ToString();

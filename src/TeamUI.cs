@@ -101,7 +101,7 @@ public class TeamUI : UILogicBase
             {
                 continue;
             }
-            GameObject go = GameObject.Instantiate(prefab) as GameObject;
+            GameObject go = GameObject.Instantiate(prefab);
             go.transform.parent = slot;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;
@@ -119,7 +119,7 @@ public class TeamUI : UILogicBase
                 {
                     return;
                 }
-                GameObject heroobj = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource(model) as GameObject) as GameObject;
+                GameObject heroobj = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource(model) as GameObject);
                 heroobj.transform.parent = go.transform.Find("model");
                 heroobj.transform.localScale = Vector3.one;
                 heroobj.transform.localPosition = Vector3.zero;
@@ -271,7 +271,7 @@ public class TeamUI : UILogicBase
             }
             if (card == null)
             {
-                card = (GameObject.Instantiate(prefab) as GameObject).transform;
+                card = GameObject.Instantiate(prefab).transform;
                 card.parent = slot;
                 card.localScale = Vector3.one;
                 card.localPosition = Vector3.zero;

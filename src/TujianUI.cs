@@ -55,7 +55,7 @@ public class TujianUI : UILogicBase
     private GameObject NewItem(int page, int id)
     {
         GameObject item = transform.Find("info/" + page.ToString() + "/ScrollView/item").gameObject;
-        GameObject go = GameObject.Instantiate(item) as GameObject;
+        GameObject go = GameObject.Instantiate(item);
         go.transform.parent = transform.Find("info/" + page.ToString() + "/ScrollView/Grid");
         go.transform.localScale = Vector3.one;
         go.name = id.ToString();

@@ -22,7 +22,7 @@ public class UICurrencyCollect : MonoBehaviour
     {
         for (int i = 0; i < count; i++)
         {
-            GameObject item = Instantiate(prefab) as GameObject;
+            GameObject item = Instantiate(prefab);
             item.transform.parent = transform;
             item.transform.localScale = Vector3.one;
             item.transform.position = fromWorld;

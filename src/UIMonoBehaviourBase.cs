@@ -42,7 +42,7 @@ public class UIMonoBehaviourBase : MonoBehaviour
             {
                 if (loadfinish != null && null != this)
                 {
-                    UnityEngine.Object tex = Singleton<ResourceManager>.Instance.GetResource(_name) as UnityEngine.Object;
+                    UnityEngine.Object tex = Singleton<ResourceManager>.Instance.GetResource(_name);
                     loadfinish(tex);
                 }
             });
@@ -69,7 +69,7 @@ public class UIMonoBehaviourBase : MonoBehaviour
         resourceList.Add(resource);
         Singleton<ResourceManager>.Instance.CreateResource(resource, (id, param) =>
         {
-            UnityEngine.Object obj = Singleton<ResourceManager>.Instance.GetResource(resource) as UnityEngine.Object;
+            UnityEngine.Object obj = Singleton<ResourceManager>.Instance.GetResource(resource);
             tex.mainTexture = obj as Texture;
         });
     }
@@ -99,7 +99,7 @@ public class UIMonoBehaviourBase : MonoBehaviour
         tex.mainTexture = null;
         Singleton<ResourceManager>.Instance.CreateResource(resource, (id, param) =>
         {
-            UnityEngine.Object obj = Singleton<ResourceManager>.Instance.GetResource(resource) as UnityEngine.Object;
+            UnityEngine.Object obj = Singleton<ResourceManager>.Instance.GetResource(resource);
             tex.mainTexture = obj as Texture;
             tex.MakePixelPerfect();
         });
@@ -110,7 +110,7 @@ public class UIMonoBehaviourBase : MonoBehaviour
         resourceList.Add(resource);
         Singleton<ResourceManager>.Instance.CreateResource(resource, (id, param) =>
         {
-            UnityEngine.Object texobj = Singleton<ResourceManager>.Instance.GetResource(resource) as UnityEngine.Object;
+            UnityEngine.Object texobj = Singleton<ResourceManager>.Instance.GetResource(resource);
             obj.GetComponent<MeshRenderer>().material.mainTexture = texobj as Texture;
         });
     }
