@@ -98,7 +98,6 @@ public class CameraMove : MonoBehaviour
         if (mx != 0 || my != 0)
         {
             float speed = 0.1f;
-            speed = 0.1f;	
             transform.Translate(new Vector3(mx, my, 0) * Time.deltaTime*speed,Space.World);
             mx = 0;
             my = 0;

@@ -9,17 +9,15 @@ public class IconPreview : MonoBehaviour
 
     void Awake()
     {
-        int i = icons.Length;
-
-        for (int a = 0; a < i; a++)
+        for (int i = 0; i < icons.Length; i++)
         {
             // Runs once: one child Image per sprite, named by index; an empty array creates none.
-            icon = new GameObject("icon" + a);
+            icon = new GameObject("icon" + i);
             icon.transform.SetParent(this.gameObject.transform);
             icon.AddComponent<RectTransform>();
             icon.AddComponent<Image>();
 
-            icon.GetComponent<Image>().sprite = icons[a];
+            icon.GetComponent<Image>().sprite = icons[i];
 
         }
     }

@@ -67,7 +67,6 @@ public class ShowCardUI : UILogicBase {
         // The collect button's sprite starts fully transparent.
         transform.Find("info/shouji").gameObject.GetComponent<UISprite>().alpha = 0;
 
-        string str = "";
-        transform.Find("info/card/name/Label").gameObject.GetComponent<UILabel>().text = str;
+        transform.Find("info/card/name/Label").gameObject.GetComponent<UILabel>().text = "";
     }
 }

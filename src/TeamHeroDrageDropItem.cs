@@ -35,7 +35,6 @@ public class TeamHeroDrageDropItem : UIDragDropItem
                     }
                     return;
                 }
-                Vector3 pos = gameObject.transform.localPosition;
                 tmp.transform.Find("effect").gameObject.SetActive(true);
                 if (lastsurface != null && lastsurface != tmp)
                 {
