@@ -95,26 +95,26 @@ public class OpenBoxUI : UILogicBase
                 boxState = 5;
                 if (rewardList.Count > 4)
                 {
-                    TweenScale component = transform.Find("info/itemparent/Grid").gameObject.GetComponent<TweenScale>();
-                    component.from = Vector3.one;
+                    TweenScale gridTween = transform.Find("info/itemparent/Grid").gameObject.GetComponent<TweenScale>();
+                    gridTween.from = Vector3.one;
                     if (rewardList.Count == 5)
                     {
-                        component.to = new Vector3(0.85f, 0.85f, 0.85f);
+                        gridTween.to = new Vector3(0.85f, 0.85f, 0.85f);
                     }
                     else if (rewardList.Count == 6)
                     {
-                        component.to = new Vector3(0.75f, 0.75f, 0.75f);
+                        gridTween.to = new Vector3(0.75f, 0.75f, 0.75f);
                     }
                     else if (rewardList.Count == 7)
                     {
-                        component.to = new Vector3(0.65f, 0.65f, 0.65f);
+                        gridTween.to = new Vector3(0.65f, 0.65f, 0.65f);
                     }
                     else if (rewardList.Count == 8)
                     {
-                        component.to = new Vector3(0.6f, 0.6f, 0.6f);
+                        gridTween.to = new Vector3(0.6f, 0.6f, 0.6f);
                     }
-                    component.ResetToBeginning();
-                    component.PlayForward();
+                    gridTween.ResetToBeginning();
+                    gridTween.PlayForward();
                 }
                 return;
             }
@@ -122,30 +122,30 @@ public class OpenBoxUI : UILogicBase
             // Blocks further taps until the 0.5 s timer below sets the state back to 1, so reveals
             // cannot outrun their animation.
             boxState = 2;
-            GameObject gameObject = null;
+            GameObject card = null;
             if (rewardList[itemnum].type == 1)
             {
-                gameObject = Object.Instantiate(transform.Find("info/hero").gameObject);
+                card = Object.Instantiate(transform.Find("info/hero").gameObject);
             }
             else
             {
-                gameObject = Object.Instantiate(transform.Find("info/item").gameObject);
+                card = Object.Instantiate(transform.Find("info/item").gameObject);
             }
-            gameObject.SetActive(true);
-            gameObject.transform.parent = transform.Find("info/itemparent/Grid");
-            gameObject.transform.localScale = Vector3.one;
+            card.SetActive(true);
+            card.transform.parent = transform.Find("info/itemparent/Grid");
+            card.transform.localScale = Vector3.one;
             // The new card takes slot 0 and every earlier card slides one 175-unit step right.
             // With two cards shown, the oldest moves 175→350 and the newer one 0→175.
-            gameObject.transform.SetAsFirstSibling();
-            int num = itemlist.Count * 175;
+            card.transform.SetAsFirstSibling();
+            int posX = itemlist.Count * 175;
             for (int i = 0; i < itemlist.Count; i++)
             {
-                TweenPosition component2 = itemlist[i].GetComponent<TweenPosition>();
-                component2.to = new Vector3(num, 0f, 0f);
-                component2.from = new Vector3(num - 175f, 0f, 0f);
-                component2.ResetToBeginning();
-                component2.PlayForward();
-                num -= 175;
+                TweenPosition moveTween = itemlist[i].GetComponent<TweenPosition>();
+                moveTween.to = new Vector3(posX, 0f, 0f);
+                moveTween.from = new Vector3(posX - 175f, 0f, 0f);
+                moveTween.ResetToBeginning();
+                moveTween.PlayForward();
+                posX -= 175;
             }
             if (rewardList[itemnum].type == 1)
             {
@@ -155,59 +155,59 @@ public class OpenBoxUI : UILogicBase
                 // card through the captured local, even if later reveals have started.
                 Singleton<ResourceManager>.Instance.CreateResource(model, delegate
                 {
-                    GameObject gameObject2 = Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource(model) as GameObject);
-                    gameObject2.transform.parent = gameObject.transform.Find("model");
-                    gameObject2.transform.localScale = Vector3.one;
-                    gameObject2.transform.localPosition = Vector3.zero;
-                    gameObject2.name = "hero";
+                    GameObject heroModel = Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource(model) as GameObject);
+                    heroModel.transform.parent = card.transform.Find("model");
+                    heroModel.transform.localScale = Vector3.one;
+                    heroModel.transform.localPosition = Vector3.zero;
+                    heroModel.name = "hero";
                     // High panel depth so the model draws over the card art.
-                    gameObject2.GetComponent<UIPanel>().depth = 6000;
-                    gameObject2.GetComponent<Animator>().enabled = true;
-                    Singleton<GameData>.Instance.GetHeroData(hconfig.Id).InitHeroShow(gameObject2.transform);
+                    heroModel.GetComponent<UIPanel>().depth = 6000;
+                    heroModel.GetComponent<Animator>().enabled = true;
+                    Singleton<GameData>.Instance.GetHeroData(hconfig.Id).InitHeroShow(heroModel.transform);
                 });
-                gameObject.transform.Find("name").gameObject.GetComponent<UILabel>().text = hconfig.Name;
-                TweenScale component3 = gameObject.transform.Find("Texture").gameObject.GetComponent<TweenScale>();
-                component3.ResetToBeginning();
-                component3.PlayForward();
+                card.transform.Find("name").gameObject.GetComponent<UILabel>().text = hconfig.Name;
+                TweenScale textureTween = card.transform.Find("Texture").gameObject.GetComponent<TweenScale>();
+                textureTween.ResetToBeginning();
+                textureTween.PlayForward();
             }
             else if (rewardList[itemnum].type == 2)
             {
                 ItemConfig itemConfig = Singleton<DataManager>.Instance.GetItemConfig(rewardList[itemnum].id);
-                UISprite component4 = gameObject.transform.Find("icon/Sprite").gameObject.GetComponent<UISprite>();
-                component4.spriteName = itemConfig.Icon;
+                UISprite icon = card.transform.Find("icon/Sprite").gameObject.GetComponent<UISprite>();
+                icon.spriteName = itemConfig.Icon;
                 // Card-type items show a star per quality level on children "1" to "3"; quality 2
                 // lights stars 1 and 2 and hides star 3.
                 if (itemConfig.Type == 3)
                 {
-                    gameObject.transform.Find("Grid").gameObject.SetActive(true);
+                    card.transform.Find("Grid").gameObject.SetActive(true);
                     for (int j = 0; j < 3; j++)
                     {
                         if (j + 1 <= itemConfig.Quality)
                         {
-                            gameObject.transform.Find("Grid/" + (j + 1)).gameObject.SetActive(true);
+                            card.transform.Find("Grid/" + (j + 1)).gameObject.SetActive(true);
                         }
                         else
                         {
-                            gameObject.transform.Find("Grid/" + (j + 1)).gameObject.SetActive(false);
+                            card.transform.Find("Grid/" + (j + 1)).gameObject.SetActive(false);
                         }
                     }
-                    gameObject.transform.Find("Grid").gameObject.GetComponent<UIGrid>().repositionNow = true;
+                    card.transform.Find("Grid").gameObject.GetComponent<UIGrid>().repositionNow = true;
                 }
                 else
                 {
-                    gameObject.transform.Find("Grid").gameObject.SetActive(false);
+                    card.transform.Find("Grid").gameObject.SetActive(false);
                 }
-                gameObject.transform.Find("name").gameObject.GetComponent<UILabel>().text = itemConfig.Name;
-                UITools.SetCardBg(gameObject.transform.Find("bg").gameObject, itemConfig);
+                card.transform.Find("name").gameObject.GetComponent<UILabel>().text = itemConfig.Name;
+                UITools.SetCardBg(card.transform.Find("bg").gameObject, itemConfig);
                 // Reads as (type 3 and quality 3) or type above 3, which is exactly the pool
                 // GetCard(2) draws from, so every rare card gets the glow.
                 if (itemConfig.Type == 3 && itemConfig.Quality == 3 || itemConfig.Type > 3)
                 {
-                    gameObject.transform.Find("effect").gameObject.SetActive(true);
+                    card.transform.Find("effect").gameObject.SetActive(true);
                 }
                 else
                 {
-                    gameObject.transform.Find("effect").gameObject.SetActive(false);
+                    card.transform.Find("effect").gameObject.SetActive(false);
                 }
                 // Icon size by subtype: subtype 2 is 90x127 and raised 15, subtypes below 2 are
                 // 64x90, and everything else is 90x90.
@@ -217,43 +217,43 @@ public class OpenBoxUI : UILogicBase
                     {
                         if (itemConfig.Subtype == 2)
                         {
-                            component4.width = 90;
-                            component4.height = 127;
-                            gameObject.transform.Find("icon/Sprite").localPosition = new Vector3(0f, 15f, 0f);
+                            icon.width = 90;
+                            icon.height = 127;
+                            card.transform.Find("icon/Sprite").localPosition = new Vector3(0f, 15f, 0f);
                         }
                         else
                         {
-                            component4.width = 64;
-                            component4.height = 90;
+                            icon.width = 64;
+                            icon.height = 90;
                         }
                     }
                     else
                     {
-                        component4.width = 90;
-                        component4.height = 90;
+                        icon.width = 90;
+                        icon.height = 90;
                     }
                 }
                 else
                 {
-                    component4.width = 90;
-                    component4.height = 90;
+                    icon.width = 90;
+                    icon.height = 90;
                 }
             }
             else if (rewardList[itemnum].type == 3)
             {
-                gameObject.transform.Find("effect").gameObject.SetActive(false);
-                UISprite component5 = gameObject.transform.Find("icon/Sprite").gameObject.GetComponent<UISprite>();
-                component5.spriteName = "c98";
-                component5.width = 90;
-                component5.height = 90;
-                gameObject.transform.Find("name").gameObject.GetComponent<UILabel>().text = "x" + rewardList[itemnum].num;
+                card.transform.Find("effect").gameObject.SetActive(false);
+                UISprite icon = card.transform.Find("icon/Sprite").gameObject.GetComponent<UISprite>();
+                icon.spriteName = "c98";
+                icon.width = 90;
+                icon.height = 90;
+                card.transform.Find("name").gameObject.GetComponent<UILabel>().text = "x" + rewardList[itemnum].num;
             }
-            TweenPosition component6 = gameObject.GetComponent<TweenPosition>();
-            component6.from = new Vector3(0f, -210f, 0f);
-            component6.to = new Vector3(0f, 0f, 0f);
-            component6.ResetToBeginning();
-            component6.PlayForward();
-            itemlist.Add(gameObject);
+            TweenPosition cardTween = card.GetComponent<TweenPosition>();
+            cardTween.from = new Vector3(0f, -210f, 0f);
+            cardTween.to = new Vector3(0f, 0f, 0f);
+            cardTween.ResetToBeginning();
+            cardTween.PlayForward();
+            itemlist.Add(card);
             Singleton<TimerManager>.Instance.Schedule(0.5f, delegate(Timer timer)
             {
                 Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);
@@ -275,9 +275,9 @@ public class OpenBoxUI : UILogicBase
             // collider is switched off so a tap during the fade cannot run this twice.
             PackageUI.Instance.updateBoxAndKey();
             PackageUI.Instance.InitPackageItem();
-            TweenAlpha component7 = gameObject.GetComponent<TweenAlpha>();
-            component7.ResetToBeginning();
-            component7.PlayForward();
+            TweenAlpha fadeTween = gameObject.GetComponent<TweenAlpha>();
+            fadeTween.ResetToBeginning();
+            fadeTween.PlayForward();
             Singleton<TimerManager>.Instance.Schedule(0.2f, delegate(Timer timer)
             {
                 Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);
@@ -325,12 +325,12 @@ public class OpenBoxUI : UILogicBase
         {
             int randomPCT = BattleFuncion.GetRandomPCT();
             int count = Singleton<GameData>.Instance.HeroDataList.Count;
-            int num = 3;
+            int cardNum = 3;
             // Gem chest with fewer than 7 heroes: always a hero plus three cards (low, random,
             // low).
             if (count < 7)
             {
-                num = 3;
+                cardNum = 3;
                 rewardList.Add(new RewardItem
                 {
                     type = 1,
@@ -349,7 +349,7 @@ public class OpenBoxUI : UILogicBase
                 // Otherwise a hero on rolls below 70 while any remain, else six cards.
                 if (randomPCT < 70 && count < GameData.AllHeroNum)
                 {
-                    num = 3;
+                    cardNum = 3;
                     rewardList.Add(new RewardItem
                     {
                         type = 1,
@@ -358,10 +358,10 @@ public class OpenBoxUI : UILogicBase
                 }
                 else
                 {
-                    num = 6;
+                    cardNum = 6;
                 }
             }
-            if (num == 3)
+            if (cardNum == 3)
             {
                 rewardList.Add(new RewardItem
                 {
@@ -382,10 +382,10 @@ public class OpenBoxUI : UILogicBase
             else
             {
                 // Counts "good" cards (any non-card item, or a card of quality 3 or more) among
-                // five random draws. After the check below, flag is true exactly when fewer than
+                // five random draws. After the check below, needRare is true exactly when fewer than
                 // two were good.
-                bool flag = true;
-                int num2 = 0;
+                bool needRare = true;
+                int goodNum = 0;
                 for (int i = 0; i < 5; i++)
                 {
                     RewardItem rewardItem = new RewardItem();
@@ -395,18 +395,18 @@ public class OpenBoxUI : UILogicBase
                     ItemConfig itemConfig = Singleton<DataManager>.Instance.GetItemConfig(rewardItem.id);
                     if (itemConfig.Type != 3 || itemConfig.Quality >= 3)
                     {
-                        num2++;
-                        flag = false;
+                        goodNum++;
+                        needRare = false;
                     }
                 }
-                if (num2 < 2)
+                if (goodNum < 2)
                 {
-                    flag = true;
+                    needRare = true;
                 }
                 // No good card: the first draw is dropped and a rare one inserted. Together with
                 // the rare sixth card below, a six-card gem chest always holds at least two good
                 // cards.
-                if (num2 == 0)
+                if (goodNum == 0)
                 {
                     rewardList.RemoveAt(0);
                     rewardList.Insert(1, new RewardItem
@@ -416,7 +416,7 @@ public class OpenBoxUI : UILogicBase
                     });
                     Debug.LogError("钻石 再保底");
                 }
-                if (flag)
+                if (needRare)
                 {
                     rewardList.Add(new RewardItem
                     {
@@ -451,20 +451,20 @@ public class OpenBoxUI : UILogicBase
         {
             // Box 1001: two random cards. If neither is good, the third is guaranteed rare. It
             // always ends with 2 gems.
-            bool flag2 = true;
+            bool needRare = true;
             for (int j = 0; j < 2; j++)
             {
                 RewardItem rewardItem2 = new RewardItem();
                 rewardItem2.type = 2;
                 rewardItem2.id = GetCard();
                 rewardList.Add(rewardItem2);
-                ItemConfig itemConfig2 = Singleton<DataManager>.Instance.GetItemConfig(rewardItem2.id);
-                if (itemConfig2.Type != 3 || itemConfig2.Quality >= 3)
+                ItemConfig itemConfig = Singleton<DataManager>.Instance.GetItemConfig(rewardItem2.id);
+                if (itemConfig.Type != 3 || itemConfig.Quality >= 3)
                 {
-                    flag2 = false;
+                    needRare = false;
                 }
             }
-            if (flag2)
+            if (needRare)
             {
                 RewardItem rewardItem3 = new RewardItem();
                 rewardItem3.type = 2;
@@ -496,36 +496,36 @@ public class OpenBoxUI : UILogicBase
         }
         else if (boxid == 1002)
         {
-            int randomPCT2 = BattleFuncion.GetRandomPCT();
-            int count2 = Singleton<GameData>.Instance.HeroDataList.Count;
-            int num3 = 2;
+            int randomPCT = BattleFuncion.GetRandomPCT();
+            int count = Singleton<GameData>.Instance.HeroDataList.Count;
+            int cardNum = 2;
             // The very first gold box opening forces a roll of 1, which passes both hero
             // thresholds, so a hero is given if the owned count allows it.
             if (Singleton<GameData>.Instance.goldboxOpenTimes == 0)
             {
-                randomPCT2 = 1;
+                randomPCT = 1;
                 Singleton<GameData>.Instance.goldboxOpenTimes = 1;
             }
             // Hero chance threshold is 15, or 22 when bPay is false. Heroes are only offered while
             // at least 3 remain unowned.
-            int num4 = 15;
+            int heroPCT = 15;
             if (!GameData.bPay)
             {
-                num4 = 22;
+                heroPCT = 22;
             }
-            if (count2 < GameData.AllHeroNum - 3 && randomPCT2 < num4)
+            if (count < GameData.AllHeroNum - 3 && randomPCT < heroPCT)
             {
                 RewardItem rewardItem6 = new RewardItem();
                 rewardItem6.type = 1;
                 rewardItem6.id = GetHeroID();
                 rewardList.Add(rewardItem6);
-                num3 = 2;
+                cardNum = 2;
             }
             else
             {
-                num3 = 5;
+                cardNum = 5;
             }
-            if (num3 == 2)
+            if (cardNum == 2)
             {
                 RewardItem rewardItem7 = new RewardItem();
                 rewardItem7.type = 2;
@@ -539,20 +539,20 @@ public class OpenBoxUI : UILogicBase
             else
             {
                 // Four random cards. If none is good, the fifth is rare, otherwise random.
-                bool flag3 = true;
+                bool needRare = true;
                 for (int k = 0; k < 4; k++)
                 {
                     RewardItem rewardItem8 = new RewardItem();
                     rewardItem8.type = 2;
                     rewardItem8.id = GetCard();
                     rewardList.Add(rewardItem8);
-                    ItemConfig itemConfig3 = Singleton<DataManager>.Instance.GetItemConfig(rewardItem8.id);
-                    if (itemConfig3.Type != 3 || itemConfig3.Quality >= 3)
+                    ItemConfig itemConfig = Singleton<DataManager>.Instance.GetItemConfig(rewardItem8.id);
+                    if (itemConfig.Type != 3 || itemConfig.Quality >= 3)
                     {
-                        flag3 = false;
+                        needRare = false;
                     }
                 }
-                if (flag3)
+                if (needRare)
                 {
                     RewardItem rewardItem9 = new RewardItem();
                     rewardItem9.type = 2;
@@ -626,7 +626,7 @@ public class OpenBoxUI : UILogicBase
                 list.Add(i);
             }
         }
-        int num = list[BattleFuncion.GetRandom(0, list.Count - 1)];
+        int heroId = list[BattleFuncion.GetRandom(0, list.Count - 1)];
         // With 4 to 7 heroes, there is a 40% chance to steer toward 12/13 if neither is owned,
         // else toward 15/16 if neither is owned. Both pairs are checked unowned, so the result is
         // still a new hero.
@@ -636,15 +636,15 @@ public class OpenBoxUI : UILogicBase
             {
                 if (BattleFuncion.GetRandomPCT() < 40)
                 {
-                    num = BattleFuncion.GetRandom(12, 13);
+                    heroId = BattleFuncion.GetRandom(12, 13);
                 }
             }
             else if (!Singleton<GameData>.Instance.BHaveHero(15) && !Singleton<GameData>.Instance.BHaveHero(16) && BattleFuncion.GetRandomPCT() < 40)
             {
-                num = BattleFuncion.GetRandom(15, 16);
+                heroId = BattleFuncion.GetRandom(15, 16);
             }
         }
-        return num;
+        return heroId;
     }
 
     /// <summary>
@@ -720,11 +720,11 @@ public class OpenBoxUI : UILogicBase
     /// </summary>
     private void BoxEffect()
     {
-        TweenPosition component = transform.Find("info/box").gameObject.GetComponent<TweenPosition>();
-        component.from = new Vector3(0f, -185f, 0f);
-        component.to = new Vector3(0f, -125f, 0f);
-        component.ResetToBeginning();
-        component.PlayForward();
+        TweenPosition boxTween = transform.Find("info/box").gameObject.GetComponent<TweenPosition>();
+        boxTween.from = new Vector3(0f, -185f, 0f);
+        boxTween.to = new Vector3(0f, -125f, 0f);
+        boxTween.ResetToBeginning();
+        boxTween.PlayForward();
     }
 }
 /// <summary>
