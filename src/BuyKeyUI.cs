@@ -18,7 +18,7 @@ public class BuyKeyUI : UILogicBase
         }
     }
     private int keyid;
-    private int temp;
+    private int priceIndex;
     /// <summary>
     /// Bone prices for one key, indexed by keyid - 1003. key10 holds the matching prices for ten,
     /// always nine times key1 (300 -&gt; 2700), so a ten-pack costs the same as nine singles.
@@ -41,13 +41,13 @@ public class BuyKeyUI : UILogicBase
         mono.AddClick(transform.Find("info/b1").gameObject, buyone);
         mono.AddClick(transform.Find("info/b2").gameObject, buyten);
         // Key ids 1003..1005 map to 0..2. Any other id falls outside the price arrays.
-        temp = keyid - 1003;
+        priceIndex = keyid - 1003;
 
         UILabel l1 = transform.Find("info/b1/Label2").gameObject.GetComponent<UILabel>();
-        l1.text = key1[temp].ToString();
+        l1.text = key1[priceIndex].ToString();
         // Red only marks a price above the current bone balance. buyone checks the balance again.
         // A balance equal to the price is enough.
-        if (key1[temp] > Singleton<GameData>.Instance.GetBone())
+        if (key1[priceIndex] > Singleton<GameData>.Instance.GetBone())
         {
             l1.color = Color.red;
         }
@@ -57,8 +57,8 @@ public class BuyKeyUI : UILogicBase
         }
 
         UILabel l10 = transform.Find("info/b2/Label2").gameObject.GetComponent<UILabel>();
-        l10.text = key10[temp].ToString();
-        if (key10[temp] > Singleton<GameData>.Instance.GetBone())
+        l10.text = key10[priceIndex].ToString();
+        if (key10[priceIndex] > Singleton<GameData>.Instance.GetBone())
         {
             l10.color = Color.red;
         }
@@ -67,9 +67,9 @@ public class BuyKeyUI : UILogicBase
             l10.color = Color.white;
         }
 
-        // The index digit is written twice, so temp 0 gives "key11".
-        transform.Find("info/Grid/1/Sprite").gameObject.GetComponent<UISprite>().spriteName = "key" + (temp + 1).ToString() + (temp + 1).ToString();
-        transform.Find("info/Grid/2/Sprite").gameObject.GetComponent<UISprite>().spriteName = "key" + (temp + 1).ToString() + (temp + 1).ToString();
+        // The index digit is written twice, so priceIndex 0 gives "key11".
+        transform.Find("info/Grid/1/Sprite").gameObject.GetComponent<UISprite>().spriteName = "key" + (priceIndex + 1).ToString() + (priceIndex + 1).ToString();
+        transform.Find("info/Grid/2/Sprite").gameObject.GetComponent<UISprite>().spriteName = "key" + (priceIndex + 1).ToString() + (priceIndex + 1).ToString();
 
         ItemConfig config = Singleton<DataManager>.Instance.GetItemConfig(keyid);
         transform.Find("info/title").gameObject.GetComponent<UILabel>().text = config.Name;
@@ -77,14 +77,14 @@ public class BuyKeyUI : UILogicBase
 
     private void buyone( GameObject go)
     {
-        if (key1[temp]>Singleton<GameData>.Instance.GetBone())
+        if (key1[priceIndex]>Singleton<GameData>.Instance.GetBone())
         {
             PopWordUI.Instance.Pop(Language.GetLanguage(Language.gutoubuzu), Color.red);
             return;
         }
         // Bones are taken only after the balance check passes, so the balance cannot go below zero
         // here.
-        Singleton<GameData>.Instance.UseBone(key1[temp]);
+        Singleton<GameData>.Instance.UseBone(key1[priceIndex]);
         Singleton<GameData>.Instance.AddItem(keyid, 1);
         // The package view is refreshed before closing so it shows the new key count.
         PackageUI.Instance.updateBoxAndKey();
@@ -92,12 +92,12 @@ public class BuyKeyUI : UILogicBase
     }
     private void buyten(GameObject go)
     {
-        if (key10[temp] > Singleton<GameData>.Instance.GetBone())
+        if (key10[priceIndex] > Singleton<GameData>.Instance.GetBone())
         {
             PopWordUI.Instance.Pop(Language.GetLanguage(Language.gutoubuzu), Color.red);
             return;
         }
-        Singleton<GameData>.Instance.UseBone(key10[temp]);
+        Singleton<GameData>.Instance.UseBone(key10[priceIndex]);
         Singleton<GameData>.Instance.AddItem(keyid, 10);
         PackageUI.Instance.updateBoxAndKey();
         Close();

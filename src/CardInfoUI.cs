@@ -208,23 +208,23 @@ public class CardInfoUI : UILogicBase
                 // Salvage yield is 5 stones per Quality point for equip cards (Quality 3 gives
                 // 15), and a flat 15 otherwise. This must match fjjingshi in UpdateUse, which
                 // labels the button.
-                int num = 0;
+                int fjjingshi = 0;
                 if (cdata.Config.Type == (int)ECardType.Equip)
                 {
-                    num = 5 * cdata.Config.Quality;
+                    fjjingshi = 5 * cdata.Config.Quality;
                 }
                 else
                 {
-                    num = 15;
+                    fjjingshi = 15;
                 }
-                Singleton<GameData>.Instance.AddItem(2000, num);
+                Singleton<GameData>.Instance.AddItem(2000, fjjingshi);
                 // Stones are granted before the card is removed, and the package list is rebuilt
                 // so the removed card disappears.
                 Singleton<GameData>.Instance.RemoveItemByUID(CardUID, 1);
 
                 PackageUI.Instance.InitPackageItem();
 				close(null);
-                PopWordUI.Instance.Pop(Language.GetLanguage(Language.jinglianshi) + "+" + num.ToString(), Color.green);
+                PopWordUI.Instance.Pop(Language.GetLanguage(Language.jinglianshi) + "+" + fjjingshi.ToString(), Color.green);
 
 			} );
 			mono.AddClick (transform.Find ("info/btnGrid/up").gameObject, (GameObject o) => {

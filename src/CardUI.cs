@@ -68,19 +68,19 @@ public class CardUI : UILogicBase {
                 {
                     clickindex = 0;
                     PlayerPrefs.SetInt("cardcaidan",1);
-                    Vector3 start = Vector3.zero;
+                    Vector3 end = Vector3.zero;
                     // The coin animation targets whichever of LoginUI or MainUI is open, falling
                     // back to the origin.
                     if(LoginUI.Instance.transform != null)
                     {
-                        start = LoginUI.Instance.transform.Find("TR/Panel/Button").position;
+                        end = LoginUI.Instance.transform.Find("TR/Panel/Button").position;
                     }
                     else if(MainUI.Instance.transform != null)
                     {
-                        start = MainUI.Instance.transform.Find("TR/Panel/Button").position;
+                        end = MainUI.Instance.transform.Find("TR/Panel/Button").position;
                     }
-                    Vector3 end = transform.Find("info/Label").position;
-                    UICurrencyCollect.Instance.BoombToCollectCurrency(200, end, start);
+                    Vector3 start = transform.Find("info/Label").position;
+                    UICurrencyCollect.Instance.BoombToCollectCurrency(200, start, end);
                     Singleton<GameData>.Instance.AddDiamond(200);
                     Singleton<GameData>.Instance.Save();
                 }

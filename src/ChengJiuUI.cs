@@ -36,21 +36,21 @@ public class ChengJiuUI : UILogicBase
         bsave = false;
         GameObject temp = transform.Find("info/item").gameObject;
         Transform Grid = transform.Find("info/ScrollView/Grid");
-        List<ChengjiuConfig> cardlist = Singleton<DataManager>.Instance.GetChengjiuList();
+        List<ChengjiuConfig> chengjiulist = Singleton<DataManager>.Instance.GetChengjiuList();
 
         // The template is activated so its clones start active, then hidden again after the loop.
         temp.SetActive(true);
-        for (int i = 0; i < cardlist.Count; i++)
+        for (int i = 0; i < chengjiulist.Count; i++)
         {
             GameObject item = UnityEngine.Object.Instantiate(temp);
             item.transform.parent = Grid;
             item.transform.localScale = Vector3.one;
             // The item is named by achievement id; itemClick parses the parent's name back into
             // that id.
-            item.name = cardlist[i].Id.ToString();
-            int id = cardlist[i].Id;
-            item.transform.Find("Label").gameObject.GetComponent<UILabel>().text = cardlist[i].Name;
-            item.transform.Find("desc").gameObject.GetComponent<UILabel>().text = cardlist[i].Desc.Replace("%s", cardlist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]].ToString());
+            item.name = chengjiulist[i].Id.ToString();
+            int id = chengjiulist[i].Id;
+            item.transform.Find("Label").gameObject.GetComponent<UILabel>().text = chengjiulist[i].Name;
+            item.transform.Find("desc").gameObject.GetComponent<UILabel>().text = chengjiulist[i].Desc.Replace("%s", chengjiulist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]].ToString());
 
             for (int j = 0; j < 3; j++ )
             {
@@ -65,12 +65,12 @@ public class ChengJiuUI : UILogicBase
                     star.spriteName = "c42";
                 }
             }
-            item.transform.Find("progressbar/Label").gameObject.GetComponent<UILabel>().text = Singleton<GameData>.Instance.ChengjiuData[id].ToString() + "/" + cardlist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]].ToString();
-            item.transform.Find("progressbar").gameObject.GetComponent<UISlider>().value = Singleton<GameData>.Instance.ChengjiuData[id] * 1f / cardlist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]];
-            item.transform.Find("jiangli").gameObject.GetComponent<UILabel>().text = Language.GetLanguage(Language.jiangli) + "：x" + cardlist[i].Diamondnum[Singleton<GameData>.Instance.ChengjiuStar[id]].ToString();
+            item.transform.Find("progressbar/Label").gameObject.GetComponent<UILabel>().text = Singleton<GameData>.Instance.ChengjiuData[id].ToString() + "/" + chengjiulist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]].ToString();
+            item.transform.Find("progressbar").gameObject.GetComponent<UISlider>().value = Singleton<GameData>.Instance.ChengjiuData[id] * 1f / chengjiulist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]];
+            item.transform.Find("jiangli").gameObject.GetComponent<UILabel>().text = Language.GetLanguage(Language.jiangli) + "：x" + chengjiulist[i].Diamondnum[Singleton<GameData>.Instance.ChengjiuStar[id]].ToString();
             mono.AddClick(item.transform.Find("bg").gameObject, itemClick);
             // The glow shows only when the current target is non-zero and reached.
-            if (Singleton<GameData>.Instance.ChengjiuData[id] >= cardlist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] && cardlist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] != 0)
+            if (Singleton<GameData>.Instance.ChengjiuData[id] >= chengjiulist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] && chengjiulist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] != 0)
             {
                 item.transform.Find("effect").gameObject.SetActive(true);
             }
@@ -79,7 +79,7 @@ public class ChengJiuUI : UILogicBase
                 item.transform.Find("effect").gameObject.SetActive(false);
             }
             // A fully claimed row swaps its progress, description and reward for getLabel.
-            if (Singleton<GameData>.Instance.ChengjiuStar[id] >= 3 && cardlist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] == 0)
+            if (Singleton<GameData>.Instance.ChengjiuStar[id] >= 3 && chengjiulist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] == 0)
             {
                 item.transform.Find("getLabel").gameObject.SetActive(true);
                 item.transform.Find("desc").gameObject.SetActive(false);
@@ -105,11 +105,11 @@ public class ChengJiuUI : UILogicBase
     public bool bRedPoint()
     {
         Singleton<GameData>.Instance.ChengjiuCheck();
-        List<ChengjiuConfig> cardlist = Singleton<DataManager>.Instance.GetChengjiuList();
-        for (int i = 0; i < cardlist.Count; i++)
+        List<ChengjiuConfig> chengjiulist = Singleton<DataManager>.Instance.GetChengjiuList();
+        for (int i = 0; i < chengjiulist.Count; i++)
         {
-            int id = cardlist[i].Id;
-            if (Singleton<GameData>.Instance.ChengjiuData[id] >= cardlist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] && cardlist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] > 0)
+            int id = chengjiulist[i].Id;
+            if (Singleton<GameData>.Instance.ChengjiuData[id] >= chengjiulist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] && chengjiulist[i].Neednum[Singleton<GameData>.Instance.ChengjiuStar[id]] > 0)
             {
                 return true;
             }

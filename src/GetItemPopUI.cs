@@ -132,11 +132,11 @@ public class GetItemPopUI : UILogicBase
     {
         // Hiding bg first stops further taps from calling Close again during the 0.2 s shrink.
         transform.Find("bg").gameObject.SetActive(false);
-        TweenScale pos = transform.Find("info").gameObject.GetComponent<TweenScale>();
-        pos.from = Vector3.one;
-        pos.to = Vector3.zero;
-        pos.ResetToBeginning();
-        pos.PlayForward();
+        TweenScale tween = transform.Find("info").gameObject.GetComponent<TweenScale>();
+        tween.from = Vector3.one;
+        tween.to = Vector3.zero;
+        tween.ResetToBeginning();
+        tween.PlayForward();
         Singleton<TimerManager>.Instance.Schedule(0.2f, (timer) =>
         {
             Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);

@@ -44,10 +44,10 @@ public class OpenGiftUI : UILogicBase
             bopen = true;
             Singleton<ResourceManager>.Instance.CreateResource("opengift_effectpkg", delegate
             {
-                GameObject gameObject = Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("opengift_effectpkg") as GameObject);
-                gameObject.transform.parent = transform.Find("gift");
-                gameObject.transform.localScale = new Vector3(300f, 300f, 1f);
-                gameObject.transform.localPosition = Vector3.zero;
+                GameObject effect = Object.Instantiate(Singleton<ResourceManager>.Instance.GetResource("opengift_effectpkg") as GameObject);
+                effect.transform.parent = transform.Find("gift");
+                effect.transform.localScale = new Vector3(300f, 300f, 1f);
+                effect.transform.localPosition = Vector3.zero;
             });
             // Rolls below 40 give 1000 gold, 40–79 give 300 bones, and the rest give 20 gems. Each
             // flies coins toward its counter on the main UI.
@@ -78,9 +78,9 @@ public class OpenGiftUI : UILogicBase
                 Singleton<TimerManager>.Instance.Dispose(timer.onTimerTick);
                 CloseUI();
             });
-            TweenAlpha component = transform.Find("gift").gameObject.GetComponent<TweenAlpha>();
-            component.ResetToBeginning();
-            component.PlayForward();
+            TweenAlpha tween = transform.Find("gift").gameObject.GetComponent<TweenAlpha>();
+            tween.ResetToBeginning();
+            tween.PlayForward();
             // Restarts the gift timer and saves together with the grant, then refreshes the play
             // screen's gift state.
             Singleton<GameData>.Instance.SetGiftTime();

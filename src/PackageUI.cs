@@ -92,20 +92,20 @@ public class PackageUI : UILogicBase
 		if(mono==null)
 			return;
 		// 克隆物件
-		int num = 0;
+		int unequipNum = 0;
 		// Sizing the pool by every unequipped card gives at least as many objects as the Type>=3
 		// filter below will use, so objpool[index] stays in range.
 		for(int i=0;i<GameData.Instance.CardList.Count;i++){
 			if(!GameData.Instance.CardList[i].bEquip){
-				num ++;
+				unequipNum ++;
 			}
 		}
 		// 生成
-		if(objpool.Count<num){
+		if(objpool.Count<unequipNum){
 			// 物件原型
 			GameObject go = transform.Find("info/carditem").gameObject;
 			Transform parent = transform.Find("info/ScrollView/info");
-			while(num - objpool.Count>0){
+			while(unequipNum - objpool.Count>0){
 				GameObject newgo = UnityEngine.Object.Instantiate(go);
 				newgo.transform.parent = parent;
 				newgo.transform.localScale = Vector3.one;
@@ -172,15 +172,15 @@ public class PackageUI : UILogicBase
 			return;
 		// Box i is item 999+i and its key is item 1002+i. For i=1 that is box 1000 and key 1003.
 		for(int i=1;i<=3;i++){
-			int num1 = GameData.Instance.GetItemNum(999+i);
-			transform.Find("info/box/"+i+"/num1").gameObject.GetComponent<UILabel>().text =  Language.GetLanguage(Language.boxnamenum[i-1])+":"+num1;
+			int boxNum = GameData.Instance.GetItemNum(999+i);
+			transform.Find("info/box/"+i+"/num1").gameObject.GetComponent<UILabel>().text =  Language.GetLanguage(Language.boxnamenum[i-1])+":"+boxNum;
 
-			int num2 = GameData.Instance.GetItemNum(1002+i);
-			transform.Find("info/box/"+i+"/num2").gameObject.GetComponent<UILabel>().text = num2.ToString();
+			int keyNum = GameData.Instance.GetItemNum(1002+i);
+			transform.Find("info/box/"+i+"/num2").gameObject.GetComponent<UILabel>().text = keyNum.ToString();
 
 			// The box sprite and open marker switch only when both a box and a key are held. For
 			// example, "box11" is the openable look for slot 1.
-			if(num2>0 && num1>0){
+			if(keyNum>0 && boxNum>0){
 				transform.Find("info/box/"+i+"/open").gameObject.SetActive(true);
 				transform.Find("info/box/"+i+"/box").gameObject.GetComponent<UISprite>().spriteName = "box" + i + i;
 			}else{
@@ -203,9 +203,9 @@ public class PackageUI : UILogicBase
 		// The parent object's name ("1".."3") is the slot index. The box is clickable at any time,
 		// so holdings are checked again here.
 		int id = Convert.ToInt32(go.transform.parent.name);
-		int num1 = GameData.Instance.GetItemNum(999+id);
-		int num2 = GameData.Instance.GetItemNum(1002+id);
-		if(num1>0 && num2>0){
+		int boxNum = GameData.Instance.GetItemNum(999+id);
+		int keyNum = GameData.Instance.GetItemNum(1002+id);
+		if(boxNum>0 && keyNum>0){
 			OpenBoxUI.Instance.Open(999+id);
 		}
 	}

@@ -75,9 +75,9 @@ public class ShopUI : UILogicBase {
             item.name = i.ToString();
 
             item.transform.Find("card/Label").gameObject.GetComponent<UILabel>().text = citem.Name;
-            UISprite is2 = item.transform.Find("card/Sprite").gameObject.GetComponent<UISprite>();
+            UISprite icon = item.transform.Find("card/Sprite").gameObject.GetComponent<UISprite>();
             UITools.SetCardDesc2(item.transform.Find("desc").gameObject, citem);
-            is2.spriteName = citem.Icon;
+            icon.spriteName = citem.Icon;
             UITools.SetCardBg(item.transform.Find("card").gameObject, citem);
             if (citem.Type == 3)
             {
@@ -86,13 +86,13 @@ public class ShopUI : UILogicBase {
                 // 90x90.
                 if (citem.Subtype <= 2)
                 {
-                    is2.width = 64;
-                    is2.height = 90;
+                    icon.width = 64;
+                    icon.height = 90;
                 }
                 else
                 {
-                    is2.width = 90;
-                    is2.height = 90;
+                    icon.width = 90;
+                    icon.height = 90;
                 }
             }
             else

@@ -26,15 +26,15 @@ public class UITools
 			return null;
 		}
 		// Tries the plain resource path first, then the same path with the "_[Paint]" suffix.
-		Object abj = Resources.Load (str);
-		if (abj == null) {
-			abj = Resources.Load (str + "_[Paint]");
-			if (abj == null) {
+		Object obj = Resources.Load (str);
+		if (obj == null) {
+			obj = Resources.Load (str + "_[Paint]");
+			if (obj == null) {
 				UnityEngine.Debug.LogError ("not find sprite path=" + str);
 			}
 		}
 		// Returns null if neither load finds anything, or if the loaded asset isn't a Texture.
-		return abj as Texture;
+		return obj as Texture;
 	}
 	
 	public static void SetButtonEnable(GameObject obj,bool enabled)
