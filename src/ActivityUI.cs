@@ -83,24 +83,24 @@ public class ActivityUI : UILogicBase
 		if (this.showtime < 0f)
 		{
 			this.transform.Find("info/item2/s1").gameObject.GetComponent<UISprite>().spriteName = "boss" + this.kongjianindex;
-			int num = BattleFuncion.GetRandom(1, 4);
+			int next = BattleFuncion.GetRandom(1, 4);
 			// A repeat pick moves up by one, wrapping past 4 to 1, so the next picture always
 			// differs. For example, current 2 and roll 2 gives 3.
-			if (this.kongjianindex == num)
+			if (this.kongjianindex == next)
 			{
-				num++;
-				if (num > 4)
+				next++;
+				if (next > 4)
 				{
-					num = 1;
+					next = 1;
 				}
 			}
-			this.kongjianindex = num;
+			this.kongjianindex = next;
 			this.transform.Find("info/item2/s2").gameObject.GetComponent<UISprite>().spriteName = "boss" + this.kongjianindex;
-			TweenAlpha component = this.transform.Find("info/item2/s1").gameObject.GetComponent<TweenAlpha>();
-			component.from = 1f;
-			component.to = 0f;
-			component.ResetToBeginning();
-			component.PlayForward();
+			TweenAlpha tween = this.transform.Find("info/item2/s1").gameObject.GetComponent<TweenAlpha>();
+			tween.from = 1f;
+			tween.to = 0f;
+			tween.ResetToBeginning();
+			tween.PlayForward();
 			this.showtime = 3f;
 		}
 	}

@@ -256,21 +256,21 @@ public class HeroInfoUI : UILogicBase {
                     hdata.TrainData[i] = HeroTrainUI.Instance.transMax[i];
                 }
             }
-            // l sums the Quality of Type 3 cards in the first three slots only. A card whose
-            // Starlimit is above 0 and at most l uses its second attribute set
+            // starSum sums the Quality of Type 3 cards in the first three slots only. A card whose
+            // Starlimit is above 0 and at most starSum uses its second attribute set
             // (Att_type2/Att_value2); otherwise the first set. Both scale with card level, e.g.
             // value 5 at level 3 adds 15.
-            int l = 0;
+            int starSum = 0;
             for (int i = 0; i < 3; i++) {
                 if (hdata.EquipCardUID[i] > 0) {
                     CardData equipData = Singleton<GameData>.Instance.GetItemData(hdata.EquipCardUID[i]);
-                    if (equipData != null && equipData.Config.Type == 3) l += equipData.Config.Quality;
+                    if (equipData != null && equipData.Config.Type == 3) starSum += equipData.Config.Quality;
                 }
             }
             for (int i = 0; i < hdata.EquipCardUID.Length; i++) {
                 if (hdata.EquipCardUID[i] > 0) {
                     CardData equipData = Singleton<GameData>.Instance.GetItemData(hdata.EquipCardUID[i]);
-                    if (equipData != null && equipData.Config.Starlimit > 0 && equipData.Config.Starlimit <= l) {
+                    if (equipData != null && equipData.Config.Starlimit > 0 && equipData.Config.Starlimit <= starSum) {
                         for (int j = 0; j < equipData.Config.Att_type2.Count; j++) {
                             if (equipData.Config.Att_type2[j] > 0) {
                                 data[equipData.Config.Att_type2[j]] += equipData.Config.Att_value2[j] * equipData.Level;

@@ -57,20 +57,20 @@ public class HeroUpUI : UILogicBase
         transform.Find("info/skill/des").gameObject.GetComponent<UILabel>().text = skillcfg.Describe;
 
         //jinjie use
-        int cost1 = hdata.Level * 50;
-        int cost2 = GameData.Instance.GetItemNum(2000);
+        int stoneCost = hdata.Level * 50;
+        int stoneNum = GameData.Instance.GetItemNum(2000);
         string color = "[ffffff]";
-        if (cost1 > cost2)
+        if (stoneCost > stoneNum)
         {
             color = "[ff0000]";
         }
         // Gold cost is (2*Level - 1) * 1000; level 1 costs 1000 and level 3 costs 5000.
-        int cost3 = hdata.Level * 1000 + (hdata.Level - 1) * 1000;
-        transform.Find("info/use/m/Label").gameObject.GetComponent<UILabel>().text = cost3.ToString();
+        int goldCost = hdata.Level * 1000 + (hdata.Level - 1) * 1000;
+        transform.Find("info/use/m/Label").gameObject.GetComponent<UILabel>().text = goldCost.ToString();
         // NGUI color tags make the required amount red when short, with the slash and the owned
         // count in white.
-        transform.Find("info/use/Label").gameObject.GetComponent<UILabel>().text = color + cost1.ToString() + "[ffffff]/" + cost2.ToString();
-        if (GameData.Instance.GetGold() < cost3)
+        transform.Find("info/use/Label").gameObject.GetComponent<UILabel>().text = color + stoneCost.ToString() + "[ffffff]/" + stoneNum.ToString();
+        if (GameData.Instance.GetGold() < goldCost)
         {
             transform.Find("info/use/m/Label").gameObject.GetComponent<UILabel>().color = Color.red;
         }
@@ -101,21 +101,21 @@ public class HeroUpUI : UILogicBase
     void Jinjie(GameObject go)
     {
         // Jinjie repeats the formulas from Awake, so both places must change together.
-        int cost1 = hdata.Level * 50;
-        int cost2 = GameData.Instance.GetItemNum(2000);
-        if (cost1 > cost2)
+        int stoneCost = hdata.Level * 50;
+        int stoneNum = GameData.Instance.GetItemNum(2000);
+        if (stoneCost > stoneNum)
         {
             PopWordUI.Instance.Pop(Language.GetLanguage(Language.jingshibuzu), Color.red);
             return;
         }
-        int cost3 = hdata.Level * 1000 + (hdata.Level - 1) * 1000;
-        if (GameData.Instance.GetGold() < cost3)
+        int goldCost = hdata.Level * 1000 + (hdata.Level - 1) * 1000;
+        if (GameData.Instance.GetGold() < goldCost)
         {
             PopWordUI.Instance.Pop(Language.GetLanguage(Language.jinbibuzu), Color.red);
             return;
         }
-        GameData.Instance.UseGold(cost3);
-        GameData.Instance.ChangeItemNum(2000, cost1);
+        GameData.Instance.UseGold(goldCost);
+        GameData.Instance.ChangeItemNum(2000, stoneCost);
         hdata.Level += 1;
         // Both buttons are hidden so no second promotion or close can start during the 0.1 s wait.
         transform.Find("B/info/Sprite4").gameObject.SetActive(false);

@@ -39,7 +39,7 @@ public class LoadGameUI : UILogicBase
 		Transform grid = transform.Find("info/Grid");
 		// Set once any slot file exists. If there are none, the delete toggle is hidden and never
 		// wired.
-		bool last = false;
+		bool haveSave = false;
 		for (int i = 1; i <= 4; i++)
 		{
 			GameObject item = GameObject.Instantiate(prefab);
@@ -54,7 +54,7 @@ public class LoadGameUI : UILogicBase
 				Singleton<TeamData>.Instance.TeamIndex = i;
 				Singleton<TeamData>.Instance.Load();
                 SetTeamInfo(item.transform, i);
-				last = true;
+				haveSave = true;
 			}
 			else
 			{
@@ -71,7 +71,7 @@ public class LoadGameUI : UILogicBase
 		prefab.SetActive(false);
 		grid.GetComponent<UIGrid>().repositionNow = true      ;
 
-		if (!last)
+		if (!haveSave)
 		{
 			transform.Find("B/info/Sprite1").gameObject.SetActive(false);
 		}
@@ -100,17 +100,17 @@ public class LoadGameUI : UILogicBase
     {
         // When no save is left, delete mode is switched off and the label reset instead of
         // toggled.
-        bool last = false;
+        bool haveSave = false;
         for (int i = 1; i <= 4; i++)
         {
             if (FileUtils.FileExists(FilePath.GetDataFilePath(Singleton<TeamData>.Instance.FileName + i.ToString(), false)))
             {
-                last = true;
+                haveSave = true;
                 break;
             }
         }
 
-        if (!last)
+        if (!haveSave)
         {
             deleteState = false;
             transform.Find("B/info/Sprite1/Button/Label").gameObject.GetComponent<UILabel>().text = "删除";

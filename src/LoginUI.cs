@@ -36,12 +36,12 @@ public class LoginUI : UILogicBase
         mono.AddClick(transform.Find("TR/btn/Button").gameObject, OpenSetting);
 
         // Checked on every Awake, but only used on the first open below.
-        bool file = FileUtils.FileExists(FilePath.GetDataFilePath(Singleton<GameData>.Instance.FileName));
+        bool haveFile = FileUtils.FileExists(FilePath.GetDataFilePath(Singleton<GameData>.Instance.FileName));
         // The save is loaded or initialised only once per LoginUI instance; later reopenings keep
         // the in-memory data.
         if (bfirstopen)
         {
-            if (file)
+            if (haveFile)
             {
                 Singleton<GameData>.Instance.Load();
             }

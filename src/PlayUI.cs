@@ -195,16 +195,16 @@ public class PlayUI : UILogicBase
     // 挑战
     private void GotoBattle(GameObject go)
     {
-        int num = 0;
+        int teamNum = 0;
         // Battle needs at least two team slots with an id above 0.
         for (int i = 0; i < GameData.Instance.TeamIdList.Length; i++)
         {
             if (GameData.Instance.TeamIdList[i] > 0)
             {
-                num++;
+                teamNum++;
             }
         }
-        if (num < 2)
+        if (teamNum < 2)
         {
             PopWordUI.Instance.Pop(Language.GetLanguage(Language.duiwurenshubuzu2ren), Color.red);
             MainUI.Instance.ShowGuild();

@@ -38,12 +38,12 @@ public class QiyueUI : UILogicBase
 			// 没死
 			if(!hero.BDie()){
 				// 扣除减少到1为止
-				int addhp = (int)(hero.MaxHp * 0.3f);
-				if(hero.HP<=addhp)
-					addhp = hero.HP-1;
+				int dechp = (int)(hero.MaxHp * 0.3f);
+				if(hero.HP<=dechp)
+					dechp = hero.HP-1;
 				DamageResult result;
 				result = default(DamageResult);
-				result.Damage = addhp;
+				result.Damage = dechp;
 				result.Type = EDamageType.Normal;
 				hero.DecHp(result);
 				hero.ChangAtt(EAttID.EAID_Attack,10);
