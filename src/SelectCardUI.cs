@@ -49,11 +49,11 @@ public class SelectCardUI : UILogicBase
 			for(int j=0;j<5;j++){
 				// 已装备
 				if(heroData.EquipCardUID[j]>0){
-					CardData lv = GameData.Instance.GetItemData(heroData.EquipCardUID[j]);
-					idlists.Add(lv.ID);
+					CardData card = GameData.Instance.GetItemData(heroData.EquipCardUID[j]);
+					idlists.Add(card.ID);
 					// Subtypes are tracked only for hero slots, so a hero cannot equip two Type 3
 					// cards of the same Subtype.
-					typelists.Add (lv.Config.Subtype);
+					typelists.Add (card.Config.Subtype);
 				}
 			}
 		// 判断点击的是主界面栏
@@ -61,73 +61,73 @@ public class SelectCardUI : UILogicBase
 			for(int k=0;k<5;k++){
 				// 已装备
 				if(GameData.Instance.TeamEquipCardUIDs[k]>0){
-					CardData lv1 =  GameData.Instance.GetItemData(GameData.Instance.TeamEquipCardUIDs[k]);
-					idlists.Add(lv1.ID);
+					CardData card =  GameData.Instance.GetItemData(GameData.Instance.TeamEquipCardUIDs[k]);
+					idlists.Add(card.ID);
 				}
 			}
 		}
-		bool bb = false;
+		bool haveCard = false;
 		for(int i=0;i<GameData.Instance.CardList.Count;i++){
 			if(GameData.Instance.CardList[i].bEquip)
 				continue;
 			if(idlists.Contains(GameData.Instance.CardList[i].ID))
 				continue;
-			CardData lv = GameData.Instance.CardList[i];
+			CardData card = GameData.Instance.CardList[i];
 			if(heroData!=null){
 				// 英雄装备栏选择道具必须是装备类型的道具
 				if(equipIndex<3){
 					// 不是装备道具
-					if(lv.Config.Type!=3)
+					if(card.Config.Type!=3)
 						continue;
 					// 已装备类型就不显示了
-					if(typelists.Contains (lv.Config.Subtype))
+					if(typelists.Contains (card.Config.Subtype))
 						continue;
 					// 职业判断
-					bool b1 = false;
-					bool b2 = false;
-					// b2 means the card lists a positive profession limit, and b1 means the hero's
+					bool bMatch = false;
+					bool bLimit = false;
+					// bLimit means the card lists a positive profession limit, and bMatch means the hero's
 					// Type matches an entry. A card whose limits are all 0 or below is open to
 					// every hero.
-					for(int j=0;j<lv.Config.Professionlimit.Count;j++){
-						if(lv.Config.Professionlimit[j] > 0){
-							b2 = true;
+					for(int j=0;j<card.Config.Professionlimit.Count;j++){
+						if(card.Config.Professionlimit[j] > 0){
+							bLimit = true;
 						}
 						// 对比职业类型，不符合不显示
-						if(heroData.heroConfig.Type == lv.Config.Professionlimit[j]){
-							b1 = true;
+						if(heroData.heroConfig.Type == card.Config.Professionlimit[j]){
+							bMatch = true;
 							break;
 						}
 					}
 					// 有限制道具且为符合职业则不显示
-					if(b2 && !b1)
+					if(bLimit && !bMatch)
 						continue;
 				}else{
 					// 不是圣器
-					if(lv.Config.Type!=4)
+					if(card.Config.Type!=4)
 						continue;
 				}
 				// 队伍装备栏选择道具必须是圣器
 			}else{
 				// 不是圣器
-				if(lv.Config.Type!=5)
+				if(card.Config.Type!=5)
 					continue;
 			}
 			GameObject imgo = UnityEngine.GameObject.Instantiate(go);
 			imgo.transform.parent = grid;
 			imgo.transform.localScale = Vector3.one;
 			UISprite icon = imgo.transform.Find("Sprite").gameObject.GetComponent<UISprite>();
-			icon.spriteName = lv.Config.Icon;
-			if(lv.Config.Type==3){
-				imgo.transform.Find("up").gameObject.GetComponent<UILabel>().text = "Lv."+lv.Level;
+			icon.spriteName = card.Config.Icon;
+			if(card.Config.Type==3){
+				imgo.transform.Find("up").gameObject.GetComponent<UILabel>().text = "Lv."+card.Level;
 				imgo.transform.Find("Grid").gameObject.SetActive(true);
 				for(int j=1;j<=3;j++){
-					if(lv.Config.Quality>=j){
+					if(card.Config.Quality>=j){
 						imgo.transform.Find("Grid/"+j).gameObject.SetActive(true);
 					}else{
 						imgo.transform.Find("Grid/"+j).gameObject.SetActive(false);
 					}
 				}
-				if(lv.Config.Subtype<=2){
+				if(card.Config.Subtype<=2){
 					icon.width = 64;
 					icon.height = 90;
 				}else{
@@ -142,18 +142,18 @@ public class SelectCardUI : UILogicBase
 			}
 			mono.AddClick(imgo, itemClick);
 			// The object name carries the UID that itemClick parses.
-			imgo.name = lv.UID.ToString();
-			bb = true;
+			imgo.name = card.UID.ToString();
+			haveCard = true;
 
 			// 边框
-			UITools.SetCardBg(imgo, lv.Config);
-			UITools.SetCardName(imgo.transform.Find("name").gameObject, lv.Config);
-			UITools.SetCardDesc(imgo.transform.Find("desc").gameObject, lv);
+			UITools.SetCardBg(imgo, card.Config);
+			UITools.SetCardName(imgo.transform.Find("name").gameObject, card.Config);
+			UITools.SetCardDesc(imgo.transform.Find("desc").gameObject, card);
 		}
 		grid.gameObject.GetComponent<UIGrid>().repositionNow = true;
 		go.SetActive(false);
 		// The empty-list tip stays visible unless at least one card was added.
-		if(bb){
+		if(haveCard){
 			transform.Find("info/tipLabel").gameObject.SetActive(false);
 		}
 	}
@@ -167,10 +167,10 @@ public class SelectCardUI : UILogicBase
 				heroData.EquipCardUID[equipIndex] = UID;
 				HeroInfoUI.Instance.UpdateEquipCard();
 				// 需要修改英雄外观
-				CardData lv = GameData.Instance.GetItemData(UID);
+				CardData card = GameData.Instance.GetItemData(UID);
 				// Type 3 cards with Subtype 1–2 change the hero's look, so the team view is
 				// redrawn.
-				if(lv.Config.Type==3 && lv.Config.Subtype<=2){
+				if(card.Config.Type==3 && card.Config.Subtype<=2){
 					TeamUI.Instance.UpdateHeroShow(heroData.ID);
 				}
 			}else{
