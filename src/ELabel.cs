@@ -178,17 +178,17 @@ public class ELabel : MonoBehaviour {
     {
         if (mLabel == null) return;
         GameObject obj = Instantiate<GameObject>(mLabel);
-        UILabel ueler = obj.GetComponent<UILabel>();
-        if (ueler != null)
+        UILabel label = obj.GetComponent<UILabel>();
+        if (label != null)
         {
             // DisplayStr fills the displayStr field that the next line reads, so this call must
             // come first.
             DisplayStr(s);
-            ueler.width = mFontSize_w * displayStr.Length;
-            ueler.height = mFontSize_h;
-            ueler.pivot = UIWidget.Pivot.Left;
-            ueler.transform.localScale = Vector3.one;
-            ueler.text = s;
+            label.width = mFontSize_w * displayStr.Length;
+            label.height = mFontSize_h;
+            label.pivot = UIWidget.Pivot.Left;
+            label.transform.localScale = Vector3.one;
+            label.text = s;
             obj.transform.parent = this.transform;
             obj.transform.localPosition = new Vector3(mOffsetx, mOffsety, 0);
             obj.transform.localScale = Vector3.one;
@@ -233,8 +233,8 @@ public class ELabel : MonoBehaviour {
 
                 }
                 // Underline markup is added after measuring, so it never counts toward width.
-                ueler.text = string.Format("[u]{0}[/u]", s);
-                ueler.color = c;
+                label.text = string.Format("[u]{0}[/u]", s);
+                label.color = c;
             }
            
         }
