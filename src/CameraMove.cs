@@ -119,26 +119,26 @@ public class CameraMove : MonoBehaviour
         {
             if (distance > 0)
             {
-                float temp = GameCamera.Instance.GetCamera().orthographicSize;
-                temp += distance * 0.01f;
+                float size = GameCamera.Instance.GetCamera().orthographicSize;
+                size += distance * 0.01f;
                 // Zoom-out is capped at size 1, or 0.8 when the screen scale is within 0.05 of
                 // 0.75.
-                if (temp > 1f)
-                    temp = 1f;
-                if(Mathf.Abs(GlobalScripts.GetScreenScale()-0.75f)<0.05f && temp>0.8f)
+                if (size > 1f)
+                    size = 1f;
+                if(Mathf.Abs(GlobalScripts.GetScreenScale()-0.75f)<0.05f && size>0.8f)
                 {
-                    temp = 0.8f;
+                    size = 0.8f;
                 }
-                GameCamera.Instance.GetCamera().orthographicSize = temp;
+                GameCamera.Instance.GetCamera().orthographicSize = size;
             }
             else if(distance < 0)
             {
-                float temp = GameCamera.Instance.GetCamera().orthographicSize;
-                temp += distance*0.01f;
+                float size = GameCamera.Instance.GetCamera().orthographicSize;
+                size += distance*0.01f;
                 // Zoom-in stops at size 0.5.
-                if(temp < 0.5f)
-                    temp = 0.5f;
-                GameCamera.Instance.GetCamera().orthographicSize = temp;
+                if(size < 0.5f)
+                    size = 0.5f;
+                GameCamera.Instance.GetCamera().orthographicSize = size;
             }
             distance = 0;
         }
