@@ -23,10 +23,10 @@ public class TeamHeroDrageDropItem : UIDragDropItem
     {
         if(surface != null)
         {
-            TeamHeroDrageDropItem tmp = surface.GetComponent<TeamHeroDrageDropItem>();
-            if (tmp != null)
+            TeamHeroDrageDropItem target = surface.GetComponent<TeamHeroDrageDropItem>();
+            if (target != null)
             {
-                if (tmp == this)
+                if (target == this)
                 {
                     if (lastsurface != null)
                     {
@@ -35,12 +35,12 @@ public class TeamHeroDrageDropItem : UIDragDropItem
                     }
                     return;
                 }
-                tmp.transform.Find("effect").gameObject.SetActive(true);
-                if (lastsurface != null && lastsurface != tmp)
+                target.transform.Find("effect").gameObject.SetActive(true);
+                if (lastsurface != null && lastsurface != target)
                 {
                     lastsurface.transform.Find("effect").gameObject.SetActive(false);
                 }
-                lastsurface = tmp;
+                lastsurface = target;
             }
             else
             {
@@ -78,12 +78,12 @@ public class TeamHeroDrageDropItem : UIDragDropItem
         if (surface != null)
         {
             //交换 位置^_^
-            TeamHeroDrageDropItem tmp = surface.GetComponent<TeamHeroDrageDropItem>();
-            if (tmp!= null&&tmp!=this)
+            TeamHeroDrageDropItem target = surface.GetComponent<TeamHeroDrageDropItem>();
+            if (target!= null&&target!=this)
             {
                 
                 int fromindex = System.Convert.ToInt32(transform.parent.name);
-                int toindex = System.Convert.ToInt32(tmp.transform.parent.name);
+                int toindex = System.Convert.ToInt32(target.transform.parent.name);
                 // Swap reparents both items to each other's slot, then tweens each from its
                 // current local offset back to the slot centre.
                 transform.parent = transform.parent.parent.Find(toindex.ToString());
@@ -93,9 +93,9 @@ public class TeamHeroDrageDropItem : UIDragDropItem
                 twp.duration = 0.12f;
                 twp.ResetToBeginning();
                 twp.PlayForward();
-                tmp.transform.parent = tmp.transform.parent.parent.Find(fromindex.ToString());
-                TweenPosition twp2 = tmp.gameObject.GetComponent<TweenPosition>();
-                twp2.from = tmp.transform.localPosition;
+                target.transform.parent = target.transform.parent.parent.Find(fromindex.ToString());
+                TweenPosition twp2 = target.gameObject.GetComponent<TweenPosition>();
+                twp2.from = target.transform.localPosition;
                 twp2.to = Vector3.zero;
                 twp2.duration = 0.12f;
                 twp2.ResetToBeginning();
