@@ -208,23 +208,23 @@ public class CardInfoUI : UILogicBase
                 // Salvage yield is 5 stones per Quality point for equip cards (Quality 3 gives
                 // 15), and a flat 15 otherwise. This must match fjjingshi in UpdateUse, which
                 // labels the button.
-                int num = 0;
+                int fjjingshi = 0;
                 if (cdata.Config.Type == (int)ECardType.Equip)
                 {
-                    num = 5 * cdata.Config.Quality;
+                    fjjingshi = 5 * cdata.Config.Quality;
                 }
                 else
                 {
-                    num = 15;
+                    fjjingshi = 15;
                 }
-                Singleton<GameData>.Instance.AddItem(2000, num);
+                Singleton<GameData>.Instance.AddItem(2000, fjjingshi);
                 // Stones are granted before the card is removed, and the package list is rebuilt
                 // so the removed card disappears.
                 Singleton<GameData>.Instance.RemoveItemByUID(CardUID, 1);
 
                 PackageUI.Instance.InitPackageItem();
 				close(null);
-                PopWordUI.Instance.Pop(Language.GetLanguage(Language.jinglianshi) + "+" + num.ToString(), Color.green);
+                PopWordUI.Instance.Pop(Language.GetLanguage(Language.jinglianshi) + "+" + fjjingshi.ToString(), Color.green);
 
 			} );
 			mono.AddClick (transform.Find ("info/btnGrid/up").gameObject, (GameObject o) => {
@@ -292,7 +292,7 @@ public class CardInfoUI : UILogicBase
 						// The effect is parented to the card so it scales with it, and it removes
 						// itself after 5 seconds.
 						Singleton<ResourceManager>.Instance.CreateResource(effectstr1, (int resid, object p) => {
-							GameObject prefab = GameObject.Instantiate((UnityEngine.Object)(Singleton<ResourceManager>.Instance.GetResource(effectstr1) as GameObject)) as GameObject;
+							GameObject prefab = GameObject.Instantiate(Singleton<ResourceManager>.Instance.GetResource(effectstr1) as GameObject);
 							prefab.transform.parent = transform.Find ("info/card");
 							prefab.transform.localScale = new Vector3(200f,200f,200f);
 							prefab.transform.localPosition = Vector3.one;
