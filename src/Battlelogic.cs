@@ -835,11 +835,11 @@ public class Battlelogic : Singleton<Battlelogic>
 		// Every 10th arena stage has a single boss instead of the 6-unit wave.
 		if (currentStage % 10 == 0) {
 			Vector3 createpos = transform.Find ("c/info/posr").localPosition + transform.Find ("c/info/posr/-1").localPosition;
-			Enemy newhero = new Enemy (BattleFuncion.GetRandom (1000, 1005), createpos);
-			newhero.PosIndex = 1;
-			newhero.Level = GetEnemyLevel ();
-			newhero.LoadAndInstance ();
-			EnemyList.Add (newhero);
+			Enemy newenemy = new Enemy (BattleFuncion.GetRandom (1000, 1005), createpos);
+			newenemy.PosIndex = 1;
+			newenemy.Level = GetEnemyLevel ();
+			newenemy.LoadAndInstance ();
+			EnemyList.Add (newenemy);
 			return;
 		}
 		// The monster pool cycles through scenes 1, 2 and 3 every ten stages; for example, stage
@@ -866,11 +866,11 @@ public class Battlelogic : Singleton<Battlelogic>
 				monsterid = BattleFuncion.GetRandom(500, 527);
 			}
 
-			Enemy newhero = new Enemy(monsterid, createpos);
-			newhero.PosIndex = i;
-			newhero.Level = GetEnemyLevel();
-			newhero.LoadAndInstance();
-			EnemyList.Add(newhero);
+			Enemy newenemy = new Enemy(monsterid, createpos);
+			newenemy.PosIndex = i;
+			newenemy.Level = GetEnemyLevel();
+			newenemy.LoadAndInstance();
+			EnemyList.Add(newenemy);
 		}
 	}
     void CreateEnemy()
@@ -893,11 +893,11 @@ public class Battlelogic : Singleton<Battlelogic>
         else if (mapID == 200)
         {
             Vector3 createpos = transform.Find("c/info/posr").localPosition + transform.Find("c/info/posr/-1").localPosition;
-            Enemy newhero = new Enemy(KongjianBossData.ID, createpos);
-            newhero.PosIndex = 1;
-            newhero.Level = 10;
-            newhero.LoadAndInstance();
-            EnemyList.Add(newhero);
+            Enemy newenemy = new Enemy(KongjianBossData.ID, createpos);
+            newenemy.PosIndex = 1;
+            newenemy.Level = 10;
+            newenemy.LoadAndInstance();
+            EnemyList.Add(newenemy);
             return;
         }
         else if (mapID == 300)
@@ -910,11 +910,11 @@ public class Battlelogic : Singleton<Battlelogic>
         if (currentStage == MaxStage)
         {
             Vector3 createpos = transform.Find("c/info/posr").localPosition + transform.Find("c/info/posr/-1").localPosition;
-            Enemy newhero = new Enemy(sceneConfig.Bossid, createpos);
-            newhero.PosIndex = 1;
-            newhero.Level = GetEnemyLevel();
-            newhero.LoadAndInstance();
-            EnemyList.Add(newhero);
+            Enemy newenemy = new Enemy(sceneConfig.Bossid, createpos);
+            newenemy.PosIndex = 1;
+            newenemy.Level = GetEnemyLevel();
+            newenemy.LoadAndInstance();
+            EnemyList.Add(newenemy);
         }
         else
         {
@@ -950,11 +950,11 @@ public class Battlelogic : Singleton<Battlelogic>
                     }
                 }
 
-                Enemy newhero = new Enemy(monsterid, createpos);
-                newhero.PosIndex = i;
-                newhero.Level = GetEnemyLevel();
-                newhero.LoadAndInstance();
-                EnemyList.Add(newhero);
+                Enemy newenemy = new Enemy(monsterid, createpos);
+                newenemy.PosIndex = i;
+                newenemy.Level = GetEnemyLevel();
+                newenemy.LoadAndInstance();
+                EnemyList.Add(newenemy);
             }
         }
     }
@@ -990,11 +990,11 @@ public class Battlelogic : Singleton<Battlelogic>
             for (int i = 0; i < 6; i++)
             {
                 Vector3 createpos = transform.Find("c/info/posr").localPosition + transform.Find("c/info/posr/" + i.ToString()).localPosition;
-                Enemy newhero = new Enemy(ShilaimuListUI.Instance.mids[ShilaimuData.Index], createpos);
-                newhero.PosIndex = i;
-                newhero.Level = GetEnemyLevel();
-                newhero.LoadAndInstance();
-                EnemyList.Add(newhero);
+                Enemy newenemy = new Enemy(ShilaimuListUI.Instance.mids[ShilaimuData.Index], createpos);
+                newenemy.PosIndex = i;
+                newenemy.Level = GetEnemyLevel();
+                newenemy.LoadAndInstance();
+                EnemyList.Add(newenemy);
                 ShilaimuNum++;
             }
         }
@@ -1005,11 +1005,11 @@ public class Battlelogic : Singleton<Battlelogic>
                 if (!BHaveEnemy(i) && ShilaimuNum < 20)
                 {
                     Vector3 createpos = transform.Find("c/info/posr").localPosition + transform.Find("c/info/posr/" + i.ToString()).localPosition;
-                    Enemy newhero = new Enemy(BattleFuncion.GetRandom(600, 606), createpos);
-                    newhero.PosIndex = i;
-                    newhero.Level = GetEnemyLevel();
-                    newhero.LoadAndInstance();
-                    EnemyList.Add(newhero);
+                    Enemy newenemy = new Enemy(BattleFuncion.GetRandom(600, 606), createpos);
+                    newenemy.PosIndex = i;
+                    newenemy.Level = GetEnemyLevel();
+                    newenemy.LoadAndInstance();
+                    EnemyList.Add(newenemy);
                     ShilaimuNum++;
                     BattleFuncion.ShowEffect("dl0" + BattleFuncion.GetRandom(23, 27).ToString() + "_diaoluo2_effectpkg", transform.Find("c/enemypos"), createpos, 1.0f);
                 }
