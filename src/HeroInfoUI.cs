@@ -264,7 +264,7 @@ public class HeroInfoUI : UILogicBase {
             for (int i = 0; i < 3; i++) {
                 if (hdata.EquipCardUID[i] > 0) {
                     CardData equipData = Singleton<GameData>.Instance.GetItemData(hdata.EquipCardUID[i]);
-                    if (equipData != null && equipData.Config.Type == 3) starSum += equipData.Config.Quality;
+                    if (equipData != null && equipData.Config.Type == (int)ECardType.Equip) starSum += equipData.Config.Quality;
                 }
             }
             for (int i = 0; i < hdata.EquipCardUID.Length; i++) {
@@ -489,7 +489,7 @@ public class HeroInfoUI : UILogicBase {
                     icon.spriteName = equipData.Config.Icon;
                     // Type 3 card icons use the 64x90 or 90x127 size for Subtype 1 and 2; all
                     // other cards use 90x90.
-                    if (equipData.Config.Type == 3) {
+                    if (equipData.Config.Type == (int)ECardType.Equip) {
                         if (equipData.Config.Subtype < 3) {
                             if (equipData.Config.Subtype == 2) {
                                 icon.width = 90;
@@ -511,7 +511,7 @@ public class HeroInfoUI : UILogicBase {
                     }
                     ungo.name = "card";
                     UITools.SetCardBg(ungo.transform.Find("bg").gameObject, equipData.Config);
-                    if (equipData.Config.Type == 3) {
+                    if (equipData.Config.Type == (int)ECardType.Equip) {
                         ungo.transform.Find("Grid").gameObject.SetActive(true);
                         for (int j = 1; j <= 3; j++) {
                             if (equipData.Config.Quality >= j) {

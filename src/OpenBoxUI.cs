@@ -177,7 +177,7 @@ public class OpenBoxUI : UILogicBase
                 icon.spriteName = itemConfig.Icon;
                 // Card-type items show a star per quality level on children "1" to "3"; quality 2
                 // lights stars 1 and 2 and hides star 3.
-                if (itemConfig.Type == 3)
+                if (itemConfig.Type == (int)ECardType.Equip)
                 {
                     card.transform.Find("Grid").gameObject.SetActive(true);
                     for (int j = 0; j < 3; j++)
@@ -201,7 +201,7 @@ public class OpenBoxUI : UILogicBase
                 UITools.SetCardBg(card.transform.Find("bg").gameObject, itemConfig);
                 // Reads as (type 3 and quality 3) or type above 3, which is exactly the pool
                 // GetCard(2) draws from, so every rare card gets the glow.
-                if (itemConfig.Type == 3 && itemConfig.Quality == 3 || itemConfig.Type > 3)
+                if (itemConfig.Type == (int)ECardType.Equip && itemConfig.Quality == 3 || itemConfig.Type > (int)ECardType.Equip)
                 {
                     card.transform.Find("effect").gameObject.SetActive(true);
                 }
@@ -211,7 +211,7 @@ public class OpenBoxUI : UILogicBase
                 }
                 // Icon size by subtype: subtype 2 is 90x127 and raised 15, subtypes below 2 are
                 // 64x90, and everything else is 90x90.
-                if (itemConfig.Type == 3)
+                if (itemConfig.Type == (int)ECardType.Equip)
                 {
                     if (itemConfig.Subtype < 3)
                     {
@@ -393,7 +393,7 @@ public class OpenBoxUI : UILogicBase
                     rewardItem.id = GetCard();
                     rewardList.Add(rewardItem);
                     ItemConfig itemConfig = Singleton<DataManager>.Instance.GetItemConfig(rewardItem.id);
-                    if (itemConfig.Type != 3 || itemConfig.Quality >= 3)
+                    if (itemConfig.Type != (int)ECardType.Equip || itemConfig.Quality >= 3)
                     {
                         goodNum++;
                         needRare = false;
@@ -459,7 +459,7 @@ public class OpenBoxUI : UILogicBase
                 rewardItem2.id = GetCard();
                 rewardList.Add(rewardItem2);
                 ItemConfig itemConfig = Singleton<DataManager>.Instance.GetItemConfig(rewardItem2.id);
-                if (itemConfig.Type != 3 || itemConfig.Quality >= 3)
+                if (itemConfig.Type != (int)ECardType.Equip || itemConfig.Quality >= 3)
                 {
                     needRare = false;
                 }
@@ -547,7 +547,7 @@ public class OpenBoxUI : UILogicBase
                     rewardItem8.id = GetCard();
                     rewardList.Add(rewardItem8);
                     ItemConfig itemConfig = Singleton<DataManager>.Instance.GetItemConfig(rewardItem8.id);
-                    if (itemConfig.Type != 3 || itemConfig.Quality >= 3)
+                    if (itemConfig.Type != (int)ECardType.Equip || itemConfig.Quality >= 3)
                     {
                         needRare = false;
                     }

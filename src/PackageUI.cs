@@ -47,7 +47,7 @@ public class PackageUI : UILogicBase
 			int glass = 0;
 			for(int i=0;i<GameData.Instance.CardList.Count;i++){
 				CardData card = GameData.Instance.CardList[i];
-				if(!card.bEquip && card.Config.Type == 3 && card.Config.Quality<3){
+				if(!card.bEquip && card.Config.Type == (int)ECardType.Equip && card.Config.Quality<3){
 					glass += card.Config.Quality*5;
 				}
 			}
@@ -58,7 +58,7 @@ public class PackageUI : UILogicBase
 					// keeps the card that slid into slot i from being skipped.
 					for(int i=0;i<GameData.Instance.CardList.Count;i++){
 						CardData card = GameData.Instance.CardList[i];
-						if(!card.bEquip && card.Config.Type == 3 && card.Config.Quality<3){
+						if(!card.bEquip && card.Config.Type == (int)ECardType.Equip && card.Config.Quality<3){
 							GameData.Instance.CardList.RemoveAt(i);
 							i--;
 						}
@@ -119,7 +119,7 @@ public class PackageUI : UILogicBase
 		int index = 0;
 		for(int i=0;i<GameData.Instance.CardList.Count;i++){
 			CardData card = GameData.Instance.CardList[i];
-			if(card.Config.Type<3 || card.bEquip)
+			if(card.Config.Type<(int)ECardType.Equip || card.bEquip)
 				continue;
 			GameObject mygo = objpool[index];
 			// The object name carries the UID so that cardItemClick can look the card up again.
@@ -131,7 +131,7 @@ public class PackageUI : UILogicBase
 			mono.AddClick(mygo, cardItemClick);
 			UITools.SetCardBg(mygo, card.Config);
 			// 质量
-			if(card.Config.Type==3){
+			if(card.Config.Type==(int)ECardType.Equip){
 				mygo.transform.Find("Grid").gameObject.SetActive(true);
 				// One star is shown per quality point, up to 3.
 				for(int j=1;j<=3;j++){

@@ -77,7 +77,7 @@ public class SelectCardUI : UILogicBase
 				// 英雄装备栏选择道具必须是装备类型的道具
 				if(equipIndex<3){
 					// 不是装备道具
-					if(card.Config.Type!=3)
+					if(card.Config.Type!=(int)ECardType.Equip)
 						continue;
 					// 已装备类型就不显示了
 					if(typelists.Contains (card.Config.Subtype))
@@ -103,13 +103,13 @@ public class SelectCardUI : UILogicBase
 						continue;
 				}else{
 					// 不是圣器
-					if(card.Config.Type!=4)
+					if(card.Config.Type!=(int)ECardType.Build)
 						continue;
 				}
 				// 队伍装备栏选择道具必须是圣器
 			}else{
 				// 不是圣器
-				if(card.Config.Type!=5)
+				if(card.Config.Type!=(int)ECardType.Hero)
 					continue;
 			}
 			GameObject imgo = UnityEngine.GameObject.Instantiate(go);
@@ -117,7 +117,7 @@ public class SelectCardUI : UILogicBase
 			imgo.transform.localScale = Vector3.one;
 			UISprite icon = imgo.transform.Find("Sprite").gameObject.GetComponent<UISprite>();
 			icon.spriteName = card.Config.Icon;
-			if(card.Config.Type==3){
+			if(card.Config.Type==(int)ECardType.Equip){
 				imgo.transform.Find("up").gameObject.GetComponent<UILabel>().text = "Lv."+card.Level;
 				imgo.transform.Find("Grid").gameObject.SetActive(true);
 				for(int j=1;j<=3;j++){
@@ -170,7 +170,7 @@ public class SelectCardUI : UILogicBase
 				CardData card = GameData.Instance.GetItemData(UID);
 				// Type 3 cards with Subtype 1–2 change the hero's look, so the team view is
 				// redrawn.
-				if(card.Config.Type==3 && card.Config.Subtype<=2){
+				if(card.Config.Type==(int)ECardType.Equip && card.Config.Subtype<=2){
 					TeamUI.Instance.UpdateHeroShow(heroData.ID);
 				}
 			}else{

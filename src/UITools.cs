@@ -65,7 +65,7 @@ public class UITools
 	public static void SetCardDesc(GameObject go,CardData cdata)
 	{
 		UILabel lbl=go.GetComponent<UILabel>();
-		if (cdata.Config.Type == 3) {
+		if (cdata.Config.Type == (int)ECardType.Equip) {
 			string desc="";
 			// Only type 3 lists its attributes, and entries with a type of 0 or less are left out.
 			for(var i=0;i<cdata.Config.Att_type.Count;i++){
@@ -87,7 +87,7 @@ public class UITools
 	public static void SetCardDesc2(GameObject go,ItemConfig Config)
 	{
 		UILabel lbl=go.GetComponent<UILabel>();
-		if (Config.Type == 3) {
+		if (Config.Type == (int)ECardType.Equip) {
 			string desc="";
 			for(var i=0;i<Config.Att_type.Count;i++){
 				if(Config.Att_type[i]>0){
